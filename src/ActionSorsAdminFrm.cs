@@ -749,7 +749,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 			if (m_testComponentContainer != null) 
 			{
 				// Drops any container held from an earlier call before taking a new one.
-				Marshal.ReleaseComObject(m_testComponentContainer);
+				if (Marshal.IsComObject(m_testComponentContainer)) Marshal.ReleaseComObject(m_testComponentContainer);
 			}
 			m_testComponentContainer = null;
 
@@ -798,7 +798,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 					if (component.IsExternal == 1) 
 					{                     
 						//In the event of an external action, we are going to backout of this
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(component);
+						if (System.Runtime.InteropServices.Marshal.IsComObject(component)) System.Runtime.InteropServices.Marshal.ReleaseComObject(component);
 						continue;
 					}
 
@@ -815,7 +815,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 					{
 						// The component is released right after reading its list, so only plain
 						// strings outlive this block.
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(component);
+						if (System.Runtime.InteropServices.Marshal.IsComObject(component)) System.Runtime.InteropServices.Marshal.ReleaseComObject(component);
 						ActionObject = null;
 						component = null;
 					}
@@ -884,7 +884,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 			{
 				if (objectRack != null) 
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(objectRack);
+					if (System.Runtime.InteropServices.Marshal.IsComObject(objectRack)) System.Runtime.InteropServices.Marshal.ReleaseComObject(objectRack);
 				}
 			}
 		}
@@ -972,8 +972,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 
 				// Creates the application object by ProgID only to get the file database. The
 				// wrapper is released in finally, while m_pQTFileDB is kept until the form closes.
-				System.Type oType=Type.GetTypeFromProgID("Dorvevia.QTApplicationImpl");
-				object oObj=Activator.CreateInstance(oType);
+				object oObj=Microsoft.VisualBasic.Interaction.CreateObject("Dorvevia.QTApplicationImpl", "");
 				App=(QTApplicationObjLib.IQTApplication)oObj;
 				m_pQTFileDB =(QTApplicationObjLib.IQTFileDB3) App.GetAdditionalObject("QTPluginMgrObject");
 
@@ -987,11 +986,11 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 			{
 				if (objectRack != null) 
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(objectRack);
+					if (System.Runtime.InteropServices.Marshal.IsComObject(objectRack)) System.Runtime.InteropServices.Marshal.ReleaseComObject(objectRack);
 				}
 				if (App != null) 
 				{
-					System.Runtime.InteropServices.Marshal.ReleaseComObject(App);
+					if (System.Runtime.InteropServices.Marshal.IsComObject(App)) System.Runtime.InteropServices.Marshal.ReleaseComObject(App);
 				}
 			}
 		}
@@ -1106,7 +1105,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 			
 				// The rack wrapper is released as soon as the frame rack has been taken from it,
 				// and likewise the frame rack below.
-				Marshal.ReleaseComObject(rackObject);
+				if (Marshal.IsComObject(rackObject)) Marshal.ReleaseComObject(rackObject);
 				if (frameRack == null) 
 				{
 					return;
@@ -1125,7 +1124,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 				catch	
 				{
 				}
-				Marshal.ReleaseComObject(frameRack);
+				if (Marshal.IsComObject(frameRack)) Marshal.ReleaseComObject(frameRack);
 				if (RepositoriesLoaderObject == null) 
 				{
 					return;
@@ -1138,7 +1137,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 				}
 				
 
-				Marshal.ReleaseComObject(RepositoriesLoaderObject);
+				if (Marshal.IsComObject(RepositoriesLoaderObject)) Marshal.ReleaseComObject(RepositoriesLoaderObject);
 
 
 			}
@@ -1644,7 +1643,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 					if (component.IsExternal != 0) 
 					{
 						//no need to handle external actions
-						System.Runtime.InteropServices.Marshal.ReleaseComObject(component);
+						if (System.Runtime.InteropServices.Marshal.IsComObject(component)) System.Runtime.InteropServices.Marshal.ReleaseComObject(component);
 						continue;
 					}
 
@@ -1779,7 +1778,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 						}
 						finally 
 						{
-							System.Runtime.InteropServices.Marshal.ReleaseComObject(component);
+							if (System.Runtime.InteropServices.Marshal.IsComObject(component)) System.Runtime.InteropServices.Marshal.ReleaseComObject(component);
 						}
 					}
 				}
@@ -1801,15 +1800,15 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 		{
 			if (m_pQTFileDB != null)
 			{
-				Marshal.ReleaseComObject(m_pQTFileDB);
+				if (Marshal.IsComObject(m_pQTFileDB)) Marshal.ReleaseComObject(m_pQTFileDB);
 			}
 			if (m_pFileLocator != null)
 			{
-				Marshal.ReleaseComObject(m_pFileLocator);
+				if (Marshal.IsComObject(m_pFileLocator)) Marshal.ReleaseComObject(m_pFileLocator);
 			}
 			if (m_testComponentContainer != null)
 			{
-				Marshal.ReleaseComObject(m_testComponentContainer);
+				if (Marshal.IsComObject(m_testComponentContainer)) Marshal.ReleaseComObject(m_testComponentContainer);
 			}
 		}
 

@@ -357,26 +357,26 @@ namespace Dorvevia.QTP.QTRepositoryEditor
             {
                 if (null != this.m_testComponentContainer)
                 {
-                    Marshal.ReleaseComObject(this.m_testComponentContainer);
+                    if (Marshal.IsComObject(this.m_testComponentContainer)) Marshal.ReleaseComObject(this.m_testComponentContainer);
                 }
 
                 if (this.m_FlowdwCookie != 0)
                 {
                     this.m_FlowConnectionPoint.Unadvise(this.m_FlowdwCookie);
-                    Marshal.ReleaseComObject(this.m_FlowConnectionPoint);
+                    if (Marshal.IsComObject(this.m_FlowConnectionPoint)) Marshal.ReleaseComObject(this.m_FlowConnectionPoint);
                     this.m_FlowdwCookie = 0;
                 }
 
                 if (null != this.m_currentSelectedAction)
                 {
-                    Marshal.ReleaseComObject(this.m_currentSelectedAction);
+                    if (Marshal.IsComObject(this.m_currentSelectedAction)) Marshal.ReleaseComObject(this.m_currentSelectedAction);
                     this.m_currentSelectedAction = null;
                 }
 
                 if (this.m_ComponentdwCookie != 0)
                 {
                     this.m_ComponentConnectionPoint.Unadvise(this.m_ComponentdwCookie);
-                    Marshal.ReleaseComObject(m_ComponentConnectionPoint);
+                    if (Marshal.IsComObject(m_ComponentConnectionPoint)) Marshal.ReleaseComObject(m_ComponentConnectionPoint);
                     this.m_ComponentdwCookie = 0;
                 }	
 
@@ -384,7 +384,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 
                 if (null != this.m_ObjMgr)
                 {
-                    Marshal.ReleaseComObject(this.m_ObjMgr);
+                    if (Marshal.IsComObject(this.m_ObjMgr)) Marshal.ReleaseComObject(this.m_ObjMgr);
                 }
                 orTreeControl.ReleaseOM();
 
@@ -414,8 +414,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 
             try
             {
-                Type type = Type.GetTypeFromProgID("Dorvevia.QTApplicationImpl");
-                object comObj = Activator.CreateInstance(type);
+                object comObj = Microsoft.VisualBasic.Interaction.CreateObject("Dorvevia.QTApplicationImpl", "");
                 pQtApp = (QTApplicationObjLib.IQTApplication) comObj;
 
                 m_testComponentContainer = (ActionInterfacesWrapperLib.ITestComponentContainer) pQtApp.GetCurrentTest();
@@ -443,11 +442,11 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                 }
                 if (null != rack)
                 {
-                    Marshal.ReleaseComObject(rack);
+                    if (Marshal.IsComObject(rack)) Marshal.ReleaseComObject(rack);
                 }
                 if (null != pQtApp)
                 {
-                    Marshal.ReleaseComObject(pQtApp);
+                    if (Marshal.IsComObject(pQtApp)) Marshal.ReleaseComObject(pQtApp);
                 }
             }
         }
@@ -1065,7 +1064,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
             }
             
             client.SetRack((ObjectSelectionLib.IObjectRack)null);
-            Marshal.ReleaseComObject(rack);
+            if (Marshal.IsComObject(rack)) Marshal.ReleaseComObject(rack);
 
             // A cancelled or failed pointing leaves selObject null.
             if (null == selObject)
@@ -1161,7 +1160,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                 {
                     if (null != rack)
                     {
-                        Marshal.ReleaseComObject(rack);
+                        if (Marshal.IsComObject(rack)) Marshal.ReleaseComObject(rack);
                     }
                 }
 
@@ -1200,7 +1199,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                     pAddinMgrObly = (AddinManagerLib.IAddInMgrObj) rack.GetObject("AddIn Manager", ref addinManagerObjGuid);
                     string bsAddInName = "WebServices";
                     int plAddInInfo = pAddinMgrObly.get_AddInInfo(bsAddInName);
-                    Marshal.ReleaseComObject(pAddinMgrObly);
+                    if (Marshal.IsComObject(pAddinMgrObly)) Marshal.ReleaseComObject(pAddinMgrObly);
                     AddinManagerLib.tagAddInStatus addinStatus = (AddinManagerLib.tagAddInStatus) 
                         Enum.ToObject (typeof (AddinManagerLib.tagAddInStatus), plAddInInfo);
                     // ADDIN_USED is tested as a bit flag within the add-in info.
@@ -1212,7 +1211,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                 catch (System.Exception) {}
                 if (rack != null)
                 {
-                    Marshal.ReleaseComObject(rack);
+                    if (Marshal.IsComObject(rack)) Marshal.ReleaseComObject(rack);
                 }
                 if (bHasAddin)
                 {
@@ -1300,7 +1299,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 
                     string strActionName = spTestComponent.Name;
                     ActionCombo.Items.Add(strActionName);
-                    Marshal.ReleaseComObject(spTestComponent);
+                    if (Marshal.IsComObject(spTestComponent)) Marshal.ReleaseComObject(spTestComponent);
                 }
 
                 if (strSelectAction == null || !ActionCombo.Items.Contains(strSelectAction))
@@ -1359,13 +1358,13 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                 // release the old ITestComponent object
                 if (null != this.m_currentSelectedAction)
                 {
-                    Marshal.ReleaseComObject(this.m_currentSelectedAction);
+                    if (Marshal.IsComObject(this.m_currentSelectedAction)) Marshal.ReleaseComObject(this.m_currentSelectedAction);
                     if (this.m_ComponentdwCookie != 0)
                     {
                         this.m_ComponentConnectionPoint.Unadvise(this.m_ComponentdwCookie);
                         this.m_ComponentdwCookie = 0;
                     }
-                    Marshal.ReleaseComObject(m_ComponentConnectionPoint);
+                    if (Marshal.IsComObject(m_ComponentConnectionPoint)) Marshal.ReleaseComObject(m_ComponentConnectionPoint);
                 }
                 this.m_currentSelectedAction = spTestComponent;
 
@@ -1583,7 +1582,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                             setting.SetValueByName("", "IsORQTUILaunched", ref var, 0, 1, 0,
                                 MicSetObjLib.tagPersistTypes.persistIfNotDefaultValue, 0);
                         }
-                        Marshal.ReleaseComObject(rack);
+                        if (Marshal.IsComObject(rack)) Marshal.ReleaseComObject(rack);
                     }
                 if(m_findDlg != null)
                 {
@@ -1599,7 +1598,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                     {
                         this.m_AppConnectionPoint.Unadvise(this.m_AppdwCookie);
                     }
-                    Marshal.ReleaseComObject(this.m_AppConnectionPoint);
+                    if (Marshal.IsComObject(this.m_AppConnectionPoint)) Marshal.ReleaseComObject(this.m_AppConnectionPoint);
                     this.m_AppConnectionPoint = null;
                 }
                 if (null != this.m_FrameConnectionPoint)
@@ -1608,7 +1607,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                     {
                         this.m_FrameConnectionPoint.Unadvise(this.m_FramedwCookie);
                     }
-                    Marshal.ReleaseComObject(this.m_FrameConnectionPoint);
+                    if (Marshal.IsComObject(this.m_FrameConnectionPoint)) Marshal.ReleaseComObject(this.m_FrameConnectionPoint);
                     this.m_FrameConnectionPoint = null;
                 }
                 if (null != this.m_FlowConnectionPoint)
@@ -1617,7 +1616,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                     {
                         this.m_FlowConnectionPoint.Unadvise(this.m_FlowdwCookie);
                     }
-                    Marshal.ReleaseComObject(this.m_FlowConnectionPoint);
+                    if (Marshal.IsComObject(this.m_FlowConnectionPoint)) Marshal.ReleaseComObject(this.m_FlowConnectionPoint);
                     this.m_FlowConnectionPoint = null;
                 }
                 // Unadvise runs only for a nonzero cookie, and the cookie is reset after use.
@@ -1628,22 +1627,22 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                 }
                 if (null != this.m_ComponentConnectionPoint)
                 {
-                    Marshal.ReleaseComObject(this.m_ComponentConnectionPoint);
+                    if (Marshal.IsComObject(this.m_ComponentConnectionPoint)) Marshal.ReleaseComObject(this.m_ComponentConnectionPoint);
                     this.m_ComponentConnectionPoint = null;
                 }
                 if (null != this.m_testComponentContainer)
                 {
-                    Marshal.ReleaseComObject(this.m_testComponentContainer);
+                    if (Marshal.IsComObject(this.m_testComponentContainer)) Marshal.ReleaseComObject(this.m_testComponentContainer);
                     this.m_testComponentContainer = null;
                 }
                 if (null != this.m_pQTFileDB)
                 {
-                    Marshal.ReleaseComObject(this.m_pQTFileDB);
+                    if (Marshal.IsComObject(this.m_pQTFileDB)) Marshal.ReleaseComObject(this.m_pQTFileDB);
                     this.m_pQTFileDB = null;
                 }
                 if (null != this.m_currentSelectedAction)
                 {
-                    Marshal.ReleaseComObject(this.m_currentSelectedAction);
+                    if (Marshal.IsComObject(this.m_currentSelectedAction)) Marshal.ReleaseComObject(this.m_currentSelectedAction);
                     this.m_currentSelectedAction = null;
                 }
                 m_Rack = IntPtr.Zero;
@@ -1789,7 +1788,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 
                 if(activeObjSpy != null)
                 {
-                    Marshal.ReleaseComObject(activeObjSpy);
+                    if (Marshal.IsComObject(activeObjSpy)) Marshal.ReleaseComObject(activeObjSpy);
                 }
                 objSpy.Owner = null;
             }
@@ -1832,8 +1831,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
             IQTApplication pQtApp= null;
             try
             {
-                Type type = Type.GetTypeFromProgID("Dorvevia.QTApplicationImpl");
-                object comObj = Activator.CreateInstance(type);
+                object comObj = Microsoft.VisualBasic.Interaction.CreateObject("Dorvevia.QTApplicationImpl", "");
                 pQtApp = (QTApplicationObjLib.IQTApplication) comObj;
                 IConnectionPointContainer cpc = (IConnectionPointContainer)pQtApp;
 	            Guid guidEvent = typeof(QTApplicationObjLib._IQTApplicationEvents).GUID;
@@ -1854,7 +1852,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
             {
                 if (null != pQtApp)
                 {
-                    Marshal.ReleaseComObject(pQtApp);
+                    if (Marshal.IsComObject(pQtApp)) Marshal.ReleaseComObject(pQtApp);
                 }
             }
         }
@@ -2102,11 +2100,11 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                 {
                     if (null != mainRack)
                     {
-                        Marshal.ReleaseComObject(mainRack);
+                        if (Marshal.IsComObject(mainRack)) Marshal.ReleaseComObject(mainRack);
                     }
                     if (null != sessionRack)
                     {
-                        Marshal.ReleaseComObject(sessionRack);
+                        if (Marshal.IsComObject(sessionRack)) Marshal.ReleaseComObject(sessionRack);
                     }
                 }
 
@@ -2145,7 +2143,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                 {							
                     string strReason = this.m_StringRC.GetString("IDS_FAIL_EXPORT_REASON");
                     this.ShowExportError(strReason + e.Message);
-                    Marshal.ReleaseComObject(loaderObj);
+                    if (Marshal.IsComObject(loaderObj)) Marshal.ReleaseComObject(loaderObj);
                     return;
                 }
 		
@@ -2207,7 +2205,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                 }
                 finally
                 {
-                    Marshal.ReleaseComObject(loaderObj);
+                    if (Marshal.IsComObject(loaderObj)) Marshal.ReleaseComObject(loaderObj);
                 }
                 return;
             }
@@ -2225,7 +2223,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 
                 if(omObj != null)
                 {
-                    Marshal.ReleaseComObject(omObj);
+                    if (Marshal.IsComObject(omObj)) Marshal.ReleaseComObject(omObj);
                 }
             }
 
@@ -2289,7 +2287,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                 orTreeControl.m_bIsInMultipleDelete = false;
                 if (pEnum != null)
                 {
-                    Marshal.ReleaseComObject(pEnum);
+                    if (Marshal.IsComObject(pEnum)) Marshal.ReleaseComObject(pEnum);
                 }
                 if (pTransaction != null)
                 {
@@ -2301,7 +2299,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                     }
                     finally
                     {
-                        Marshal.ReleaseComObject(pTransaction);
+                        if (Marshal.IsComObject(pTransaction)) Marshal.ReleaseComObject(pTransaction);
                     }
                 }
             }

@@ -1,0 +1,127 @@
+using System;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+namespace Dorvevia.QTP.NetUtils
+{
+	public static class LaunchQTHelp
+	{
+		/// <summary>
+		/// Opens a help topic. The help file is looked up in helpFolder, or beside the application
+		/// when it is empty.
+		/// </summary>
+		public static void ShowHelp(int topicId, string helpFile, string helpFolder)
+		{
+			string folder = (helpFolder == null || helpFolder.Length == 0) ? AppDomain.CurrentDomain.BaseDirectory : helpFolder;
+			Help.ShowHelp(null, Path.Combine(folder, helpFile), HelpNavigator.TopicId, topicId.ToString());
+		}
+	}
+
+	public static class FileOperations
+	{
+		/// <summary>
+		/// Shows an open (bOpenFile) or save file dialog. Returns false when the user cancels;
+		/// otherwise filePath holds the chosen file.
+		/// </summary>
+		public static bool BrowseForFile(string initialDir, string filter, ref string filePath, bool bOpenFile, bool bOverwritePrompt,
+			bool bCheckPathExists, string title, string description, string defaultExt, bool bMultiSelect, bool bReadOnlyChecked, ref bool bCanceled)
+		{
+			FileDialog dlg;
+			if (bOpenFile)
+			{
+				OpenFileDialog openDlg = new OpenFileDialog();
+				openDlg.CheckFileExists = false;
+				openDlg.Multiselect = bMultiSelect;
+				openDlg.ReadOnlyChecked = bReadOnlyChecked;
+				dlg = openDlg;
+			}
+			else
+			{
+				SaveFileDialog saveDlg = new SaveFileDialog();
+				saveDlg.OverwritePrompt = bOverwritePrompt;
+				dlg = saveDlg;
+			}
+			using (dlg)
+			{
+				dlg.InitialDirectory = initialDir;
+				dlg.Filter = filter;
+				dlg.FileName = filePath == null ? "" : filePath;
+				dlg.CheckPathExists = bCheckPathExists;
+				dlg.Title = (title == null || title.Length == 0) ? description : title;
+				dlg.DefaultExt = defaultExt;
+				bCanceled = dlg.ShowDialog() != DialogResult.OK;
+				if (bCanceled)
+				{
+					return false;
+				}
+				filePath = dlg.FileName;
+				return true;
+			}
+		}
+	}
+
+	/// <summary>Facts about the document open in the host application.</summary>
+	public static class QTApplication
+	{
+		public enum eQTDocumentType
+		{
+			QT_DOCTYPE_TEST = 0,
+			QT_DOCTYPE_BUSINESS_COMP = 1
+		}
+
+		public static eQTDocumentType GetCurrentDocumentType()
+		{
+			QTApplicationObjLib.IQTApplication app = CreateApplication();
+			try
+			{
+				return (eQTDocumentType)app.CurrentDocumentType;
+			}
+			finally
+			{
+				if (Marshal.IsComObject(app)) Marshal.ReleaseComObject(app);
+			}
+		}
+
+		public static bool GetIsTemplate()
+		{
+			QTApplicationObjLib.IQTApplication app = CreateApplication();
+			try
+			{
+				return app.IsTemplate;
+			}
+			finally
+			{
+				if (Marshal.IsComObject(app)) Marshal.ReleaseComObject(app);
+			}
+		}
+
+		private static QTApplicationObjLib.IQTApplication CreateApplication()
+		{
+			return (QTApplicationObjLib.IQTApplication)Microsoft.VisualBasic.Interaction.CreateObject("Dorvevia.QTApplicationImpl", "");
+		}
+	}
+
+	public static class Logger
+	{
+		public enum LogLevel
+		{
+			ERROR,
+			WARNING,
+			INFO
+		}
+
+		public enum LogCategory
+		{
+			EXCEPTIONS,
+			GENERAL
+		}
+
+		/// <summary>Writes the message to the error output; an ERROR also fails a debug assertion.</summary>
+		public static void WriteAndAssert(LogLevel level, LogCategory category, string message)
+		{
+			Console.Error.WriteLine(level + " " + category + ": " + message);
+			System.Diagnostics.Debug.Assert(level != LogLevel.ERROR, message);
+		}
+	}
+}

@@ -1,0 +1,288 @@
+using System;
+using System.Drawing;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using Dorvevia.QTP.ORObjectView;
+using ObjectManagerLib;
+using IConnectionPoint = System.Runtime.InteropServices.ComTypes.IConnectionPoint;
+using IConnectionPointContainer = System.Runtime.InteropServices.ComTypes.IConnectionPointContainer;
+
+namespace Dorvevia.QTP.RepositoryEditorBase
+{
+	/// <summary>
+	/// Base of the object repository editor window: the tree of the object manager's test objects
+	/// on one side, the selected object's name, class and properties on the other, and the
+	/// commands that act on the object manager. The host hands in its object rack with SetRack.
+	/// </summary>
+	public class ORBaseForm : Form, _IUndoManagerEvents
+	{
+		protected IntPtr m_Rack = IntPtr.Zero;
+		protected IObjectManager m_ObjMgr;
+		protected bool m_bReadOnly;
+		protected bool m_bCurrNodeIsShadow;
+		/// <summary>Full path of the object shown in the properties pane.</summary>
+		protected string m_PreviousSelectedItemPath = "";
+		/// <summary>Set while a modal dialog of the editor is open.</summary>
+		protected bool m_bIgnoreFrameEnableEvent;
+
+		protected ORTreeControl orTreeControl;
+		protected Panel TreePanel;
+		protected Splitter splitter1;
+		protected Panel PropsPanel;
+		protected Panel TOPropsControlPanel;
+		protected Label LogicalNameLabel;
+		protected TextBox NameTextBox;
+		protected Label Classlabel;
+		protected Label MicClasslabel;
+		protected Label ShadowNodeExplanationLabel;
+		protected Label ObjPropsLabel;
+		protected AxTestObjectPropsGridLib.AxTOPropsGridCtrl axTOPropsGridCtrl;
+		protected AxCheckpointUILib.AxCheckpointUI axCheckpointUI;
+
+		private IConnectionPoint m_UndoConnectionPoint;
+		private int m_UndodwCookie;
+
+		public ORBaseForm()
+		{
+			orTreeControl = new ORTreeControl();
+			TreePanel = new Panel();
+			splitter1 = new Splitter();
+			PropsPanel = new Panel();
+			TOPropsControlPanel = new Panel();
+			LogicalNameLabel = new Label();
+			NameTextBox = new TextBox();
+			Classlabel = new Label();
+			MicClasslabel = new Label();
+			ShadowNodeExplanationLabel = new Label();
+			ObjPropsLabel = new Label();
+			axTOPropsGridCtrl = new AxTestObjectPropsGridLib.AxTOPropsGridCtrl();
+			axCheckpointUI = new AxCheckpointUILib.AxCheckpointUI();
+
+			ObjPropsLabel.Location = new Point(8, 76);
+			ObjPropsLabel.Size = new Size(200, 16);
+			ObjPropsLabel.Text = "Properties:";
+			axCheckpointUI.Visible = false;
+			TOPropsControlPanel.Controls.Add(axTOPropsGridCtrl);
+			TOPropsControlPanel.Controls.Add(axCheckpointUI);
+			PropsPanel.Controls.AddRange(new Control[] { TOPropsControlPanel, ShadowNodeExplanationLabel, Classlabel,
+				MicClasslabel, ObjPropsLabel, LogicalNameLabel, NameTextBox });
+			TreePanel.Controls.Add(orTreeControl);
+			Controls.AddRange(new Control[] { TreePanel, splitter1, PropsPanel });
+
+			orTreeControl.PostNodeSelected += new ORTreeControl.PostNodeSelectedHandler(ORTreeControl_PostNodeSelected);
+		}
+
+		/// <summary>The host's object rack (an IUnknown pointer), or IntPtr.Zero before a test opens.</summary>
+		public void SetRack(IntPtr rack)
+		{
+			m_Rack = rack;
+			orTreeControl.SetRack(rack);
+		}
+
+		public bool ReadOnly
+		{
+			get { return m_bReadOnly; }
+			set
+			{
+				m_bReadOnly = value;
+				orTreeControl.ReadOnly = value;
+			}
+		}
+
+		/// <summary>Shows the selected node again, with the current read-only state.</summary>
+		public void UpdateUI()
+		{
+			orTreeControl.RefreshSelectedNode();
+		}
+
+		#region Undo manager events
+
+		/// <summary>Listens to the undo manager of om instead of the one listened to before.</summary>
+		protected void AdviseUNDOMngrEvents(IObjectManager om)
+		{
+			if (m_UndodwCookie != 0)
+			{
+				m_UndoConnectionPoint.Unadvise(m_UndodwCookie);
+				m_UndodwCookie = 0;
+			}
+			IConnectionPointContainer cpc = om as IConnectionPointContainer;
+			if (cpc == null)
+			{
+				return;
+			}
+			Guid guidEvent = typeof(_IUndoManagerEvents).GUID;
+			cpc.FindConnectionPoint(ref guidEvent, out m_UndoConnectionPoint);
+			m_UndoConnectionPoint.Advise(this, out m_UndodwCookie);
+		}
+
+		public virtual void OnChangedUndoStackState(bool bStackEmpty)
+		{
+			UpdateUI();
+		}
+
+		public virtual void OnChangedRedoStackState(bool bStackEmpty)
+		{
+			UpdateUI();
+		}
+
+		protected bool canUndo()
+		{
+			IOleUndoManager undoManager = m_ObjMgr as IOleUndoManager;
+			return undoManager != null && undoManager.UndoCount > 0;
+		}
+
+		protected bool canRedo()
+		{
+			IOleUndoManager undoManager = m_ObjMgr as IOleUndoManager;
+			return undoManager != null && undoManager.RedoCount > 0;
+		}
+
+		#endregion
+
+		#region Selection
+
+		/// <summary>Shows the selected object's name, class and properties.</summary>
+		protected virtual void ORTreeControl_PostNodeSelected(string ItemPath, string logicalName, bool bShadowNode)
+		{
+			m_bCurrNodeIsShadow = bShadowNode;
+			m_PreviousSelectedItemPath = ItemPath;
+			ITestObject testObject = (m_ObjMgr != null && ItemPath.Length > 0) ? m_ObjMgr.Item(ItemPath) : null;
+			NameTextBox.Text = logicalName;
+			MicClasslabel.Text = testObject == null ? "" : testObject.Class;
+			axTOPropsGridCtrl.TestObject = testObject;
+			ShadowNodeExplanationLabel.Visible = bShadowNode;
+		}
+
+		/// <summary>True when a test object (not the root) is selected.</summary>
+		protected bool IsObjectSelected()
+		{
+			return orTreeControl.IsObjectSelected() && !orTreeControl.IsRootNodeSelected();
+		}
+
+		/// <summary>True when the selection holds only local objects of a writable editor.</summary>
+		protected bool CanDelete()
+		{
+			return !m_bReadOnly && IsObjectSelected() && orTreeControl.AreSelectedNodesLocal();
+		}
+
+		protected bool CanCut()
+		{
+			return CanDelete();
+		}
+
+		protected bool CanCopy()
+		{
+			return IsObjectSelected() && !m_bCurrNodeIsShadow;
+		}
+
+		protected bool CanPaste()
+		{
+			return !m_bReadOnly && orTreeControl.HasCopiedObjects() && orTreeControl.IsObjectSelected();
+		}
+
+		protected bool CanUpdateFromApp()
+		{
+			return CanDelete() && orTreeControl.ultraTree.SelectedNodes.Count == 1;
+		}
+
+		protected bool CanHighlight()
+		{
+			return IsObjectSelected() && orTreeControl.ultraTree.SelectedNodes.Count == 1;
+		}
+
+		/// <summary>
+		/// True when a text box of the form has the focus and the shortcut is one of its own
+		/// editing keys, so the command of the shortcut must not run.
+		/// </summary>
+		protected bool CanIgnoreShortcut(Shortcut shortcut)
+		{
+			TextBoxBase textBox = ActiveControl as TextBoxBase;
+			if (textBox == null || !textBox.Focused)
+			{
+				return false;
+			}
+			switch (shortcut)
+			{
+				case Shortcut.CtrlZ:
+				case Shortcut.CtrlY:
+				case Shortcut.CtrlX:
+				case Shortcut.CtrlC:
+				case Shortcut.CtrlV:
+				case Shortcut.Del:
+					return true;
+			}
+			return false;
+		}
+
+		#endregion
+
+		#region Commands
+
+		public virtual void CopySelected()
+		{
+			throw new NotImplementedException();
+		}
+
+		protected void CutSelected()
+		{
+			throw new NotImplementedException();
+		}
+
+		protected void PasteToSelected()
+		{
+			throw new NotImplementedException();
+		}
+
+		protected void DeleteSelected()
+		{
+			throw new NotImplementedException();
+		}
+
+		protected void RenameSelectedObject()
+		{
+			throw new NotImplementedException();
+		}
+
+		protected void Undo()
+		{
+			throw new NotImplementedException();
+		}
+
+		protected void Redo()
+		{
+			throw new NotImplementedException();
+		}
+
+		protected bool DoLearn(IntPtr hwndOwner)
+		{
+			throw new NotImplementedException();
+		}
+
+		protected void UpdateObjectFromAUT(int hwndOwner)
+		{
+			throw new NotImplementedException();
+		}
+
+		protected void HighlightActiveObject()
+		{
+			throw new NotImplementedException();
+		}
+
+		protected void LaunchObjectSpyDlg(IntPtr hwndOwner)
+		{
+			throw new NotImplementedException();
+		}
+
+		protected void WebServicesLearnObject()
+		{
+			throw new NotImplementedException();
+		}
+
+		protected object GetActiveObject()
+		{
+			throw new NotImplementedException();
+		}
+
+		#endregion
+	}
+}

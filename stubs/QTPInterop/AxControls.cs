@@ -1,0 +1,91 @@
+// Stand-ins for the host's two ActiveX controls that the editor places on its form: the test
+// object properties grid and the checkpoint UI, as plain WinForms controls.
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+using ObjectManagerLib;
+
+namespace AxTestObjectPropsGridLib
+{
+	public class _ITOPropsGridCtrlEvents_OnButtonClickEvent
+	{
+	}
+
+	public class _ITOPropsGridCtrlEvents_OnEditEvent
+	{
+	}
+
+	public delegate void _ITOPropsGridCtrlEvents_OnButtonClickEventHandler(object sender, _ITOPropsGridCtrlEvents_OnButtonClickEvent e);
+	public delegate void _ITOPropsGridCtrlEvents_OnEditEventHandler(object sender, _ITOPropsGridCtrlEvents_OnEditEvent e);
+
+	/// <summary>Lists the properties of the selected test object.</summary>
+	public class AxTOPropsGridCtrl : UserControl, ISupportInitialize
+	{
+		private DataGridView m_Grid = new DataGridView();
+		private ITestObject m_TestObject;
+
+		public event _ITOPropsGridCtrlEvents_OnButtonClickEventHandler OnButtonClick;
+		public event _ITOPropsGridCtrlEvents_OnEditEventHandler OnEdit;
+
+		public AxTOPropsGridCtrl()
+		{
+			m_Grid.Dock = DockStyle.Fill;
+			m_Grid.AllowUserToAddRows = false;
+			m_Grid.AllowUserToDeleteRows = false;
+			m_Grid.RowHeadersVisible = false;
+			m_Grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+			m_Grid.Columns.Add("Property", "Property");
+			m_Grid.Columns.Add("Value", "Value");
+			m_Grid.Columns[0].ReadOnly = true;
+			Controls.Add(m_Grid);
+		}
+
+		public bool ReadOnly
+		{
+			get { return m_Grid.Columns[1].ReadOnly; }
+			set { m_Grid.Columns[1].ReadOnly = value; }
+		}
+
+		/// <summary>The test object shown (an ObjectManagerLib.ITestObject), or null.</summary>
+		public object TestObject
+		{
+			get { return m_TestObject; }
+			set
+			{
+				m_TestObject = value as ITestObject;
+				m_Grid.Rows.Clear();
+				if (m_TestObject == null)
+				{
+					return;
+				}
+				foreach (string name in m_TestObject.PropertyNames)
+				{
+					m_Grid.Rows.Add(name, Convert.ToString(m_TestObject.GetProperty(name)));
+				}
+			}
+		}
+
+		public void BeginInit()
+		{
+			SuspendLayout();
+		}
+
+		public void EndInit()
+		{
+			ResumeLayout(false);
+		}
+	}
+}
+
+namespace AxCheckpointUILib
+{
+	/// <summary>The checkpoint settings pane; it holds no checkpoint in this stand-in.</summary>
+	public class AxCheckpointUI : UserControl
+	{
+		public bool ReadOnly
+		{
+			get { return !Enabled; }
+			set { Enabled = !value; }
+		}
+	}
+}
