@@ -178,6 +178,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		private void Bind(ToolStripItem item, ToolBase tool, ToolStripItemCollection items, bool onToolbar)
 		{
+			if (!(item is ToolStripSeparator)) item.Name = tool.Key;
 			items.Add(item);
 			bound.Add(new Bound { Item = item, Tool = tool, OnToolbar = onToolbar });
 			ToolBase root = tool.Root;

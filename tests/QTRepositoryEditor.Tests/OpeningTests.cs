@@ -37,6 +37,7 @@ namespace QTRepositoryEditor.Tests
 
 		internal static QTRepositoryForm Open(out Host host, string initialAction = null)
 		{
+			Ui.NewSettingsFolder();
 			host = Host.Load(Ui.CopySampleTest());
 			QTRepositoryForm form = Program.OpenEditor(host, initialAction);
 			form.Show();

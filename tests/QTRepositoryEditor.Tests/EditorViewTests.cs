@@ -1,0 +1,159 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Dorvevia.QTP.ORObjectView;
+using Dorvevia.QTP.QTRepositoryEditor;
+using Infragistics.Win.UltraWinToolbars;
+using QTPHost;
+using Xunit;
+
+namespace QTRepositoryEditor.Tests
+{
+	public class EditorViewTests
+	{
+		private static string TreeShape(QTRepositoryForm form)
+		{
+			return OpeningTests.Shape(Ui.Get<ORTreeControl>(form, "orTreeControl").ultraTree.Nodes);
+		}
+
+		private static ComboBoxTool Filter(QTRepositoryForm form)
+		{
+			return Ui.Get<ComboBoxTool>(form, "m_SorFilterCombo");
+		}
+
+		[Fact]
+		public void SwitchingActionRebuildsTreeFilterAndEventAdvice()
+		{
+			Ui.Run(() =>
+			{
+				Host host;
+				QTRepositoryForm form = OpeningTests.Open(out host);
+				try
+				{
+					Filter(form).SelectedIndex = 1;
+					Ui.Get<ComboBox>(form, "ActionCombo").SelectedItem = "Action1";
+					Ui.Pump();
+					Assert.Equal("Test Objects{Login{User;Password;OK;};};", TreeShape(form));
+					Assert.Equal(new[] { "All Objects", "Local Objects", "Common.tsr" }, OpeningTests.FilterItems(form));
+					Assert.Equal(1, Filter(form).SelectedIndex);
+					Assert.Equal(Ui.Str("TITLE_LOCAL_REPOSITORY"), form.Text);
+					Assert.Equal(1, host.Test.Find("Action1").Events[typeof(ActionInterfacesWrapperLib._DTestComponentEvents)].SinkCount);
+					Assert.Equal(0, host.Test.Find("Action2").Events[typeof(ActionInterfacesWrapperLib._DTestComponentEvents)].SinkCount);
+
+					Ui.Get<ComboBox>(form, "ActionCombo").SelectedItem = "Action3";
+					Ui.Pump();
+					Assert.Equal(Ui.Str("TITLE_LOCAL_REPOSITORY") + Ui.Str("READ_ONLY"), form.Text);
+					Assert.False(Ui.Get<UltraToolbarsManager>(form, "ultraToolbarsMngr").Tools["ToolAddObjects"].SharedProps.Enabled);
+				}
+				finally
+				{
+					form.Close();
+				}
+			});
+		}
+
+		[Fact]
+		public void FilteringShowsOneRepositoryWithShadowParents()
+		{
+			Ui.Run(() =>
+			{
+				Host host;
+				QTRepositoryForm form = OpeningTests.Open(out host);
+				try
+				{
+					string commonPath = Path.Combine(host.TestFolder, "Common.tsr");
+					Filter(form).SelectedIndex = 2;
+					Ui.Pump();
+					Assert.Equal("Test Objects{Main{Menu;Exit;};};", TreeShape(form));
+					Assert.Equal(Ui.Str("TITLE_SPECIFIC_REPOSITORY") + "Common.tsr", form.Text);
+					Assert.Equal(commonPath, Filter(form).SharedProps.ToolTipText);
+					OpeningTests.Select(form, "Window(\"Main\").WinButton(\"Exit\")");
+					Assert.Equal(commonPath, Ui.Get<TextBox>(form, "RepositorySourcetextBox").Text);
+
+					Filter(form).SelectedIndex = 1;
+					Ui.Pump();
+					Assert.Equal("Test Objects{Orders{Items;New Order;};Main{Print;};};", TreeShape(form));
+					Assert.Equal(Ui.Str("TITLE_LOCAL_REPOSITORY"), form.Text);
+					OpeningTests.Select(form, "Window(\"Main\")");
+					Assert.False(Ui.Get<TextBox>(form, "RepositorySourcetextBox").Visible);
+					Assert.False(Ui.Get<Label>(form, "RepLabel").Visible);
+					Assert.True(Ui.Get<Label>(form, "ShadowNodeExplanationLabel").Visible);
+					OpeningTests.Select(form, "Window(\"Main\").WinButton(\"Print\")");
+					Assert.True(Ui.Get<TextBox>(form, "RepositorySourcetextBox").Visible);
+
+					Filter(form).SelectedIndex = 0;
+					Ui.Pump();
+					Assert.Equal(Ui.Str("TITLE_ALL_REPOSITORIES"), form.Text);
+					Assert.Equal("Test Objects{Orders{Items;New Order;};Main{Print;Menu;Exit;};Order Details{Customer;Quantity;};};", TreeShape(form));
+				}
+				finally
+				{
+					form.Close();
+				}
+			});
+		}
+
+		[Fact]
+		public void ViewModeSwitchesBetweenCompactAndFull()
+		{
+			Ui.Run(() =>
+			{
+				Host host;
+				QTRepositoryForm form = OpeningTests.Open(out host);
+				try
+				{
+					UltraToolbarsManager manager = Ui.Get<UltraToolbarsManager>(form, "ultraToolbarsMngr");
+					Size minimum = form.MinimumSize;
+					int width = form.Width;
+					Ui.ClickTool(form, "ViewModeTool");
+					Assert.False(Ui.Get<Panel>(form, "PropsPanel").Visible);
+					Assert.True(form.Width >= 230 && form.Width < width);
+					Assert.Equal(form.Width, form.MinimumSize.Width);
+					Assert.Equal(2, manager.Toolbars["QTFilterToolbar"].DockedRow);
+					Assert.Equal(Ui.Str("FULL_MODE"), manager.Tools["ViewModeTool"].SharedProps.Caption);
+					Assert.Equal(Ui.Str("FULL_MODE_TOOLTIP"), manager.Tools["ViewModeTool"].SharedProps.ToolTipText);
+
+					Ui.ClickTool(form, "ViewModeTool");
+					Assert.True(Ui.Get<Panel>(form, "PropsPanel").Visible);
+					Assert.Equal(minimum, form.MinimumSize);
+					Assert.Equal(1, manager.Toolbars["QTFilterToolbar"].DockedRow);
+					Assert.Equal(Ui.Str("COMPACT_MODE"), manager.Tools["ViewModeTool"].SharedProps.Caption);
+					Assert.Equal(Ui.Str("COMPACT_MODE_TOOLTIP"), manager.Tools["ViewModeTool"].SharedProps.ToolTipText);
+				}
+				finally
+				{
+					form.Close();
+				}
+			});
+		}
+
+		[Fact]
+		public void ClosingClearsLaunchedOptionUnadvisesAndSavesSettings()
+		{
+			Ui.Run(() =>
+			{
+				Host host;
+				QTRepositoryForm form = OpeningTests.Open(out host);
+				string settings = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME") + "/QTRepositoryEditor/";
+				Assert.Equal(1, host.TestOptions.Get("IsORQTUILaunched"));
+				form.SetBounds(40, 30, 600, 450);
+				Ui.ClickTool(form, "ToolClose");
+				Assert.Equal(0, host.TestOptions.Get("IsORQTUILaunched"));
+				Assert.Equal(0, host.ApplicationEvents[typeof(QTApplicationObjLib._IQTApplicationEvents)].SinkCount);
+				Assert.Equal(0, host.ApplicationEvents[typeof(QTApplicationObjLib._IQTFrameEvents)].SinkCount);
+				Assert.Equal(0, host.Test.Events[typeof(FlowIfsLib._DActionsEvents)].SinkCount);
+				Assert.Equal(0, host.Test.Find("Action2").Events[typeof(ActionInterfacesWrapperLib._DTestComponentEvents)].SinkCount);
+				Assert.True(File.Exists(settings + "ORQTUISettings.xml"));
+				Assert.True(File.Exists(settings + "ORQTUIToolBarLayout.xml"));
+
+				QTRepositoryForm again = Program.OpenEditor(host, null);
+				again.Show();
+				Ui.Pump(300);
+				Assert.Equal(new Rectangle(40, 30, 600, 450), again.Bounds);
+				again.Close();
+			});
+		}
+	}
+}
