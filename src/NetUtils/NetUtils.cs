@@ -9,12 +9,13 @@ namespace Dorvevia.QTP.NetUtils
 	{
 		/// <summary>
 		/// Opens a help topic. The help file is looked up in helpFolder, or beside the application
-		/// when it is empty.
+		/// when it is empty. The topic is passed as the topic string, which Mono's help viewer
+		/// (MONO_HELP_VIEWER) opens as "file::/topic".
 		/// </summary>
 		public static void ShowHelp(int topicId, string helpFile, string helpFolder)
 		{
 			string folder = (helpFolder == null || helpFolder.Length == 0) ? AppDomain.CurrentDomain.BaseDirectory : helpFolder;
-			Help.ShowHelp(null, Path.Combine(folder, helpFile), HelpNavigator.TopicId, topicId.ToString());
+			Help.ShowHelp(null, Path.Combine(folder, helpFile), topicId.ToString());
 		}
 	}
 

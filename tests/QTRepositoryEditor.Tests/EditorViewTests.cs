@@ -155,5 +155,107 @@ namespace QTRepositoryEditor.Tests
 				again.Close();
 			});
 		}
+
+		[Fact]
+		public void HelpOpensTheEditorTopicFromMenuF1AndHelpRequest()
+		{
+			string log = Path.GetTempFileName();
+			string viewer = Path.GetTempFileName();
+			File.WriteAllText(viewer, "#!/bin/sh\necho \"$@\" >> " + log + "\n");
+			System.Diagnostics.Process.Start("chmod", "+x " + viewer).WaitForExit();
+			Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", viewer);
+			string topic = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, CS_HelpID.CS_HelpID.DEFAULT_HELP_FILE) + "::/" + CS_HelpID.CS_HelpID.CS_ORM_OR_Window;
+			Func<int, string[]> waitLines = count =>
+			{
+				for (int i = 0; i < 40 && File.ReadAllLines(log).Length < count; i++)
+				{
+					Ui.Pump(50);
+				}
+				return File.ReadAllLines(log);
+			};
+			Ui.Run(() =>
+			{
+				Host host;
+				QTRepositoryForm form = OpeningTests.Open(out host);
+				try
+				{
+					Ui.ClickTool(form, "OREHelpTool");
+					Assert.Equal(new[] { topic }, waitLines(1));
+					Ui.Get<ORTreeControl>(form, "orTreeControl").ultraTree.Focus();
+					Ui.Key(form, "F1");
+					Assert.True(waitLines(2).Length >= 2);
+					int count = File.ReadAllLines(log).Length;
+					Ui.Call(form, "OnHelpRequested", new HelpEventArgs(Point.Empty));
+					Assert.Equal(topic, waitLines(count + 1).Last());
+				}
+				finally
+				{
+					form.Close();
+				}
+			});
+		}
+
+		[Fact]
+		public void SavedSettingsRestoreBoundsAndLayoutUnlessWrittenByAnotherType()
+		{
+			Ui.Run(() =>
+			{
+				Host host;
+				QTRepositoryForm form = OpeningTests.Open(out host);
+				string settings = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME") + "/QTRepositoryEditor/ORQTUISettings.xml";
+				Ui.Get<UltraToolbarsManager>(form, "ultraToolbarsMngr").Toolbars["QTFilterToolbar"].DockedRow = 2;
+				form.SetBounds(50, 40, 620, 460);
+				form.Close();
+
+				form = Program.OpenEditor(host, null);
+				form.Show();
+				Ui.Pump(300);
+				Assert.Equal(new Rectangle(50, 40, 620, 460), form.Bounds);
+				Assert.Equal(2, Ui.Get<UltraToolbarsManager>(form, "ultraToolbarsMngr").Toolbars["QTFilterToolbar"].DockedRow);
+				form.Close();
+				SettingsObj saved;
+				using (Stream stream = File.OpenRead(settings))
+				{
+					saved = (SettingsObj)new System.Runtime.Serialization.Formatters.Soap.SoapFormatter().Deserialize(stream);
+				}
+				Assert.Equal(620, saved.Width);
+
+				saved.AssemblyName = "Another.Settings, Another";
+				using (Stream stream = File.Create(settings))
+				{
+					new System.Runtime.Serialization.Formatters.Soap.SoapFormatter().Serialize(stream, saved);
+				}
+				form = Program.OpenEditor(host, null);
+				form.Show();
+				Ui.Pump(300);
+				Assert.Equal(new Rectangle(0, 0, 560, 420), form.Bounds);
+				Assert.Equal(1, Ui.Get<UltraToolbarsManager>(form, "ultraToolbarsMngr").Toolbars["QTFilterToolbar"].DockedRow);
+				Assert.True(File.Exists(settings + ".bak"));
+				form.Close();
+			});
+		}
+
+		[Fact]
+		public void ToolbarListNeverOpens()
+		{
+			Ui.Run(() =>
+			{
+				Host host;
+				QTRepositoryForm form = OpeningTests.Open(out host);
+				try
+				{
+					Control toolbar = Ui.Get<Control>(form, "_ORBaseForm_Toolbars_Dock_Area_Top").Controls[0];
+					Point point = toolbar.PointToScreen(new Point(toolbar.Width - 3, 5));
+					form.Activate();
+					System.Diagnostics.Process.Start("xdotool", "mousemove " + point.X + " " + point.Y + " click 3").WaitForExit();
+					Ui.Pump(300);
+					Assert.Null(Infragistics.Win.DropDownManager.GetCurrentDropDownControl(form));
+				}
+				finally
+				{
+					form.Close();
+				}
+			});
+		}
 	}
 }
