@@ -224,11 +224,23 @@ namespace Infragistics.Win.UltraWinGrid
 			protected override bool ProcessKeyPreview(ref Message m) =>
 				(m.Msg == 0x100 && grid.ProcessKey((Keys)(int)m.WParam | ModifierKeys)) || base.ProcessKeyPreview(ref m);
 
+			// Only the user activates a cell: a current cell moved by binding or by code raises nothing.
+			internal bool userInput;
+
 			protected override void OnKeyDown(KeyEventArgs e)
 			{
 				grid.OnKeyDown(e);
+				userInput = true;
 				if (e.KeyCode == Keys.Enter && !IsCurrentCellInEditMode) e.Handled = grid.ProcessKey(e.KeyData);
 				else base.OnKeyDown(e);
+				userInput = false;
+			}
+
+			protected override void OnMouseDown(MouseEventArgs e)
+			{
+				userInput = true;
+				base.OnMouseDown(e);
+				userInput = false;
 			}
 		}
 
@@ -263,11 +275,11 @@ namespace Infragistics.Win.UltraWinGrid
 			View.Controls.Add(cellButton);
 			Controls.Add(View);
 			cellButton.Click += (s, e) => (cellButton.Tag as UltraTextEditor)?.PerformButtonClick(0);
-			View.SelectionChanged += (s, e) => CheckSelection();
+			View.SelectionChanged += (s, e) => { if (((GridView)View).userInput) CheckSelection(); };
 			View.CurrentCellChanged += (s, e) =>
 			{
 				UpdateEditorButton();
-				if (View.CurrentCell != null) AfterCellActivate?.Invoke(this, EventArgs.Empty);
+				if (View.CurrentCell != null && ((GridView)View).userInput) AfterCellActivate?.Invoke(this, EventArgs.Empty);
 			};
 			// A click on the active cell starts editing it.
 			View.CellClick += (s, e) => { if (e.RowIndex >= 0 && View.CurrentCellAddress == new Point(e.ColumnIndex, e.RowIndex)) View.BeginEdit(true); };
@@ -314,7 +326,7 @@ namespace Infragistics.Win.UltraWinGrid
 			}
 		}
 
-		// Setting it makes the row current and raises AfterCellActivate.
+		// Setting it makes the row current; like binding, it raises no AfterCellActivate.
 		public UltraGridRow ActiveRow
 		{
 			get { return View.CurrentRow == null ? null : new UltraGridRow(this, View.CurrentRow); }
@@ -324,11 +336,7 @@ namespace Infragistics.Win.UltraWinGrid
 				{
 					View.CurrentCell = null;
 				}
-				else if (View.CurrentCell != null && View.CurrentCell.RowIndex == value.Index)
-				{
-					AfterCellActivate?.Invoke(this, EventArgs.Empty);
-				}
-				else
+				else if (View.CurrentCell == null || View.CurrentCell.RowIndex != value.Index)
 				{
 					int column = View.CurrentCell?.ColumnIndex ?? View.Columns.Cast<DataGridViewColumn>().FirstOrDefault(c => c.Visible)?.Index ?? -1;
 					if (column >= 0) View.CurrentCell = value.Row.Cells[column];

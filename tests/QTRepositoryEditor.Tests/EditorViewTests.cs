@@ -159,20 +159,8 @@ namespace QTRepositoryEditor.Tests
 		[Fact]
 		public void HelpOpensTheEditorTopicFromMenuF1AndHelpRequest()
 		{
-			string log = Path.GetTempFileName();
-			string viewer = Path.GetTempFileName();
-			File.WriteAllText(viewer, "#!/bin/sh\necho \"$@\" >> " + log + "\n");
-			System.Diagnostics.Process.Start("chmod", "+x " + viewer).WaitForExit();
-			Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", viewer);
+			string log = Ui.HelpViewerLog();
 			string topic = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, CS_HelpID.CS_HelpID.DEFAULT_HELP_FILE) + "::/" + CS_HelpID.CS_HelpID.CS_ORM_OR_Window;
-			Func<int, string[]> waitLines = count =>
-			{
-				for (int i = 0; i < 40 && File.ReadAllLines(log).Length < count; i++)
-				{
-					Ui.Pump(50);
-				}
-				return File.ReadAllLines(log);
-			};
 			Ui.Run(() =>
 			{
 				Host host;
@@ -180,13 +168,13 @@ namespace QTRepositoryEditor.Tests
 				try
 				{
 					Ui.ClickTool(form, "OREHelpTool");
-					Assert.Equal(new[] { topic }, waitLines(1));
+					Assert.Equal(new[] { topic }, Ui.WaitLines(log, 1));
 					Ui.Get<ORTreeControl>(form, "orTreeControl").ultraTree.Focus();
 					Ui.Key(form, "F1");
-					Assert.True(waitLines(2).Length >= 2);
+					Assert.True(Ui.WaitLines(log, 2).Length >= 2);
 					int count = File.ReadAllLines(log).Length;
 					Ui.Call(form, "OnHelpRequested", new HelpEventArgs(Point.Empty));
-					Assert.Equal(topic, waitLines(count + 1).Last());
+					Assert.Equal(topic, Ui.WaitLines(log, count + 1).Last());
 				}
 				finally
 				{
