@@ -35,22 +35,97 @@ namespace Dorvevia.QTP.ORObjectView
 		}
 	}
 
-	/// <summary>The dialog that defines a new test object.</summary>
+	/// <summary>
+	/// The dialog that defines a new test object: its class, logical name and description
+	/// properties. OK adds it under the active object (or at the top) through the object manager.
+	/// </summary>
 	public class AddNewObjectForm : Form
 	{
+		private TextBox m_ClassBox = new TextBox();
+		private TextBox m_NameBox = new TextBox();
+		private DataGridView m_PropertiesGrid = new DataGridView();
+		private ObjectManagerLib.IObjectManager m_OM;
+		private string m_ParentPath = "";
+		private bool m_bObjectsAdded;
+
+		/// <summary>usage: how the description is used; nObjects: how many objects the dialog defines.</summary>
 		public AddNewObjectForm(ObjectManagerLib.tagParamUsage usage, int nObjects)
 		{
-			throw new NotImplementedException();
+			Text = "Define New Test Object";
+			ClientSize = new System.Drawing.Size(360, 300);
+			FormBorderStyle = FormBorderStyle.FixedDialog;
+			MinimizeBox = false;
+			MaximizeBox = false;
+			ShowInTaskbar = false;
+			Label classLabel = new Label();
+			classLabel.Text = "Class:";
+			classLabel.SetBounds(10, 14, 90, 20);
+			m_ClassBox.SetBounds(100, 10, 250, 20);
+			Label nameLabel = new Label();
+			nameLabel.Text = "Name:";
+			nameLabel.SetBounds(10, 42, 90, 20);
+			m_NameBox.SetBounds(100, 38, 250, 20);
+			Label propertiesLabel = new Label();
+			propertiesLabel.Text = "Description properties:";
+			propertiesLabel.SetBounds(10, 70, 200, 20);
+			m_PropertiesGrid.SetBounds(10, 90, 340, 165);
+			m_PropertiesGrid.RowHeadersVisible = false;
+			m_PropertiesGrid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+			m_PropertiesGrid.Columns.Add("Property", "Property");
+			m_PropertiesGrid.Columns.Add("Value", "Value");
+			Button ok = new Button();
+			ok.Text = "OK";
+			ok.SetBounds(194, 266, 75, 23);
+			ok.Click += new EventHandler(ok_Click);
+			Button cancel = new Button();
+			cancel.Text = "Cancel";
+			cancel.DialogResult = DialogResult.Cancel;
+			cancel.SetBounds(275, 266, 75, 23);
+			Controls.AddRange(new Control[] { classLabel, m_ClassBox, nameLabel, m_NameBox, propertiesLabel, m_PropertiesGrid, ok, cancel });
+			AcceptButton = ok;
+			CancelButton = cancel;
 		}
 
+		/// <summary>activeObject: the ObjectManagerLib.ITestObject to add under, or null for the top.</summary>
 		public void Init(IntPtr rack, ObjectManagerLib.IObjectManager om, object activeObject)
 		{
-			throw new NotImplementedException();
+			m_OM = om;
+			ObjectManagerLib.ITestObject parent = activeObject as ObjectManagerLib.ITestObject;
+			m_ParentPath = parent == null ? "" : parent.FullPath;
 		}
 
 		public bool ObjectsAdded
 		{
-			get { throw new NotImplementedException(); }
+			get { return m_bObjectsAdded; }
+		}
+
+		private void ok_Click(object sender, EventArgs e)
+		{
+			ArrayList names = new ArrayList();
+			ArrayList values = new ArrayList();
+			foreach (DataGridViewRow row in m_PropertiesGrid.Rows)
+			{
+				if (!row.IsNewRow && row.Cells[0].Value != null)
+				{
+					names.Add(row.Cells[0].Value.ToString());
+					values.Add(row.Cells[1].Value == null ? "" : row.Cells[1].Value.ToString());
+				}
+			}
+			try
+			{
+				if (m_ClassBox.Text.Trim().Length == 0)
+				{
+					throw new ArgumentException("Enter the class of the test object.");
+				}
+				m_OM.Add(m_ParentPath, m_ClassBox.Text.Trim(), m_NameBox.Text, (string[])names.ToArray(typeof(string)), values.ToArray());
+			}
+			catch (Exception error)
+			{
+				MessageBox.Show(this, error.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				return;
+			}
+			m_bObjectsAdded = true;
+			DialogResult = DialogResult.OK;
 		}
 	}
 }

@@ -5,6 +5,8 @@ using System.Resources;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinTree;
 using ObjectManagerLib;
+using IConnectionPoint = System.Runtime.InteropServices.ComTypes.IConnectionPoint;
+using IConnectionPointContainer = System.Runtime.InteropServices.ComTypes.IConnectionPointContainer;
 
 namespace Dorvevia.QTP.ORObjectView
 {
@@ -12,8 +14,10 @@ namespace Dorvevia.QTP.ORObjectView
 	/// The tree of an object manager's test objects under one root node. Each node's key is the
 	/// object's full path and its DataKey the object's TestObjectSkeletonEx. A filtered tree shows
 	/// the objects of one repository; their parents that belong elsewhere appear as shadow nodes.
+	/// The tree follows every change of the object manager (it listens to its undo manager) and
+	/// makes the changes that the editor's commands ask for.
 	/// </summary>
-	public class ORTreeControl : UserControl
+	public class ORTreeControl : UserControl, _IUndoManagerEvents
 	{
 		private const string ROOT_NODE_TEXT = "Test Objects";
 
@@ -36,8 +40,22 @@ namespace Dorvevia.QTP.ORObjectView
 		private string m_FilterVPath;
 		private bool m_bReadOnly;
 		private bool m_bInLearnProcess;
+		/// <summary>The copied objects (CopiedObject), with the paths to remove when they were cut.</summary>
 		private ArrayList m_CopiedObjects = new ArrayList();
+		private ArrayList m_CutPaths = new ArrayList();
 		private string m_LocalText;
+		private IConnectionPoint m_UndoConnectionPoint;
+		private int m_UndodwCookie;
+
+		/// <summary>A copied object: its class, name, properties and children.</summary>
+		private class CopiedObject
+		{
+			public string Class;
+			public string Name;
+			public string[] PropertyNames;
+			public object[] Values;
+			public ArrayList Children = new ArrayList();
+		}
 
 		public ORTreeControl()
 		{
@@ -45,6 +63,9 @@ namespace Dorvevia.QTP.ORObjectView
 			ultraTree.Dock = DockStyle.Fill;
 			ultraTree.HideSelection = false;
 			ultraTree.AfterSelect += new TreeViewEventHandler(ultraTree_AfterSelect);
+			ultraTree.LabelEdit = true;
+			ultraTree.BeforeLabelEdit += new NodeLabelEditEventHandler(ultraTree_BeforeLabelEdit);
+			ultraTree.AfterLabelEdit += new NodeLabelEditEventHandler(ultraTree_AfterLabelEdit);
 			Controls.Add(ultraTree);
 			m_LocalText = new ResourceManager("QTRepositoryEditor.Res.Strings", typeof(ORTreeControl).Assembly).GetString("LOCAL");
 		}
@@ -67,13 +88,65 @@ namespace Dorvevia.QTP.ORObjectView
 
 		public void SetOMMAndOM(IObjectManager om)
 		{
+			if (om == m_OM)
+			{
+				return;
+			}
+			AdviseChanges(null);
 			m_OM = om;
+			AdviseChanges(om);
+		}
+
+		/// <summary>Listens to the changes of om (none for null) instead of those listened to before.</summary>
+		private void AdviseChanges(IObjectManager om)
+		{
+			if (m_UndodwCookie != 0)
+			{
+				m_UndoConnectionPoint.Unadvise(m_UndodwCookie);
+				m_UndodwCookie = 0;
+			}
+			IConnectionPointContainer cpc = om as IConnectionPointContainer;
+			if (cpc != null)
+			{
+				Guid guidEvent = typeof(_IUndoManagerEvents).GUID;
+				cpc.FindConnectionPoint(ref guidEvent, out m_UndoConnectionPoint);
+				m_UndoConnectionPoint.Advise(this, out m_UndodwCookie);
+			}
+		}
+
+		/// <summary>Each change of the object manager moves its undo stack: the tree is built again.</summary>
+		public void OnChangedUndoStackState(bool bStackEmpty)
+		{
+			if (!m_bIsInMultipleDelete && m_OM != null)
+			{
+				Rebuild();
+			}
+		}
+
+		public void OnChangedRedoStackState(bool bStackEmpty)
+		{
+		}
+
+		/// <summary>Builds the tree again with the same filter, keeping the selected object selected.</summary>
+		public void Rebuild()
+		{
+			UltraTreeNode selected = ultraTree.SelectedNode as UltraTreeNode;
+			string path = selected == null ? "" : selected.Name;
+			BuildFilteredTree(m_FilterVPath);
+			while (path.Length > 0 && !SelectNode(path))
+			{
+				path = ParsePath(path).Parent;
+			}
+			if (PostNodeModified != null)
+			{
+				PostNodeModified(path, selected == null ? "" : selected.Text);
+			}
 		}
 
 		/// <summary>Drops the object manager and empties the tree.</summary>
 		public void ReleaseOM()
 		{
-			m_OM = null;
+			SetOMMAndOM(null);
 			ultraTree.SelectedNodes.Clear();
 			ultraTree.Nodes.Clear();
 		}
@@ -81,7 +154,7 @@ namespace Dorvevia.QTP.ORObjectView
 		/// <summary>Shows every object of om; bExpandAll opens every node.</summary>
 		public void BuildTreeFromOM(IObjectManager om, bool bExpandAll)
 		{
-			m_OM = om;
+			SetOMMAndOM(om);
 			BuildTree(null);
 			if (bExpandAll)
 			{
@@ -285,6 +358,184 @@ namespace Dorvevia.QTP.ORObjectView
 		public void ResetCopyPasteMembers()
 		{
 			m_CopiedObjects.Clear();
+			m_CutPaths.Clear();
+		}
+
+		/// <summary>The selected nodes, without those under another selected node.</summary>
+		private ArrayList SelectedTopNodes()
+		{
+			ArrayList nodes = new ArrayList();
+			for (int i = 0; i < ultraTree.SelectedNodes.Count; i++)
+			{
+				TreeNode node = ultraTree.SelectedNodes[i];
+				TreeNode parent = node.Parent;
+				while (parent != null && !ultraTree.SelectedNodes.Contains((UltraTreeNode)parent))
+				{
+					parent = parent.Parent;
+				}
+				if (parent == null && node.Parent != null)
+				{
+					nodes.Add(node);
+				}
+			}
+			return nodes;
+		}
+
+		/// <summary>Runs change in one undo transaction when it makes several changes.</summary>
+		private void InTransaction(string description, bool bSeveral, MethodInvoker change)
+		{
+			IObjectManagerEx omEx = (IObjectManagerEx)m_OM;
+			OMUndoTransaction transaction = null;
+			if (bSeveral)
+			{
+				omEx.OpenUndoTransaction(ref transaction, description);
+			}
+			bool bSuccess = false;
+			try
+			{
+				change();
+				bSuccess = true;
+			}
+			finally
+			{
+				if (transaction != null)
+				{
+					((IOleUndoManager)m_OM).Close(transaction, bSuccess ? 1 : 0);
+				}
+			}
+		}
+
+		/// <summary>Removes the selected objects, with their children, from the object manager.</summary>
+		public void DeleteSelected()
+		{
+			ArrayList nodes = SelectedTopNodes();
+			InTransaction("Delete", nodes.Count > 1, delegate
+			{
+				foreach (TreeNode node in nodes)
+				{
+					m_OM.Remove(node.Name, null);
+				}
+			});
+		}
+
+		/// <summary>Keeps the selected objects with their children; bCut removes them when they are pasted.</summary>
+		public void CopySelected(bool bCut)
+		{
+			ResetCopyPasteMembers();
+			foreach (TreeNode node in SelectedTopNodes())
+			{
+				m_CopiedObjects.Add(Copy(node));
+				if (bCut)
+				{
+					m_CutPaths.Add(node.Name);
+				}
+			}
+		}
+
+		private CopiedObject Copy(TreeNode node)
+		{
+			ITestObject testObject = m_OM.Item(node.Name);
+			CopiedObject copy = new CopiedObject();
+			copy.Class = testObject.Class;
+			copy.Name = testObject.Name;
+			copy.PropertyNames = testObject.PropertyNames;
+			copy.Values = new object[copy.PropertyNames.Length];
+			for (int i = 0; i < copy.Values.Length; i++)
+			{
+				copy.Values[i] = testObject.GetProperty(copy.PropertyNames[i]);
+			}
+			foreach (TreeNode child in node.Nodes)
+			{
+				copy.Children.Add(Copy(child));
+			}
+			return copy;
+		}
+
+		/// <summary>Adds copies of the copied objects under the selected node, each under a name no sibling has.</summary>
+		public void PasteToSelected()
+		{
+			TreeNode target = ultraTree.SelectedNode;
+			if (target == null || m_CopiedObjects.Count == 0)
+			{
+				return;
+			}
+			ArrayList copies = new ArrayList(m_CopiedObjects);
+			ArrayList cutPaths = new ArrayList(m_CutPaths);
+			InTransaction("Paste", copies.Count + cutPaths.Count > 1, delegate
+			{
+				foreach (string path in cutPaths)
+				{
+					m_OM.Remove(path, null);
+				}
+				foreach (CopiedObject copy in copies)
+				{
+					Paste(copy, target.Name, target);
+				}
+			});
+			if (cutPaths.Count > 0)
+			{
+				ResetCopyPasteMembers();
+			}
+		}
+
+		private void Paste(CopiedObject copy, string parentPath, TreeNode parent)
+		{
+			string name = copy.Name;
+			for (int n = 1; parent != null && HasChild(parent, name); n++)
+			{
+				name = copy.Name + "_" + n;
+			}
+			ITestObject added = m_OM.Add(parentPath, copy.Class, name, copy.PropertyNames, copy.Values);
+			foreach (CopiedObject child in copy.Children)
+			{
+				Paste(child, added.FullPath, null);
+			}
+		}
+
+		private static bool HasChild(TreeNode parent, string name)
+		{
+			foreach (TreeNode child in parent.Nodes)
+			{
+				if (child.Text == name)
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		private void ultraTree_BeforeLabelEdit(object sender, NodeLabelEditEventArgs e)
+		{
+			e.CancelEdit = m_bReadOnly || e.Node.Parent == null || IsShadow(e.Node) || ((TestObjectSkeletonEx)((UltraTreeNode)e.Node).DataKey).IsShared == 1;
+		}
+
+		private void ultraTree_AfterLabelEdit(object sender, NodeLabelEditEventArgs e)
+		{
+			if (e.Label == null)
+			{
+				return;
+			}
+			e.CancelEdit = true;
+			string path = e.Node.Name;
+			string name = e.Label;
+			BeginInvoke((MethodInvoker)delegate { RenameObject(path, name); });
+		}
+
+		/// <summary>Renames an object through the object manager; a refused name is explained to the user.</summary>
+		public bool RenameObject(string fullPath, string newName)
+		{
+			try
+			{
+				m_OM.Rename(fullPath, newName);
+				TestObjectSkeletonEx item = ParsePath(fullPath);
+				SelectNode(FullPath(item.Parent, item.Collection, newName));
+				return true;
+			}
+			catch (Exception e)
+			{
+				MessageBox.Show(this, e.Message, ParentForm == null ? "" : ParentForm.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				return false;
+			}
 		}
 
 		/// <summary>Selects the node of a full path; false when the tree has none.</summary>
@@ -320,9 +571,44 @@ namespace Dorvevia.QTP.ORObjectView
 			return m_FindData != null && !m_bReadOnly;
 		}
 
+		/// <summary>Copies the selected shared objects, with the parents they need and their children, into the local objects.</summary>
 		public void CopyToLocal()
 		{
-			throw new NotImplementedException();
+			ArrayList nodes = SelectedTopNodes();
+			InTransaction("Copy to Local", true, delegate
+			{
+				foreach (TreeNode node in nodes)
+				{
+					ArrayList parents = new ArrayList();
+					for (TreeNode parent = node.Parent; parent.Parent != null; parent = parent.Parent)
+					{
+						parents.Insert(0, parent);
+					}
+					foreach (TreeNode parent in parents)
+					{
+						AddLocal(parent, false);
+					}
+					AddLocal(node, true);
+				}
+			});
+		}
+
+		/// <summary>Adds a local copy of a node's object when it is not local, and of its children with bChildren.</summary>
+		private void AddLocal(TreeNode node, bool bChildren)
+		{
+			TestObjectSkeletonEx item = (TestObjectSkeletonEx)((UltraTreeNode)node).DataKey;
+			if (item.IsShared == 1 || IsShadow(node))
+			{
+				CopiedObject copy = Copy(node);
+				m_OM.Add(item.Parent, copy.Class, copy.Name, copy.PropertyNames, copy.Values);
+			}
+			if (bChildren)
+			{
+				foreach (TreeNode child in node.Nodes)
+				{
+					AddLocal(child, true);
+				}
+			}
 		}
 
 		public bool DoFind(bool bIgnoreMe, ref string errorMsg, ref bool errorIsJustWarning)

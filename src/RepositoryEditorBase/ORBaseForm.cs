@@ -70,6 +70,8 @@ namespace Dorvevia.QTP.RepositoryEditorBase
 			Controls.AddRange(new Control[] { TreePanel, splitter1, PropsPanel });
 
 			orTreeControl.PostNodeSelected += new ORTreeControl.PostNodeSelectedHandler(ORTreeControl_PostNodeSelected);
+			NameTextBox.KeyDown += new KeyEventHandler(NameTextBox_Commit);
+			NameTextBox.Leave += new EventHandler(NameTextBox_Commit);
 		}
 
 		/// <summary>The host's object rack (an IUnknown pointer), or IntPtr.Zero before a test opens.</summary>
@@ -220,37 +222,74 @@ namespace Dorvevia.QTP.RepositoryEditorBase
 
 		public virtual void CopySelected()
 		{
-			throw new NotImplementedException();
+			if (CanCopy())
+			{
+				orTreeControl.CopySelected(false);
+			}
 		}
 
 		protected void CutSelected()
 		{
-			throw new NotImplementedException();
+			if (CanCut())
+			{
+				orTreeControl.CopySelected(true);
+			}
 		}
 
 		protected void PasteToSelected()
 		{
-			throw new NotImplementedException();
+			if (CanPaste())
+			{
+				orTreeControl.PasteToSelected();
+			}
 		}
 
 		protected void DeleteSelected()
 		{
-			throw new NotImplementedException();
+			if (CanDelete())
+			{
+				orTreeControl.DeleteSelected();
+			}
 		}
 
+		/// <summary>Starts editing the selected object's name in the tree.</summary>
 		protected void RenameSelectedObject()
 		{
-			throw new NotImplementedException();
+			if (CanDelete() && orTreeControl.ultraTree.SelectedNodes.Count == 1)
+			{
+				orTreeControl.ultraTree.SelectedNode.BeginEdit();
+			}
+		}
+
+		/// <summary>A name typed in the name box renames the selected object when Enter is pressed or the box is left.</summary>
+		private void NameTextBox_Commit(object sender, EventArgs e)
+		{
+			KeyEventArgs key = e as KeyEventArgs;
+			if ((key != null && key.KeyCode != Keys.Enter) || NameTextBox.ReadOnly || !CanDelete())
+			{
+				return;
+			}
+			TreeNode node = orTreeControl.ultraTree.SelectedNode;
+			if (node != null && NameTextBox.Text != node.Text && !orTreeControl.RenameObject(node.Name, NameTextBox.Text))
+			{
+				NameTextBox.Text = node.Text;
+			}
 		}
 
 		protected void Undo()
 		{
-			throw new NotImplementedException();
+			if (canUndo())
+			{
+				((IOleUndoManager)m_ObjMgr).UndoTo(null);
+			}
 		}
 
 		protected void Redo()
 		{
-			throw new NotImplementedException();
+			if (canRedo())
+			{
+				((IOleUndoManager)m_ObjMgr).RedoTo(null);
+			}
 		}
 
 		protected bool DoLearn(IntPtr hwndOwner)
@@ -278,9 +317,10 @@ namespace Dorvevia.QTP.RepositoryEditorBase
 			throw new NotImplementedException();
 		}
 
+		/// <summary>The selected test object, or null when none (or the root) is selected.</summary>
 		protected object GetActiveObject()
 		{
-			throw new NotImplementedException();
+			return IsObjectSelected() ? m_ObjMgr.Item(orTreeControl.ultraTree.SelectedNode.Name) : null;
 		}
 
 		#endregion

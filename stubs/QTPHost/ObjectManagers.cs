@@ -12,17 +12,20 @@ namespace QTPHost
 	/// <summary>One test object: class, logical name, parent full path ("" at the top) and ordered properties.</summary>
 	public class TestObject : ITestObject
 	{
-		public TestObject(string cls, string name, string parentPath)
+		public TestObject(ObjectManager owner, string cls, string name, string parentPath)
 		{
+			Owner = owner;
 			Class = cls;
 			Name = name;
 			ParentPath = parentPath;
 			Properties = new List<KeyValuePair<string, string>>();
 		}
 
+		/// <summary>The part that holds the object.</summary>
+		public ObjectManager Owner { get; private set; }
 		public string Class { get; private set; }
-		public string Name { get; private set; }
-		public string ParentPath { get; private set; }
+		public string Name { get; internal set; }
+		public string ParentPath { get; internal set; }
 		public List<KeyValuePair<string, string>> Properties { get; private set; }
 
 		public string FullPath
@@ -46,6 +49,40 @@ namespace QTPHost
 			}
 			throw new ArgumentException(FullPath + " has no property '" + name + "'.", "name");
 		}
+
+		public void SetProperty(string name, object value)
+		{
+			Owner.CheckWritable();
+			int index = Properties.FindIndex(p => p.Key == name);
+			List<KeyValuePair<string, string>> before = new List<KeyValuePair<string, string>>(Properties);
+			List<KeyValuePair<string, string>> after = new List<KeyValuePair<string, string>>(Properties);
+			KeyValuePair<string, string> property = new KeyValuePair<string, string>(name, Convert.ToString(value));
+			if (index < 0)
+			{
+				after.Add(property);
+			}
+			else
+			{
+				after[index] = property;
+			}
+			Owner.Change(() => { Properties.Clear(); Properties.AddRange(after); }, () => { Properties.Clear(); Properties.AddRange(before); });
+		}
+	}
+
+	/// <summary>One undoable change, or several made in one transaction.</summary>
+	public class UndoUnit : OMUndoTransaction
+	{
+		public UndoUnit(string description)
+		{
+			Description = description;
+			Units = new List<UndoUnit>();
+		}
+
+		public string Description { get; private set; }
+		public Action Undo;
+		public Action Redo;
+		/// <summary>The changes made in an open transaction.</summary>
+		public List<UndoUnit> Units { get; private set; }
 	}
 
 	/// <summary>What a part and a composite have in common: lookup, enumeration, undo manager, events.</summary>
@@ -101,7 +138,7 @@ namespace QTPHost
 
 		public void OpenUndoTransaction(ref OMUndoTransaction transaction, string description)
 		{
-			throw new NotImplementedException();
+			transaction = UndoOwner.Open(description);
 		}
 
 		public bool Exist2(object testObject, object reserved, int flags)
@@ -111,7 +148,64 @@ namespace QTPHost
 
 		public void Close(OMUndoTransaction transaction, int fCommit)
 		{
-			throw new NotImplementedException();
+			UndoOwner.CloseTransaction((UndoUnit)transaction, fCommit != 0);
+		}
+
+		public void UndoTo(object unit)
+		{
+			UndoOwner.Step(UndoOwner.UndoStack, UndoOwner.RedoStack, unit, true);
+		}
+
+		public void RedoTo(object unit)
+		{
+			UndoOwner.Step(UndoOwner.RedoStack, UndoOwner.UndoStack, unit, false);
+		}
+
+		public ITestObject Add(string parentPath, string className, string name, string[] propertyNames, object[] values)
+		{
+			ObjectManager local = UndoOwner;
+			local.CheckWritable();
+			CheckName(parentPath, className, name, null);
+			TestObject o = new TestObject(local, className, name, parentPath);
+			for (int i = 0; i < propertyNames.Length; i++)
+			{
+				o.Properties.Add(new KeyValuePair<string, string>(propertyNames[i], Convert.ToString(values[i])));
+			}
+			local.Change(() => local.Objects.Add(o), () => local.Objects.Remove(o));
+			return o;
+		}
+
+		public void Rename(string fullPath, string newName)
+		{
+			ObjectManager local = UndoOwner;
+			local.CheckWritable();
+			TestObject o = local.Find(fullPath);
+			if (o == null)
+			{
+				throw new ArgumentException("'" + fullPath + "' is not a local object.", "fullPath");
+			}
+			CheckName(o.ParentPath, o.Class, newName, o);
+			string oldName = o.Name;
+			local.Change(() => local.Rename(o, newName), () => local.Rename(o, oldName));
+		}
+
+		/// <summary>
+		/// Refuses an empty name and one that a local sibling already has, or a shared sibling of
+		/// another class (a shared object of the same class and name is the one a local copy overrides).
+		/// </summary>
+		private void CheckName(string parentPath, string className, string name, TestObject self)
+		{
+			if (name == null || name.Trim().Length == 0)
+			{
+				throw new ArgumentException("The name of a test object cannot be empty.");
+			}
+			foreach (ObjectManager part in Parts)
+			{
+				if (part.Objects.Exists(o => o != self && o.ParentPath == parentPath && o.Name == name && (part == UndoOwner || o.Class != className)))
+				{
+					throw new ArgumentException("Another object under the same parent is already named '" + name + "'.");
+				}
+			}
 		}
 
 		public int UndoCount
@@ -202,7 +296,119 @@ namespace QTPHost
 			{
 				throw new ArgumentException("No object at '" + item + "'.", "item");
 			}
-			Objects.RemoveAll(o => o.FullPath == path || o.ParentPath == path || o.ParentPath.StartsWith(path + ".", StringComparison.Ordinal));
+			CheckWritable();
+			List<TestObject> before = new List<TestObject>(Objects);
+			List<TestObject> after = Objects.FindAll(o => !(o.FullPath == path || o.ParentPath == path || o.ParentPath.StartsWith(path + ".", StringComparison.Ordinal)));
+			Change(() => { Objects.Clear(); Objects.AddRange(after); }, () => { Objects.Clear(); Objects.AddRange(before); });
+		}
+
+		private UndoUnit m_Transaction;
+
+		internal void CheckWritable()
+		{
+			if (ReadOnly == 1)
+			{
+				throw new InvalidOperationException("These test objects are read-only.");
+			}
+		}
+
+		/// <summary>Makes a change and records it, in the open transaction if there is one.</summary>
+		internal void Change(Action redo, Action undo)
+		{
+			redo();
+			UndoUnit unit = new UndoUnit(null);
+			unit.Redo = redo;
+			unit.Undo = undo;
+			if (m_Transaction != null)
+			{
+				m_Transaction.Units.Add(unit);
+				return;
+			}
+			UndoStack.Push(unit);
+			RedoStack.Clear();
+			FireStackStates();
+		}
+
+		internal UndoUnit Open(string description)
+		{
+			if (m_Transaction != null)
+			{
+				throw new InvalidOperationException("An undo transaction is already open.");
+			}
+			m_Transaction = new UndoUnit(description);
+			return m_Transaction;
+		}
+
+		/// <summary>Commit records the transaction's changes as one step; abort undoes them.</summary>
+		internal void CloseTransaction(UndoUnit transaction, bool commit)
+		{
+			if (transaction != m_Transaction)
+			{
+				throw new ArgumentException("Not the open undo transaction.", "transaction");
+			}
+			m_Transaction = null;
+			List<UndoUnit> units = transaction.Units;
+			transaction.Redo = () => units.ForEach(u => u.Redo());
+			transaction.Undo = () => { for (int i = units.Count - 1; i >= 0; i--) units[i].Undo(); };
+			if (!commit)
+			{
+				transaction.Undo();
+			}
+			else if (units.Count > 0)
+			{
+				UndoStack.Push(transaction);
+				RedoStack.Clear();
+				FireStackStates();
+			}
+		}
+
+		/// <summary>Undoes (or redoes) from one stack onto the other, the last unit or down to unit.</summary>
+		internal void Step(Stack<object> from, Stack<object> to, object unit, bool undo)
+		{
+			if (from.Count == 0 || (unit != null && !from.Contains(unit)))
+			{
+				throw new InvalidOperationException("Nothing to " + (undo ? "undo." : "redo."));
+			}
+			UndoUnit step;
+			do
+			{
+				step = (UndoUnit)from.Pop();
+				if (undo)
+				{
+					step.Undo();
+				}
+				else
+				{
+					step.Redo();
+				}
+				to.Push(step);
+			}
+			while (unit != null && step != unit);
+			FireStackStates();
+		}
+
+		private void FireStackStates()
+		{
+			m_Events.Fire<_IUndoManagerEvents>(sink =>
+			{
+				sink.OnChangedUndoStackState(UndoStack.Count == 0);
+				sink.OnChangedRedoStackState(RedoStack.Count == 0);
+			});
+		}
+
+		/// <summary>Renames o and moves its descendants' parent paths along.</summary>
+		internal void Rename(TestObject o, string name)
+		{
+			string oldPath = o.FullPath;
+			o.Name = name;
+			string newPath = o.FullPath;
+			foreach (TestObject child in Objects)
+			{
+				if (child.ParentPath == oldPath || child.ParentPath.StartsWith(oldPath + ".", StringComparison.Ordinal))
+				{
+					child.ParentPath = newPath + child.ParentPath.Substring(oldPath.Length);
+				}
+			}
 		}
 
 		/// <summary>Appends the Object elements under a container element, parents first.</summary>
@@ -215,7 +421,7 @@ namespace QTPHost
 				{
 					continue;
 				}
-				TestObject o = new TestObject(element.GetAttribute("Class"), element.GetAttribute("Name"), parentPath ?? element.GetAttribute("Parent"));
+				TestObject o = new TestObject(this, element.GetAttribute("Class"), element.GetAttribute("Name"), parentPath ?? element.GetAttribute("Parent"));
 				foreach (XmlNode child in element.ChildNodes)
 				{
 					if (child is XmlElement && child.Name == "Property")

@@ -37,7 +37,36 @@ namespace AxTestObjectPropsGridLib
 			m_Grid.Columns.Add("Property", "Property");
 			m_Grid.Columns.Add("Value", "Value");
 			m_Grid.Columns[0].ReadOnly = true;
+			m_Grid.CellEndEdit += new DataGridViewCellEventHandler(m_Grid_CellEndEdit);
 			Controls.Add(m_Grid);
+		}
+
+		/// <summary>An edited value is set on the test object (after the edit ends) and OnEdit is raised.</summary>
+		private void m_Grid_CellEndEdit(object sender, DataGridViewCellEventArgs e)
+		{
+			ITestObject testObject = m_TestObject;
+			string name = (string)m_Grid.Rows[e.RowIndex].Cells[0].Value;
+			object value = m_Grid.Rows[e.RowIndex].Cells[1].Value;
+			if (testObject == null || Convert.ToString(value) == Convert.ToString(testObject.GetProperty(name)))
+			{
+				return;
+			}
+			BeginInvoke((MethodInvoker)delegate
+			{
+				try
+				{
+					testObject.SetProperty(name, value);
+				}
+				catch (Exception error)
+				{
+					MessageBox.Show(this, error.Message);
+					TestObject = testObject;
+				}
+				if (OnEdit != null)
+				{
+					OnEdit(this, new _ITOPropsGridCtrlEvents_OnEditEvent());
+				}
+			});
 		}
 
 		public bool ReadOnly

@@ -13,6 +13,13 @@ namespace ObjectManagerLib
 		void Remove(object item, object reserved);
 		/// <summary>The object at a full path, null when there is none.</summary>
 		ITestObject Item(string fullPath);
+		/// <summary>
+		/// Adds a local object under parentPath ("" = the top) and returns it; throws, with the
+		/// reason as its message, for an empty name or one a sibling already has.
+		/// </summary>
+		ITestObject Add(string parentPath, string className, string name, string[] propertyNames, object[] values);
+		/// <summary>Renames a local object; throws, with the reason, as Add does.</summary>
+		void Rename(string fullPath, string newName);
 	}
 
 	public interface ITestObject
@@ -22,6 +29,8 @@ namespace ObjectManagerLib
 		string FullPath { get; }
 		string[] PropertyNames { get; }
 		object GetProperty(string name);
+		/// <summary>Sets a property of a local object (undoable); adds it when missing.</summary>
+		void SetProperty(string name, object value);
 	}
 
 	public interface IObjectManager2
@@ -81,6 +90,10 @@ namespace ObjectManagerLib
 		void Close(OMUndoTransaction transaction, int fCommit);
 		int UndoCount { get; }
 		int RedoCount { get; }
+		/// <summary>Undoes the last change (unit null) or the changes down to unit.</summary>
+		void UndoTo(object unit);
+		/// <summary>Redoes the last undone change (unit null) or the changes up to unit.</summary>
+		void RedoTo(object unit);
 	}
 
 	/// <summary>An open undo transaction; see IObjectManagerEx.OpenUndoTransaction.</summary>
