@@ -26,106 +26,79 @@ namespace QTRepositoryEditor.Tests
 		[Fact]
 		public void SwitchingActionRebuildsTreeFilterAndEventAdvice()
 		{
-			Ui.Run(() =>
+			OpeningTests.WithEditor((form, host) =>
 			{
-				Host host;
-				QTRepositoryForm form = OpeningTests.Open(out host);
-				try
-				{
-					Filter(form).SelectedIndex = 1;
-					Ui.Get<ComboBox>(form, "ActionCombo").SelectedItem = "Action1";
-					Ui.Pump();
-					Assert.Equal("Test Objects{Login{User;Password;OK;};};", TreeShape(form));
-					Assert.Equal(new[] { "All Objects", "Local Objects", "Common.tsr" }, OpeningTests.FilterItems(form));
-					Assert.Equal(1, Filter(form).SelectedIndex);
-					Assert.Equal(Ui.Str("TITLE_LOCAL_REPOSITORY"), form.Text);
-					Assert.Equal(1, host.Test.Find("Action1").Events[typeof(ActionInterfacesWrapperLib._DTestComponentEvents)].SinkCount);
-					Assert.Equal(0, host.Test.Find("Action2").Events[typeof(ActionInterfacesWrapperLib._DTestComponentEvents)].SinkCount);
+			Filter(form).SelectedIndex = 1;
+			Ui.Get<ComboBox>(form, "ActionCombo").SelectedItem = "Action1";
+			Ui.Pump();
+			Assert.Equal("Test Objects{Login{User;Password;OK;};};", TreeShape(form));
+			Assert.Equal(new[] { "All Objects", "Local Objects", "Common.tsr" }, OpeningTests.FilterItems(form));
+			Assert.Equal(1, Filter(form).SelectedIndex);
+			Assert.Equal(Ui.Str("TITLE_LOCAL_REPOSITORY"), form.Text);
+			Assert.Equal(1, host.Test.Find("Action1").Events[typeof(ActionInterfacesWrapperLib._DTestComponentEvents)].SinkCount);
+			Assert.Equal(0, host.Test.Find("Action2").Events[typeof(ActionInterfacesWrapperLib._DTestComponentEvents)].SinkCount);
 
-					Ui.Get<ComboBox>(form, "ActionCombo").SelectedItem = "Action3";
-					Ui.Pump();
-					Assert.Equal(Ui.Str("TITLE_LOCAL_REPOSITORY") + Ui.Str("READ_ONLY"), form.Text);
-					Assert.False(Ui.Get<UltraToolbarsManager>(form, "ultraToolbarsMngr").Tools["ToolAddObjects"].SharedProps.Enabled);
-				}
-				finally
-				{
-					form.Close();
-				}
+			Ui.Get<ComboBox>(form, "ActionCombo").SelectedItem = "Action3";
+			Ui.Pump();
+			Assert.Equal(Ui.Str("TITLE_LOCAL_REPOSITORY") + Ui.Str("READ_ONLY"), form.Text);
+			Assert.False(Ui.Get<UltraToolbarsManager>(form, "ultraToolbarsMngr").Tools["ToolAddObjects"].SharedProps.Enabled);
 			});
 		}
 
 		[Fact]
 		public void FilteringShowsOneRepositoryWithShadowParents()
 		{
-			Ui.Run(() =>
+			OpeningTests.WithEditor((form, host) =>
 			{
-				Host host;
-				QTRepositoryForm form = OpeningTests.Open(out host);
-				try
-				{
-					string commonPath = Path.Combine(host.TestFolder, "Common.tsr");
-					Filter(form).SelectedIndex = 2;
-					Ui.Pump();
-					Assert.Equal("Test Objects{Main{Menu;Exit;};};", TreeShape(form));
-					Assert.Equal(Ui.Str("TITLE_SPECIFIC_REPOSITORY") + "Common.tsr", form.Text);
-					Assert.Equal(commonPath, Filter(form).SharedProps.ToolTipText);
-					OpeningTests.Select(form, "Window(\"Main\").WinButton(\"Exit\")");
-					Assert.Equal(commonPath, Ui.Get<TextBox>(form, "RepositorySourcetextBox").Text);
+			string commonPath = Path.Combine(host.TestFolder, "Common.tsr");
+			Filter(form).SelectedIndex = 2;
+			Ui.Pump();
+			Assert.Equal("Test Objects{Main{Menu;Exit;};};", TreeShape(form));
+			Assert.Equal(Ui.Str("TITLE_SPECIFIC_REPOSITORY") + "Common.tsr", form.Text);
+			Assert.Equal(commonPath, Filter(form).SharedProps.ToolTipText);
+			OpeningTests.Select(form, "Window(\"Main\").WinButton(\"Exit\")");
+			Assert.Equal(commonPath, Ui.Get<TextBox>(form, "RepositorySourcetextBox").Text);
 
-					Filter(form).SelectedIndex = 1;
-					Ui.Pump();
-					Assert.Equal("Test Objects{Orders{Items;New Order;};Main{Print;};};", TreeShape(form));
-					Assert.Equal(Ui.Str("TITLE_LOCAL_REPOSITORY"), form.Text);
-					OpeningTests.Select(form, "Window(\"Main\")");
-					Assert.False(Ui.Get<TextBox>(form, "RepositorySourcetextBox").Visible);
-					Assert.False(Ui.Get<Label>(form, "RepLabel").Visible);
-					Assert.True(Ui.Get<Label>(form, "ShadowNodeExplanationLabel").Visible);
-					OpeningTests.Select(form, "Window(\"Main\").WinButton(\"Print\")");
-					Assert.True(Ui.Get<TextBox>(form, "RepositorySourcetextBox").Visible);
+			Filter(form).SelectedIndex = 1;
+			Ui.Pump();
+			Assert.Equal("Test Objects{Orders{Items;New Order;};Main{Print;};};", TreeShape(form));
+			Assert.Equal(Ui.Str("TITLE_LOCAL_REPOSITORY"), form.Text);
+			OpeningTests.Select(form, "Window(\"Main\")");
+			Assert.False(Ui.Get<TextBox>(form, "RepositorySourcetextBox").Visible);
+			Assert.False(Ui.Get<Label>(form, "RepLabel").Visible);
+			Assert.True(Ui.Get<Label>(form, "ShadowNodeExplanationLabel").Visible);
+			OpeningTests.Select(form, "Window(\"Main\").WinButton(\"Print\")");
+			Assert.True(Ui.Get<TextBox>(form, "RepositorySourcetextBox").Visible);
 
-					Filter(form).SelectedIndex = 0;
-					Ui.Pump();
-					Assert.Equal(Ui.Str("TITLE_ALL_REPOSITORIES"), form.Text);
-					Assert.Equal("Test Objects{Orders{Items;New Order;};Main{Print;Menu;Exit;};Order Details{Customer;Quantity;};};", TreeShape(form));
-				}
-				finally
-				{
-					form.Close();
-				}
+			Filter(form).SelectedIndex = 0;
+			Ui.Pump();
+			Assert.Equal(Ui.Str("TITLE_ALL_REPOSITORIES"), form.Text);
+			Assert.Equal("Test Objects{Orders{Items;New Order;};Main{Print;Menu;Exit;};Order Details{Customer;Quantity;};};", TreeShape(form));
 			});
 		}
 
 		[Fact]
 		public void ViewModeSwitchesBetweenCompactAndFull()
 		{
-			Ui.Run(() =>
+			OpeningTests.WithEditor((form, host) =>
 			{
-				Host host;
-				QTRepositoryForm form = OpeningTests.Open(out host);
-				try
-				{
-					UltraToolbarsManager manager = Ui.Get<UltraToolbarsManager>(form, "ultraToolbarsMngr");
-					Size minimum = form.MinimumSize;
-					int width = form.Width;
-					Ui.ClickTool(form, "ViewModeTool");
-					Assert.False(Ui.Get<Panel>(form, "PropsPanel").Visible);
-					Assert.True(form.Width >= 230 && form.Width < width);
-					Assert.Equal(form.Width, form.MinimumSize.Width);
-					Assert.Equal(2, manager.Toolbars["QTFilterToolbar"].DockedRow);
-					Assert.Equal(Ui.Str("FULL_MODE"), manager.Tools["ViewModeTool"].SharedProps.Caption);
-					Assert.Equal(Ui.Str("FULL_MODE_TOOLTIP"), manager.Tools["ViewModeTool"].SharedProps.ToolTipText);
+			UltraToolbarsManager manager = Ui.Get<UltraToolbarsManager>(form, "ultraToolbarsMngr");
+			Size minimum = form.MinimumSize;
+			int width = form.Width;
+			Ui.ClickTool(form, "ViewModeTool");
+			Assert.False(Ui.Get<Panel>(form, "PropsPanel").Visible);
+			Assert.True(form.Width >= 230 && form.Width < width);
+			Assert.Equal(form.Width, form.MinimumSize.Width);
+			Assert.Equal(2, manager.Toolbars["QTFilterToolbar"].DockedRow);
+			Assert.Equal(Ui.Str("FULL_MODE"), manager.Tools["ViewModeTool"].SharedProps.Caption);
+			Assert.Equal(Ui.Str("FULL_MODE_TOOLTIP"), manager.Tools["ViewModeTool"].SharedProps.ToolTipText);
 
-					Ui.ClickTool(form, "ViewModeTool");
-					Assert.True(Ui.Get<Panel>(form, "PropsPanel").Visible);
-					Assert.Equal(minimum, form.MinimumSize);
-					Assert.Equal(1, manager.Toolbars["QTFilterToolbar"].DockedRow);
-					Assert.Equal(Ui.Str("COMPACT_MODE"), manager.Tools["ViewModeTool"].SharedProps.Caption);
-					Assert.Equal(Ui.Str("COMPACT_MODE_TOOLTIP"), manager.Tools["ViewModeTool"].SharedProps.ToolTipText);
-				}
-				finally
-				{
-					form.Close();
-				}
+			Ui.ClickTool(form, "ViewModeTool");
+			Assert.True(Ui.Get<Panel>(form, "PropsPanel").Visible);
+			Assert.Equal(minimum, form.MinimumSize);
+			Assert.Equal(1, manager.Toolbars["QTFilterToolbar"].DockedRow);
+			Assert.Equal(Ui.Str("COMPACT_MODE"), manager.Tools["ViewModeTool"].SharedProps.Caption);
+			Assert.Equal(Ui.Str("COMPACT_MODE_TOOLTIP"), manager.Tools["ViewModeTool"].SharedProps.ToolTipText);
 			});
 		}
 
@@ -161,25 +134,16 @@ namespace QTRepositoryEditor.Tests
 		{
 			string log = Ui.HelpViewerLog();
 			string topic = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, CS_HelpID.CS_HelpID.DEFAULT_HELP_FILE) + "::/" + CS_HelpID.CS_HelpID.CS_ORM_OR_Window;
-			Ui.Run(() =>
+			OpeningTests.WithEditor((form, host) =>
 			{
-				Host host;
-				QTRepositoryForm form = OpeningTests.Open(out host);
-				try
-				{
-					Ui.ClickTool(form, "OREHelpTool");
-					Assert.Equal(new[] { topic }, Ui.WaitLines(log, 1));
-					Ui.Get<ORTreeControl>(form, "orTreeControl").ultraTree.Focus();
-					Ui.Key(form, "F1");
-					Assert.True(Ui.WaitLines(log, 2).Length >= 2);
-					int count = File.ReadAllLines(log).Length;
-					Ui.Call(form, "OnHelpRequested", new HelpEventArgs(Point.Empty));
-					Assert.Equal(topic, Ui.WaitLines(log, count + 1).Last());
-				}
-				finally
-				{
-					form.Close();
-				}
+			Ui.ClickTool(form, "OREHelpTool");
+			Assert.Equal(new[] { topic }, Ui.WaitLines(log, 1));
+			Ui.Get<ORTreeControl>(form, "orTreeControl").ultraTree.Focus();
+			Ui.Key(form, "F1");
+			Assert.True(Ui.WaitLines(log, 2).Length >= 2);
+			int count = File.ReadAllLines(log).Length;
+			Ui.Call(form, "OnHelpRequested", new HelpEventArgs(Point.Empty));
+			Assert.Equal(topic, Ui.WaitLines(log, count + 1).Last());
 			});
 		}
 
@@ -226,23 +190,14 @@ namespace QTRepositoryEditor.Tests
 		[Fact]
 		public void ToolbarListNeverOpens()
 		{
-			Ui.Run(() =>
+			OpeningTests.WithEditor((form, host) =>
 			{
-				Host host;
-				QTRepositoryForm form = OpeningTests.Open(out host);
-				try
-				{
-					Control toolbar = Ui.Get<Control>(form, "_ORBaseForm_Toolbars_Dock_Area_Top").Controls[0];
-					Point point = toolbar.PointToScreen(new Point(toolbar.Width - 3, 5));
-					form.Activate();
-					System.Diagnostics.Process.Start("xdotool", "mousemove " + point.X + " " + point.Y + " click 3").WaitForExit();
-					Ui.Pump(300);
-					Assert.Null(Infragistics.Win.DropDownManager.GetCurrentDropDownControl(form));
-				}
-				finally
-				{
-					form.Close();
-				}
+			Control toolbar = Ui.Get<Control>(form, "_ORBaseForm_Toolbars_Dock_Area_Top").Controls[0];
+			Point point = toolbar.PointToScreen(new Point(toolbar.Width - 3, 5));
+			form.Activate();
+			System.Diagnostics.Process.Start("xdotool", "mousemove " + point.X + " " + point.Y + " click 3").WaitForExit();
+			Ui.Pump(300);
+			Assert.Null(Infragistics.Win.DropDownManager.GetCurrentDropDownControl(form));
 			});
 		}
 	}

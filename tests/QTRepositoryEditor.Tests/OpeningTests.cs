@@ -45,6 +45,24 @@ namespace QTRepositoryEditor.Tests
 			return form;
 		}
 
+		/// <summary>Runs test on the editor opened on a copy of the sample test, and closes it.</summary>
+		internal static void WithEditor(System.Action<QTRepositoryForm, Host> test, string initialAction = null)
+		{
+			Ui.Run(() =>
+			{
+				Host host;
+				QTRepositoryForm form = Open(out host, initialAction);
+				try
+				{
+					test(form, host);
+				}
+				finally
+				{
+					form.Close();
+				}
+			});
+		}
+
 		internal static void Select(QTRepositoryForm form, string fullPath)
 		{
 			Assert.True(Ui.Get<ORTreeControl>(form, "orTreeControl").SelectNode(fullPath));
@@ -54,68 +72,50 @@ namespace QTRepositoryEditor.Tests
 		[Fact]
 		public void OpeningShowsActionsFiltersTreeAndSelectedObject()
 		{
-			Ui.Run(() =>
+			OpeningTests.WithEditor((form, host) =>
 			{
-				Host host;
-				QTRepositoryForm form = Open(out host);
-				try
-				{
-					ComboBox actions = Ui.Get<ComboBox>(form, "ActionCombo");
-					Assert.Equal(new[] { "Action1", "Action2", "Action3" }, actions.Items.Cast<string>());
-					Assert.Equal("Action2", actions.SelectedItem);
-					Assert.Equal(new[] { "All Objects", "Local Objects", "Common.tsr", "Orders.tsr" }, FilterItems(form));
-					Assert.Equal(0, Ui.Get<ComboBoxTool>(form, "m_SorFilterCombo").SelectedIndex);
-					TreeView tree = Ui.Get<ORTreeControl>(form, "orTreeControl").ultraTree;
-					Assert.Equal("Test Objects{Orders{Items;New Order;};Main{Print;Menu;Exit;};Order Details{Customer;Quantity;};};",
-						Shape(tree.Nodes));
+			ComboBox actions = Ui.Get<ComboBox>(form, "ActionCombo");
+			Assert.Equal(new[] { "Action1", "Action2", "Action3" }, actions.Items.Cast<string>());
+			Assert.Equal("Action2", actions.SelectedItem);
+			Assert.Equal(new[] { "All Objects", "Local Objects", "Common.tsr", "Orders.tsr" }, FilterItems(form));
+			Assert.Equal(0, Ui.Get<ComboBoxTool>(form, "m_SorFilterCombo").SelectedIndex);
+			TreeView tree = Ui.Get<ORTreeControl>(form, "orTreeControl").ultraTree;
+			Assert.Equal("Test Objects{Orders{Items;New Order;};Main{Print;Menu;Exit;};Order Details{Customer;Quantity;};};",
+				Shape(tree.Nodes));
 
-					RootToolsCollection tools = Ui.Get<UltraToolbarsManager>(form, "ultraToolbarsMngr").Tools;
-					Assert.False(tools["ToolDelete"].SharedProps.Enabled);
-					Assert.False(tools["ToolUndo"].SharedProps.Enabled);
-					Assert.True(tools["ToolAddObjects"].SharedProps.Enabled);
+			RootToolsCollection tools = Ui.Get<UltraToolbarsManager>(form, "ultraToolbarsMngr").Tools;
+			Assert.False(tools["ToolDelete"].SharedProps.Enabled);
+			Assert.False(tools["ToolUndo"].SharedProps.Enabled);
+			Assert.True(tools["ToolAddObjects"].SharedProps.Enabled);
 
-					Select(form, "Window(\"Main\").WinButton(\"Print\")");
-					Assert.Equal("Print", Ui.Get<TextBox>(form, "NameTextBox").Text);
-					Assert.Equal("WinButton", Ui.Get<Label>(form, "MicClasslabel").Text);
-					Assert.Equal("Local", Ui.Get<TextBox>(form, "RepositorySourcetextBox").Text);
-					DataGridView grid = (DataGridView)Ui.Get<Control>(form, "axTOPropsGridCtrl").Controls[0];
-					Assert.Equal("text", grid.Rows[1].Cells[0].Value);
-					Assert.Equal("Print", grid.Rows[1].Cells[1].Value);
-					Assert.True(tools["ToolDelete"].SharedProps.Enabled);
+			Select(form, "Window(\"Main\").WinButton(\"Print\")");
+			Assert.Equal("Print", Ui.Get<TextBox>(form, "NameTextBox").Text);
+			Assert.Equal("WinButton", Ui.Get<Label>(form, "MicClasslabel").Text);
+			Assert.Equal("Local", Ui.Get<TextBox>(form, "RepositorySourcetextBox").Text);
+			DataGridView grid = (DataGridView)Ui.Get<Control>(form, "axTOPropsGridCtrl").Controls[0];
+			Assert.Equal("text", grid.Rows[1].Cells[0].Value);
+			Assert.Equal("Print", grid.Rows[1].Cells[1].Value);
+			Assert.True(tools["ToolDelete"].SharedProps.Enabled);
 
-					Select(form, "Window(\"Main\").WinButton(\"Exit\")");
-					Assert.Equal(Path.Combine(host.TestFolder, "Common.tsr"), Ui.Get<TextBox>(form, "RepositorySourcetextBox").Text);
-					Assert.False(tools["ToolDelete"].SharedProps.Enabled);
-				}
-				finally
-				{
-					form.Close();
-				}
+			Select(form, "Window(\"Main\").WinButton(\"Exit\")");
+			Assert.Equal(Path.Combine(host.TestFolder, "Common.tsr"), Ui.Get<TextBox>(form, "RepositorySourcetextBox").Text);
+			Assert.False(tools["ToolDelete"].SharedProps.Enabled);
 			});
 		}
 
 		[Fact]
 		public void InitialActionIsSelectedAndExternalActionIsReadOnly()
 		{
-			Ui.Run(() =>
+			OpeningTests.WithEditor((form, host) =>
 			{
-				Host host;
-				QTRepositoryForm form = Open(out host, "Action3");
-				try
-				{
-					Assert.Equal("Action3", Ui.Get<ComboBox>(form, "ActionCombo").SelectedItem);
-					Assert.Equal(new[] { "All Objects", "Local Objects" }, FilterItems(form));
-					Assert.EndsWith(new System.Resources.ResourceManager("QTRepositoryEditor.Res.Strings", typeof(QTRepositoryForm).Assembly).GetString("READ_ONLY"), form.Text);
-					Select(form, "Window(\"Reports\").WinButton(\"Close\")");
-					RootToolsCollection tools = Ui.Get<UltraToolbarsManager>(form, "ultraToolbarsMngr").Tools;
-					Assert.False(tools["ToolDelete"].SharedProps.Enabled);
-					Assert.False(tools["ToolAddObjects"].SharedProps.Enabled);
-				}
-				finally
-				{
-					form.Close();
-				}
-			});
+			Assert.Equal("Action3", Ui.Get<ComboBox>(form, "ActionCombo").SelectedItem);
+			Assert.Equal(new[] { "All Objects", "Local Objects" }, FilterItems(form));
+			Assert.EndsWith(new System.Resources.ResourceManager("QTRepositoryEditor.Res.Strings", typeof(QTRepositoryForm).Assembly).GetString("READ_ONLY"), form.Text);
+			Select(form, "Window(\"Reports\").WinButton(\"Close\")");
+			RootToolsCollection tools = Ui.Get<UltraToolbarsManager>(form, "ultraToolbarsMngr").Tools;
+			Assert.False(tools["ToolDelete"].SharedProps.Enabled);
+			Assert.False(tools["ToolAddObjects"].SharedProps.Enabled);
+			}, "Action3");
 		}
 	}
 }
