@@ -611,9 +611,136 @@ namespace Dorvevia.QTP.ORObjectView
 			}
 		}
 
+		/// <summary>
+		/// Selects the next node (after the selected one with bIgnoreMe, else from it), wrapping
+		/// around, whose object matches m_FindData; false, with a warning in errorMsg, when none does.
+		/// </summary>
 		public bool DoFind(bool bIgnoreMe, ref string errorMsg, ref bool errorIsJustWarning)
 		{
-			throw new NotImplementedException();
+			ArrayList nodes = new ArrayList();
+			AddNodes(ultraTree.Nodes, nodes);
+			int start = Math.Max(0, nodes.IndexOf(ultraTree.SelectedNode) + (bIgnoreMe ? 1 : 0));
+			for (int i = 0; i < nodes.Count; i++)
+			{
+				UltraTreeNode node = (UltraTreeNode)nodes[(start + i) % nodes.Count];
+				if (Matches(node))
+				{
+					ultraTree.SelectedNode = node;
+					return true;
+				}
+			}
+			errorMsg = new ResourceManager("QTRepositoryEditor.Res.Strings", typeof(ORTreeControl).Assembly).GetString("FIND_NO_MATCH");
+			errorIsJustWarning = true;
+			return false;
+		}
+
+		/// <summary>
+		/// Replaces, through the object manager, the matched property value (or, without a property
+		/// criterion, the matched part of the logical name) of the selected node, or of every
+		/// writable matching node with bAll, in one undo step. Returns how many objects changed.
+		/// </summary>
+		public int DoReplace(string replaceWith, bool bAll)
+		{
+			ArrayList nodes = new ArrayList();
+			AddNodes(ultraTree.Nodes, nodes);
+			ArrayList targets = new ArrayList();
+			foreach (UltraTreeNode node in nodes)
+			{
+				if ((bAll || node == ultraTree.SelectedNode) && Matches(node) && !m_bReadOnly && !IsShadow(node)
+					&& ((TestObjectSkeletonEx)node.DataKey).IsShared == 0)
+				{
+					targets.Add(node.Name);
+				}
+			}
+			FindData find = m_FindData;
+			InTransaction("Replace", targets.Count > 1, delegate
+			{
+				// Renames change the paths below, so the deepest objects go first.
+				for (int i = targets.Count - 1; i >= 0; i--)
+				{
+					ITestObject testObject = m_OM.Item((string)targets[i]);
+					if (IsEmpty(find.m_sFindPropName) && IsEmpty(find.m_sFindPropValue))
+					{
+						m_OM.Rename(testObject.FullPath, Pattern(find.m_sFindLogicalName).Replace(testObject.Name, replaceWith));
+					}
+					else
+					{
+						foreach (string name in testObject.PropertyNames)
+						{
+							string value = Convert.ToString(testObject.GetProperty(name));
+							if ((IsEmpty(find.m_sFindPropName) || name == find.m_sFindPropName) && TextMatches(value, find.m_sFindPropValue))
+							{
+								testObject.SetProperty(name, IsEmpty(find.m_sFindPropValue) ? replaceWith : Pattern(find.m_sFindPropValue).Replace(value, replaceWith));
+							}
+						}
+					}
+				}
+			});
+			return targets.Count;
+		}
+
+		private static void AddNodes(TreeNodeCollection nodes, ArrayList list)
+		{
+			foreach (TreeNode node in nodes)
+			{
+				if (node.Parent != null)
+				{
+					list.Add(node);
+				}
+				AddNodes(node.Nodes, list);
+			}
+		}
+
+		private static bool IsEmpty(string text)
+		{
+			return text == null || text.Length == 0;
+		}
+
+		/// <summary>A node matches when its object meets every criterion given.</summary>
+		private bool Matches(UltraTreeNode node)
+		{
+			FindData find = m_FindData;
+			if (find == null || IsShadow(node))
+			{
+				return false;
+			}
+			TestObjectSkeletonEx item = (TestObjectSkeletonEx)node.DataKey;
+			if (!TextMatches(item.Name, find.m_sFindLogicalName)
+				|| (find.m_FindMicClassArr != null && find.m_FindMicClassArr.Count > 0 && !find.m_FindMicClassArr.Contains(item.Collection)))
+			{
+				return false;
+			}
+			if (IsEmpty(find.m_sFindPropName) && IsEmpty(find.m_sFindPropValue))
+			{
+				return true;
+			}
+			ITestObject testObject = m_OM.Item(node.Name);
+			foreach (string name in testObject.PropertyNames)
+			{
+				if ((IsEmpty(find.m_sFindPropName) || name == find.m_sFindPropName)
+					&& TextMatches(Convert.ToString(testObject.GetProperty(name)), find.m_sFindPropValue))
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		/// <summary>An empty pattern matches everything; else the pattern is found in text (as a whole word with m_bMatchWholeWord).</summary>
+		private bool TextMatches(string text, string pattern)
+		{
+			return IsEmpty(pattern) || Pattern(pattern).IsMatch(text);
+		}
+
+		private System.Text.RegularExpressions.Regex Pattern(string pattern)
+		{
+			string expression = System.Text.RegularExpressions.Regex.Escape(pattern);
+			if (m_FindData.m_bMatchWholeWord)
+			{
+				expression = @"(?<!\w)" + expression + @"(?!\w)";
+			}
+			return new System.Text.RegularExpressions.Regex(expression,
+				m_FindData.m_bMatchCase ? System.Text.RegularExpressions.RegexOptions.None : System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 		}
 	}
 }

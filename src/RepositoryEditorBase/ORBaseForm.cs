@@ -74,6 +74,12 @@ namespace Dorvevia.QTP.RepositoryEditorBase
 			NameTextBox.Leave += new EventHandler(NameTextBox_Commit);
 		}
 
+		/// <summary>The tree, for the editor's own dialogs (find and replace).</summary>
+		internal ORTreeControl TreeControl
+		{
+			get { return orTreeControl; }
+		}
+
 		/// <summary>The host's object rack (an IUnknown pointer), or IntPtr.Zero before a test opens.</summary>
 		public void SetRack(IntPtr rack)
 		{

@@ -36,9 +36,31 @@ namespace AxTestObjectPropsGridLib
 			m_Grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
 			m_Grid.Columns.Add("Property", "Property");
 			m_Grid.Columns.Add("Value", "Value");
+			DataGridViewButtonColumn buttons = new DataGridViewButtonColumn();
+			buttons.Text = "...";
+			buttons.UseColumnTextForButtonValue = true;
+			buttons.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
+			buttons.Width = 24;
+			m_Grid.Columns.Add(buttons);
 			m_Grid.Columns[0].ReadOnly = true;
 			m_Grid.CellEndEdit += new DataGridViewCellEventHandler(m_Grid_CellEndEdit);
+			m_Grid.CellContentClick += new DataGridViewCellEventHandler(m_Grid_CellContentClick);
 			Controls.Add(m_Grid);
+		}
+
+		/// <summary>A row's "..." button raises OnButtonClick and starts editing that row's value.</summary>
+		private void m_Grid_CellContentClick(object sender, DataGridViewCellEventArgs e)
+		{
+			if (e.ColumnIndex != 2 || e.RowIndex < 0 || ReadOnly)
+			{
+				return;
+			}
+			if (OnButtonClick != null)
+			{
+				OnButtonClick(this, new _ITOPropsGridCtrlEvents_OnButtonClickEvent());
+			}
+			m_Grid.CurrentCell = m_Grid.Rows[e.RowIndex].Cells[1];
+			m_Grid.BeginEdit(true);
 		}
 
 		/// <summary>An edited value is set on the test object (after the edit ends) and OnEdit is raised.</summary>
