@@ -39,7 +39,7 @@ namespace Dorvevia.QTP.ORObjectView
 		{
 			m_Editor = owner;
 			Text = "Find and Replace";
-			ClientSize = new System.Drawing.Size(380, 230);
+			ClientSize = new System.Drawing.Size(380, 180);
 			FormBorderStyle = FormBorderStyle.FixedToolWindow;
 			ShowInTaskbar = false;
 			StartPosition = FormStartPosition.CenterParent;

@@ -147,7 +147,15 @@ namespace QTPHost
 		public FileDatabase(string testFolder)
 		{
 			m_Folder = testFolder;
+			QCStore = Path.Combine(testFolder, "QCResources");
+			foreach (string file in Directory.GetFiles(testFolder, "*.tsr"))
+			{
+				m_Known.Add(file);
+			}
 		}
+
+		/// <summary>The folder standing in for the external resource store: "[QC-RESOURCE];root;relative" is QCStore/root/relative.</summary>
+		public string QCStore { get; private set; }
 
 		public string GetUIStringFromVPath(string vPath)
 		{
@@ -158,6 +166,10 @@ namespace QTPHost
 			if (vPath != null && Path.IsPathRooted(vPath))
 			{
 				return vPath;
+			}
+			if (vPath != null && vPath.StartsWith("[QC-RESOURCE];", StringComparison.Ordinal) && vPath.Split(';').Length == 3)
+			{
+				return Path.Combine(QCStore, vPath.Split(';')[1], vPath.Split(';')[2]);
 			}
 			throw new ArgumentException("'" + vPath + "' is neither a vpath nor an absolute path.", "vPath");
 		}
@@ -176,24 +188,96 @@ namespace QTPHost
 			throw new ArgumentException("'" + uiPath + "' is not a path inside the test folder.", "uiPath");
 		}
 
+		/// <summary>The files the database manages (their local paths): the test's resource files and those added.</summary>
+		private readonly HashSet<string> m_Known = new HashSet<string>();
+		/// <summary>Who holds the lock of each locked file.</summary>
+		private readonly Dictionary<string, FileLockerDetails> m_Locks = new Dictionary<string, FileLockerDetails>();
+
+		/// <summary>This user on this machine.</summary>
+		public static FileLockerDetails Me
+		{
+			get
+			{
+				FileLockerDetails me = new FileLockerDetails();
+				me.sUser = Environment.UserName;
+				me.sMachine = Environment.MachineName;
+				return me;
+			}
+		}
+
 		public void AddFileEx(string vPath, string description, int overwrite, UPLOADED_TYPE type, ref string localPathOut)
 		{
-			throw new NotImplementedException();
+			localPathOut = GetUIStringFromVPath(vPath);
+			m_Known.Add(localPathOut);
 		}
 
+		/// <summary>NO_INFO for a file the database does not manage; else READ_ONLY, LOCKED_BY_ME/OTHER or NOT_LOCKED.</summary>
 		public void GetLockDetails(string vPath, ref EFileLockingStatus status, ref FileLockerDetails details)
 		{
-			throw new NotImplementedException();
+			string file = GetUIStringFromVPath(vPath);
+			FileLockerDetails holder;
+			if (!m_Known.Contains(file))
+			{
+				status = EFileLockingStatus.FL_STATUS_NO_INFO;
+			}
+			else if (m_Locks.TryGetValue(file, out holder))
+			{
+				details = holder;
+				bool mine = holder.sUser == Me.sUser && holder.sMachine == Me.sMachine;
+				status = mine ? EFileLockingStatus.FL_STATUS_LOCKED_BY_ME : EFileLockingStatus.FL_STATUS_LOCKED_BY_OTHER;
+			}
+			else if (File.Exists(file) && (File.GetAttributes(file) & FileAttributes.ReadOnly) != 0)
+			{
+				status = EFileLockingStatus.FL_STATUS_READ_ONLY;
+			}
+			else
+			{
+				status = EFileLockingStatus.FL_STATUS_NOT_LOCKED;
+			}
 		}
 
+		/// <summary>Locks a managed, unlocked file for this user; the status tells the outcome. A file whose folder is missing cannot be locked.</summary>
 		public void Lock(string vPath, ref EFileLockingStatus status, ref FileLockerDetails details)
 		{
-			throw new NotImplementedException();
+			string file = GetUIStringFromVPath(vPath);
+			if (!Directory.Exists(Path.GetDirectoryName(file)))
+			{
+				throw new DirectoryNotFoundException("The folder " + Path.GetDirectoryName(file) + " does not exist.");
+			}
+			GetLockDetails(vPath, ref status, ref details);
+			if (status == EFileLockingStatus.FL_STATUS_NOT_LOCKED)
+			{
+				SetLock(file, Me);
+				GetLockDetails(vPath, ref status, ref details);
+			}
 		}
 
+		/// <summary>Releases this user's lock; a file not locked by this user is left as it is.</summary>
 		public void Unlock(string vPath)
 		{
-			throw new NotImplementedException();
+			string file = GetUIStringFromVPath(vPath);
+			FileLockerDetails holder;
+			if (m_Locks.TryGetValue(file, out holder) && holder.sUser == Me.sUser && holder.sMachine == Me.sMachine)
+			{
+				m_Locks.Remove(file);
+			}
+		}
+
+		/// <summary>Records that someone holds the lock of a file (the file becomes managed).</summary>
+		public void SetLock(string file, FileLockerDetails holder)
+		{
+			m_Known.Add(file);
+			m_Locks[file] = holder;
+		}
+
+		public bool IsKnown(string file)
+		{
+			return m_Known.Contains(file);
+		}
+
+		public bool IsLocked(string file)
+		{
+			return m_Locks.ContainsKey(file);
 		}
 	}
 
@@ -276,9 +360,22 @@ namespace QTPHost
 			m_Missing.Clear();
 		}
 
+		/// <summary>Writes the objects of a part to a repository file; an external resource becomes managed by the file database.</summary>
 		public void Export(object objectManager, string path, int overwrite)
 		{
-			throw new NotImplementedException();
+			string file = m_FileDatabase.GetUIStringFromVPath(path);
+			if (overwrite == 0 && File.Exists(file))
+			{
+				throw new IOException("The file " + file + " already exists.");
+			}
+			Directory.CreateDirectory(Path.GetDirectoryName(file));
+			((ObjectManager)objectManager).Write(file);
+			m_Parts.Remove(path);
+			if (path.StartsWith("[QC-RESOURCE];", StringComparison.Ordinal))
+			{
+				string local = null;
+				m_FileDatabase.AddFileEx(path, "", 1, UPLOADED_TYPE.UPLTYPE_REPOSITORY, ref local);
+			}
 		}
 	}
 

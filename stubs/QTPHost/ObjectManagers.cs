@@ -121,7 +121,8 @@ namespace QTPHost
 			{
 				foreach (TestObject o in part.Objects)
 				{
-					if (flags == (int)tagEnumItemsFlags.ENUM_ALL_LEVELS || o.ParentPath.Length == 0)
+					// The top-level objects of a part are its roots: those whose parent is not in the part.
+					if (flags == (int)tagEnumItemsFlags.ENUM_ALL_LEVELS || o.ParentPath.Length == 0 || part.Find(o.ParentPath) == null)
 					{
 						TestObjectSkeletonEx item = new TestObjectSkeletonEx();
 						item.Collection = o.Class;
@@ -292,10 +293,12 @@ namespace QTPHost
 		public override void Remove(object item, object reserved)
 		{
 			string path = item as string;
-			if (path == null || Find(path) == null)
+			TestObject target = path == null ? null : (Find(path) ?? Objects.Find(o => o.Class + "(\"" + o.Name + "\")" == path && Find(o.ParentPath) == null));
+			if (target == null)
 			{
 				throw new ArgumentException("No object at '" + item + "'.", "item");
 			}
+			path = target.FullPath;
 			CheckWritable();
 			List<TestObject> before = new List<TestObject>(Objects);
 			List<TestObject> after = Objects.FindAll(o => !(o.FullPath == path || o.ParentPath == path || o.ParentPath.StartsWith(path + ".", StringComparison.Ordinal)));
@@ -409,6 +412,39 @@ namespace QTPHost
 					child.ParentPath = newPath + child.ParentPath.Substring(oldPath.Length);
 				}
 			}
+		}
+
+		/// <summary>Writes the objects as a repository file: roots at the top (with Parent when it lies elsewhere), children nested.</summary>
+		public void Write(string file)
+		{
+			XmlDocument doc = new XmlDocument();
+			doc.AppendChild(doc.CreateElement("Repository"));
+			Dictionary<string, XmlElement> elements = new Dictionary<string, XmlElement>();
+			foreach (TestObject o in Objects)
+			{
+				XmlElement element = doc.CreateElement("Object");
+				element.SetAttribute("Class", o.Class);
+				element.SetAttribute("Name", o.Name);
+				XmlElement parent;
+				if (!elements.TryGetValue(o.ParentPath, out parent))
+				{
+					parent = doc.DocumentElement;
+					if (o.ParentPath.Length > 0)
+					{
+						element.SetAttribute("Parent", o.ParentPath);
+					}
+				}
+				foreach (KeyValuePair<string, string> property in o.Properties)
+				{
+					XmlElement propertyElement = doc.CreateElement("Property");
+					propertyElement.SetAttribute("Name", property.Key);
+					propertyElement.SetAttribute("Value", property.Value);
+					element.AppendChild(propertyElement);
+				}
+				parent.AppendChild(element);
+				elements[o.FullPath] = element;
+			}
+			doc.Save(file);
 		}
 
 		/// <summary>Appends the Object elements under a container element, parents first.</summary>
