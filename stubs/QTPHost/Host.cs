@@ -14,7 +14,7 @@ namespace QTPHost
 	public class Host
 	{
 		private static Host s_Current;
-		private readonly ConnectionPoints m_ApplicationEvents;
+		private ConnectionPoints m_ApplicationEvents;
 
 		private Host(string testFolder)
 		{
@@ -87,6 +87,43 @@ namespace QTPHost
 		public ConnectionPoints ApplicationEvents
 		{
 			get { return m_ApplicationEvents; }
+		}
+
+		/// <summary>Opens another test in the running application: OnPreOpenTest, the new host, OnPostOpenTest.</summary>
+		public Host OpenTest(string testFolder)
+		{
+			FireApplicationEvent<_IQTApplicationEvents>(sink => sink.OnPreOpenTest(testFolder));
+			Host next = Load(testFolder);
+			next.Application = Application;
+			next.m_ApplicationEvents = m_ApplicationEvents;
+			next.FireApplicationEvent<_IQTApplicationEvents>(sink => sink.OnPostOpenTest(testFolder));
+			return next;
+		}
+
+		/// <summary>The application's window becomes enabled or disabled.</summary>
+		public void SetEnabled(bool bEnabled)
+		{
+			FireApplicationEvent<_IQTFrameEvents>(sink => sink.OnApplicationEnabled(bEnabled));
+		}
+
+		/// <summary>The user asks to close the application; false when a sink refuses.</summary>
+		public bool RequestClose()
+		{
+			bool bCancel = false;
+			FireApplicationEvent<_IQTApplicationEvents>(sink =>
+			{
+				bool bSinkCancel;
+				sink.OnPreClose(out bSinkCancel);
+				bCancel |= bSinkCancel;
+			});
+			return !bCancel;
+		}
+
+		/// <summary>The application exits.</summary>
+		public void Exit()
+		{
+			FireApplicationEvent<_IQTApplicationEvents>(sink => sink.OnPreExit());
+			FireApplicationEvent<_IQTApplicationEvents>(sink => sink.OnExit());
 		}
 
 		/// <summary>Raises an application event (T is _IQTApplicationEvents or _IQTFrameEvents).</summary>

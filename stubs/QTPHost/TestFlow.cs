@@ -55,6 +55,41 @@ namespace QTPHost
 			get { return m_Events; }
 		}
 
+		/// <summary>Adds an action (no objects, no repositories) after index (at the end for -1).</summary>
+		private ActionComponent NewAction(string name, int index)
+		{
+			ActionComponent component = new ActionComponent(name, false, false, new List<string>(), m_Host.RepositoriesLoader);
+			m_Components.Insert(index < 0 ? m_Components.Count : index + 1, component);
+			return component;
+		}
+
+		public void AddAction(string name)
+		{
+			NewAction(name, -1);
+			m_Events.Fire<FlowIfsLib._DActionsEvents>(sink => sink.ActionAdded(0, name));
+		}
+
+		public void RemoveAction(string name)
+		{
+			m_Events.Fire<FlowIfsLib._DActionsEvents>(sink => sink.PreActionRemoved(0, name));
+			m_Components.Remove(Find(name));
+			m_Events.Fire<FlowIfsLib._DActionsEvents>(sink => sink.ActionRemoved(0, name));
+		}
+
+		public void RenameAction(string name, string newName)
+		{
+			m_Events.Fire<FlowIfsLib._DActionsEvents>(sink => sink.PreActionRenamed(0, name, newName));
+			Find(name).Name = newName;
+			m_Events.Fire<FlowIfsLib._DActionsEvents>(sink => sink.ActionRenamed(0, name, newName));
+		}
+
+		/// <summary>Splits an action: the new action follows it.</summary>
+		public void SplitAction(string name, string newName)
+		{
+			NewAction(newName, m_Components.IndexOf(Find(name)));
+			m_Events.Fire<FlowIfsLib._DActionsEvents>(sink => sink.ActionSplited(0, name, newName, 0, 0));
+		}
+
 		public void GetComponentCount(ref int count)
 		{
 			count = m_Components.Count;
@@ -138,7 +173,7 @@ namespace QTPHost
 			Composite.Rebuild();
 		}
 
-		public string Name { get; private set; }
+		public string Name { get; internal set; }
 		public int IsExternal { get; private set; }
 		/// <summary>Test.xml's ReadOnly="1" for the action.</summary>
 		public bool IsReadOnly { get; private set; }

@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Dorvevia.QTP.QTRepositoryEditor;
+using Infragistics.Win.UltraWinToolbars;
+using QTPHost;
+using Xunit;
+
+namespace QTRepositoryEditor.Tests
+{
+	public class HostEventTests
+	{
+		private static string[] Actions(QTRepositoryForm form)
+		{
+			return Ui.Get<ComboBox>(form, "ActionCombo").Items.Cast<string>().ToArray();
+		}
+
+		private static object Shown(QTRepositoryForm form)
+		{
+			return Ui.Get<ComboBox>(form, "ActionCombo").SelectedItem;
+		}
+
+		[Fact]
+		public void ActionEventsFollowTheTestsActions()
+		{
+			OpeningTests.WithEditor((form, host) =>
+			{
+				host.Test.AddAction("Action4");
+				host.Test.SplitAction("Action1", "Action5");
+				Assert.Equal(new[] { "Action1", "Action2", "Action3", "Action4", "Action5" }, Actions(form));
+				host.Test.RenameAction("Action2", "Orders");
+				Assert.Equal("Orders", Shown(form));
+				Assert.DoesNotContain("Action2", Actions(form));
+				host.Test.RemoveAction("Orders");
+				Assert.Equal("Action1", Shown(form));
+				Assert.Equal("Test Objects{Login{User;Password;OK;};Main{Menu;Exit;};};", OpeningTests.Shape(Ui.Get<Dorvevia.QTP.ORObjectView.ORTreeControl>(form, "orTreeControl").ultraTree.Nodes));
+			});
+		}
+
+		[Fact]
+		public void OpeningAnotherTestRebindsTheEditor()
+		{
+			OpeningTests.WithEditor((form, host) =>
+			{
+				string other = Ui.CopySampleTest();
+				File.WriteAllText(Path.Combine(other, "Test.xml"), File.ReadAllText(Path.Combine(other, "Test.xml")).Replace("ActiveAction=\"Action2\"", "ActiveAction=\"Action3\""));
+				Host next = host.OpenTest(other);
+				Assert.Equal("Action3", Shown(form));
+				Assert.Equal(0, host.Test.Events[typeof(FlowIfsLib._DActionsEvents)].SinkCount);
+				Assert.Equal(1, next.Test.Events[typeof(FlowIfsLib._DActionsEvents)].SinkCount);
+				Assert.Equal("Test Objects{Reports{Close;};};", OpeningTests.Shape(Ui.Get<Dorvevia.QTP.ORObjectView.ORTreeControl>(form, "orTreeControl").ultraTree.Nodes));
+			});
+		}
+
+		[Fact]
+		public void ApplicationEnablingClosingAndExiting()
+		{
+			OpeningTests.WithEditor((form, host) =>
+			{
+				int handle = form.Handle.ToInt32();
+				host.SetEnabled(false);
+				Assert.Equal(0, QTRepositoryForm.IsWindowEnabled(handle));
+				host.SetEnabled(true);
+				Assert.Equal(1, QTRepositoryForm.IsWindowEnabled(handle));
+
+				List<string> messages = new List<string>();
+				Ui.AnswerMessage("OK", messages);
+				Assert.False(host.RequestClose());
+				Assert.Equal(new[] { Ui.Str("IDS_CANNOT_CLOSE_QTP_WHEN_ORE_OPEN") }, messages);
+				form.Hide();
+				Assert.True(host.RequestClose());
+				form.Show();
+				host.Exit();
+				Ui.Pump(100);
+				Assert.Equal(0, host.TestOptions.Get("IsORQTUILaunched"));
+			});
+		}
+
+		[Fact]
+		public void RepositoriesListChangeRebuildsOnlyTheShownAction()
+		{
+			OpeningTests.WithEditor((form, host) =>
+			{
+				Ui.Get<ComboBoxTool>(form, "m_SorFilterCombo").SelectedIndex = 1;
+				host.Test.Find("Action1").put_RepositoriesList(new[] { "[Resources]/Orders.tsr" }, 0);
+				Assert.Equal(1, Ui.Get<ComboBoxTool>(form, "m_SorFilterCombo").SelectedIndex);
+				host.Test.Find("Action2").put_RepositoriesList(new[] { "[Resources]/Orders.tsr" }, 0);
+				Assert.Equal(new[] { "All Objects", "Local Objects", "Orders.tsr" }, OpeningTests.FilterItems(form));
+				Assert.Equal(0, Ui.Get<ComboBoxTool>(form, "m_SorFilterCombo").SelectedIndex);
+			});
+		}
+
+		[Fact]
+		public void HostCallsOnTheEditor()
+		{
+			Ui.Run(() =>
+			{
+				Ui.NewSettingsFolder();
+				Host host = Host.Load(Ui.CopySampleTest());
+				QTRepositoryForm form = Program.OpenEditor(host, null);
+				form.SetInitActionAndSOR("Action1", 2);
+				form.Show();
+				Ui.Pump(300);
+				Assert.Equal("Action1", Shown(form));
+				Assert.Equal(2, Ui.Get<ComboBoxTool>(form, "m_SorFilterCombo").SelectedIndex);
+				Assert.Equal("Action1", form.GetCurrentSelectedAction());
+				Assert.False(form.IsInLearn());
+				form.Close();
+
+				form = Program.OpenEditor(host, null);
+				form.SetInitActionAndSOR("", 9);
+				form.Show();
+				Ui.Pump(300);
+				Assert.Equal("Action2", Shown(form));
+				Assert.Equal(0, Ui.Get<ComboBoxTool>(form, "m_SorFilterCombo").SelectedIndex);
+				form.SetUpFromExternalFind(true);
+				Assert.Equal(Ui.Str("TITLE_ALL_REPOSITORIES") + Ui.Str("READ_ONLY"), form.Text);
+				form.DoMove(30, 40);
+				Assert.Equal(new System.Drawing.Point(30, 40), form.Location);
+				form.SetOwner(new IntPtr(1234));
+				Assert.Equal(1234, form.SetOwner(IntPtr.Zero));
+				form.EnableWindow(false);
+				Assert.Equal(0, QTRepositoryForm.IsWindowEnabled(form.Handle.ToInt32()));
+				form.EnableWindow(true);
+				form.Close();
+			});
+		}
+	}
+}
