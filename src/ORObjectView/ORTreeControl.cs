@@ -79,6 +79,7 @@ namespace Dorvevia.QTP.ORObjectView
 		public bool InLearnProcess
 		{
 			get { return m_bInLearnProcess; }
+			internal set { m_bInLearnProcess = value; }
 		}
 
 		public void SetRack(IntPtr rack)
@@ -382,7 +383,7 @@ namespace Dorvevia.QTP.ORObjectView
 		}
 
 		/// <summary>Runs change in one undo transaction when it makes several changes.</summary>
-		private void InTransaction(string description, bool bSeveral, MethodInvoker change)
+		internal void InTransaction(string description, bool bSeveral, MethodInvoker change)
 		{
 			IObjectManagerEx omEx = (IObjectManagerEx)m_OM;
 			OMUndoTransaction transaction = null;

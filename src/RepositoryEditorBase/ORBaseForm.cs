@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.Drawing;
+using System.Resources;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Dorvevia.QTP.ORObjectView;
@@ -298,19 +300,103 @@ namespace Dorvevia.QTP.RepositoryEditorBase
 			}
 		}
 
+		/// <summary>The application being tested, from the host's rack.</summary>
+		private ObjectSelectionLib.IApplicationUnderTest ApplicationUnderTest()
+		{
+			TestObjectPropsGridLib.IObjectRack rack = (TestObjectPropsGridLib.IObjectRack)Marshal.GetObjectForIUnknown(m_Rack);
+			Guid iid = typeof(ObjectSelectionLib.IApplicationUnderTest).GUID;
+			return (ObjectSelectionLib.IApplicationUnderTest)rack.GetObject("ApplicationUnderTest", ref iid);
+		}
+
+		/// <summary>The selected object's counterpart in the application, or null (after telling the user) when it has none.</summary>
+		private ITestObject ApplicationObjectOfSelection()
+		{
+			ITestObject applicationObject = ApplicationUnderTest().Find(orTreeControl.ultraTree.SelectedNode.Name) as ITestObject;
+			if (applicationObject == null)
+			{
+				ResourceManager strings = new ResourceManager("QTRepositoryEditor.Res.Strings", typeof(ORBaseForm).Assembly);
+				MessageBox.Show(this, strings.GetString("OBJECT_NOT_FOUND"), strings.GetString("IDS_TITLE"), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+			}
+			return applicationObject;
+		}
+
+		/// <summary>
+		/// Lets the user point at an application object and adds it, with the parents it needs, to
+		/// the local objects. Returns whether anything was added.
+		/// </summary>
 		protected bool DoLearn(IntPtr hwndOwner)
 		{
-			throw new NotImplementedException();
+			orTreeControl.InLearnProcess = true;
+			try
+			{
+				ObjectSelectionLib.IApplicationUnderTest application = ApplicationUnderTest();
+				ITestObject pointed = application.PointAtObject(hwndOwner.ToInt32()) as ITestObject;
+				ArrayList missing = new ArrayList();
+				for (ITestObject o = pointed; o != null && m_ObjMgr.Item(o.FullPath) == null; o = application.Find(ParentPath(o)) as ITestObject)
+				{
+					missing.Insert(0, o);
+				}
+				orTreeControl.InTransaction("Add Objects", missing.Count > 1, delegate
+				{
+					foreach (ITestObject o in missing)
+					{
+						AddCopy(ParentPath(o), o);
+					}
+				});
+				return missing.Count > 0;
+			}
+			finally
+			{
+				orTreeControl.InLearnProcess = false;
+			}
 		}
 
+		private static string ParentPath(ITestObject o)
+		{
+			string step = o.Class + "(\"" + o.Name + "\")";
+			return o.FullPath.Length > step.Length ? o.FullPath.Substring(0, o.FullPath.Length - step.Length - 1) : "";
+		}
+
+		private void AddCopy(string parentPath, ITestObject o)
+		{
+			string[] names = o.PropertyNames;
+			object[] values = new object[names.Length];
+			for (int i = 0; i < names.Length; i++)
+			{
+				values[i] = o.GetProperty(names[i]);
+			}
+			m_ObjMgr.Add(parentPath, o.Class, o.Name, names, values);
+		}
+
+		/// <summary>The selected object takes the property values of its application counterpart, in one undo step.</summary>
 		protected void UpdateObjectFromAUT(int hwndOwner)
 		{
-			throw new NotImplementedException();
+			if (!CanUpdateFromApp())
+			{
+				return;
+			}
+			ITestObject applicationObject = ApplicationObjectOfSelection();
+			if (applicationObject == null)
+			{
+				return;
+			}
+			ITestObject testObject = m_ObjMgr.Item(orTreeControl.ultraTree.SelectedNode.Name);
+			orTreeControl.InTransaction("Update from Application", true, delegate
+			{
+				foreach (string name in applicationObject.PropertyNames)
+				{
+					testObject.SetProperty(name, applicationObject.GetProperty(name));
+				}
+			});
 		}
 
+		/// <summary>Shows the selected object's counterpart highlighted in the application.</summary>
 		protected void HighlightActiveObject()
 		{
-			throw new NotImplementedException();
+			if (CanHighlight() && ApplicationObjectOfSelection() != null)
+			{
+				ApplicationUnderTest().Highlight(orTreeControl.ultraTree.SelectedNode.Name);
+			}
 		}
 
 		protected void LaunchObjectSpyDlg(IntPtr hwndOwner)

@@ -39,6 +39,8 @@ namespace QTPHost
 			FrameRack.Add("RepositoriesLoader", RepositoriesLoader);
 			FrameRack.Add("AddIn Manager", AddInManager);
 			FrameRack.Add("TestOptions", TestOptions);
+			ApplicationUnderTest = new ApplicationUnderTest(root["Application"]);
+			FrameRack.Add("ApplicationUnderTest", ApplicationUnderTest);
 			MainRack = new ObjectRack(FrameRack);
 			Test = new TestFlow(this, root);
 			MainRack.Add("ActiveFlow", Test);
@@ -80,6 +82,7 @@ namespace QTPHost
 		public RepositoriesLoader RepositoriesLoader { get; private set; }
 		public AddInManager AddInManager { get; private set; }
 		public TestOptions TestOptions { get; private set; }
+		public ApplicationUnderTest ApplicationUnderTest { get; private set; }
 		/// <summary>Marshal.GetIUnknownForObject(MainRack), what the editor's SetRack gets.</summary>
 		public IntPtr RackPointer { get; private set; }
 

@@ -10,7 +10,7 @@ using ObjectManagerLib;
 namespace QTPHost
 {
 	/// <summary>One test object: class, logical name, parent full path ("" at the top) and ordered properties.</summary>
-	public class TestObject : ITestObject
+	public class TestObject : ITestObject, IObjectManagerClient
 	{
 		public TestObject(ObjectManager owner, string cls, string name, string parentPath)
 		{
@@ -142,9 +142,11 @@ namespace QTPHost
 			transaction = UndoOwner.Open(description);
 		}
 
+		/// <summary>True when the object manager holds an object at the given object's full path.</summary>
 		public bool Exist2(object testObject, object reserved, int flags)
 		{
-			throw new NotImplementedException();
+			IObjectManagerClient client = testObject as IObjectManagerClient;
+			return client != null && Item(client.FullPath) != null;
 		}
 
 		public void Close(OMUndoTransaction transaction, int fCommit)

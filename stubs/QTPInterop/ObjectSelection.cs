@@ -26,6 +26,18 @@ namespace ObjectSelectionLib
 	{
 	}
 
+	/// <summary>The application being tested, as the host's rack gives it ("ApplicationUnderTest").</summary>
+	[Guid("5b0e7a52-3d8c-4b6e-9a1f-2c4d6e8f0a13")]
+	public interface IApplicationUnderTest
+	{
+		/// <summary>Lets the user point at one of its objects (an ObjectManagerLib.ITestObject); null when cancelled.</summary>
+		object PointAtObject(int hwndParent);
+		/// <summary>Shows the object at a full path highlighted; false when the application has none.</summary>
+		bool Highlight(string fullPath);
+		/// <summary>The object at a full path, null when the application has none.</summary>
+		object Find(string fullPath);
+	}
+
 	public class StepObjectSelectionClass : StepObjectSelection
 	{
 		private IObjectRack m_Rack;
@@ -43,7 +55,8 @@ namespace ObjectSelectionLib
 
 		public void SimpleGetPointedObject(int hwndParent, ref object selected)
 		{
-			throw new NotImplementedException();
+			Guid iid = typeof(IApplicationUnderTest).GUID;
+			selected = ((IApplicationUnderTest)m_Rack.GetObject("ApplicationUnderTest", ref iid)).PointAtObject(hwndParent);
 		}
 	}
 }

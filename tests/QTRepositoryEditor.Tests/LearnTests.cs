@@ -1,0 +1,109 @@
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Dorvevia.QTP.ORObjectView;
+using Dorvevia.QTP.QTRepositoryEditor;
+using Xunit;
+
+namespace QTRepositoryEditor.Tests
+{
+	public class LearnTests
+	{
+		/// <summary>Points at the application object of a full path (null cancels) in the next pointing window.</summary>
+		private static void PointAt(string fullPath, System.Action whilePointing = null)
+		{
+			Ui.WhenDialog(window =>
+			{
+				if (window.Text != "Point at an object")
+				{
+					return false;
+				}
+				if (whilePointing != null)
+				{
+					whilePointing();
+				}
+				TreeView tree = (TreeView)window.Controls[0];
+				if (fullPath == null)
+				{
+					return Ui.ClickButton(window, "Cancel");
+				}
+				tree.SelectedNode = tree.Nodes.Find(fullPath, true)[0];
+				return Ui.ClickButton(window, "OK");
+			});
+		}
+
+		private static string Selected(QTRepositoryForm form)
+		{
+			return Ui.Get<ORTreeControl>(form, "orTreeControl").ultraTree.SelectedNode.Name;
+		}
+
+		[Fact]
+		public void LocateInRepositorySelectsThePointedObject()
+		{
+			OpeningTests.WithEditor((form, host) =>
+			{
+				PointAt("Window(\"Main\").WinButton(\"Exit\")");
+				Ui.ClickTool(form, "ToolShowObjectFromAUT");
+				Assert.Equal("Window(\"Main\").WinButton(\"Exit\")", Selected(form));
+
+				List<string> messages = new List<string>();
+				PointAt("Window(\"Help\")");
+				Ui.AnswerMessage("OK", messages);
+				Ui.ClickTool(form, "ToolShowObjectFromAUT");
+				Assert.Equal(new[] { Ui.Str("OBJECT_NOT_FOUND") }, messages);
+				PointAt(null);
+				Ui.ClickTool(form, "ToolShowObjectFromAUT");
+				Assert.Equal("Window(\"Main\").WinButton(\"Exit\")", Selected(form));
+			});
+		}
+
+		[Fact]
+		public void AddObjectsLearnsThePointedObjectWithItsParents()
+		{
+			OpeningTests.WithEditor((form, host) =>
+			{
+				bool inLearn = false;
+				PointAt("Window(\"Login\").WinButton(\"Cancel\")", () => inLearn = form.IsInLearn());
+				Ui.ClickTool(form, "ToolAddObjects");
+				Assert.True(inLearn);
+				Assert.False(form.IsInLearn());
+				QTPHost.ObjectManager local = host.Test.Find("Action2").LocalObjects;
+				Assert.Equal("Login", local.Find("Window(\"Login\")").GetProperty("text"));
+				Assert.Equal("Cancel", local.Find("Window(\"Login\").WinButton(\"Cancel\")").GetProperty("text"));
+				Assert.Contains("Login{Cancel;};", OpeningTests.Shape(Ui.Get<ORTreeControl>(form, "orTreeControl").ultraTree.Nodes));
+				PointAt(null);
+				Ui.ClickTool(form, "ToolAddObjects");
+				Assert.Equal(4 + 2, local.Objects.Count);
+			});
+		}
+
+		[Fact]
+		public void UpdateFromApplicationAndHighlight()
+		{
+			OpeningTests.WithEditor((form, host) =>
+			{
+				List<string> messages = new List<string>();
+				Ui.Get<ComboBox>(form, "ActionCombo").SelectedItem = "Action1";
+				Ui.Pump();
+				OpeningTests.Select(form, "Window(\"Login\").WinEdit(\"User\")");
+				Ui.ClickTool(form, "ToolUpdateFromApplication");
+				QTPHost.ObjectManager local = host.Test.Find("Action1").LocalObjects;
+				Assert.Equal("User name:", local.Find("Window(\"Login\").WinEdit(\"User\")").GetProperty("attached text"));
+				Ui.ClickTool(form, "ToolUndo");
+				Assert.Equal("User:", local.Find("Window(\"Login\").WinEdit(\"User\")").GetProperty("attached text"));
+				OpeningTests.Select(form, "Window(\"Login\").WinEdit(\"Password\")");
+				Ui.AnswerMessage("OK", messages);
+				Ui.ClickTool(form, "ToolUpdateFromApplication");
+
+				OpeningTests.Select(form, "Window(\"Main\").WinButton(\"Exit\")");
+				Ui.ClickTool(form, "ToolHighlightObjectInAUT");
+				Assert.True(host.ApplicationUnderTest.Window.Visible);
+				Assert.Equal("Window(\"Main\").WinButton(\"Exit\")", ((TreeView)host.ApplicationUnderTest.Window.Controls[0]).SelectedNode.Name);
+				OpeningTests.Select(form, "Window(\"Login\").WinEdit(\"Password\")");
+				Ui.AnswerMessage("OK", messages);
+				Ui.ClickTool(form, "ToolHighlightObjectInAUT");
+				Assert.Equal(new[] { Ui.Str("OBJECT_NOT_FOUND"), Ui.Str("OBJECT_NOT_FOUND") }, messages);
+				host.ApplicationUnderTest.Window.Close();
+			});
+		}
+	}
+}
