@@ -401,12 +401,17 @@ namespace Dorvevia.QTP.RepositoryEditorBase
 
 		protected void LaunchObjectSpyDlg(IntPtr hwndOwner)
 		{
-			throw new NotImplementedException();
+			ApplicationUnderTest().ShowSpy(hwndOwner.ToInt32());
 		}
 
+		/// <summary>Adds a web service test object that the user chooses to the local objects.</summary>
 		protected void WebServicesLearnObject()
 		{
-			throw new NotImplementedException();
+			ITestObject service = ApplicationUnderTest().ChooseWebService(Handle.ToInt32()) as ITestObject;
+			if (service != null && m_ObjMgr.Item(service.FullPath) == null)
+			{
+				AddCopy("", service);
+			}
 		}
 
 		/// <summary>The selected test object, or null when none (or the root) is selected.</summary>

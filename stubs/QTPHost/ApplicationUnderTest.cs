@@ -26,8 +26,8 @@ namespace QTPHost
 			return m_Objects.Find(fullPath);
 		}
 
-		/// <summary>A window listing the application's objects as a tree keyed by full path.</summary>
-		private Form NewWindow(string title, out TreeView tree)
+		/// <summary>A window listing the application's objects (of className, when given) as a tree keyed by full path.</summary>
+		private Form NewWindow(string title, out TreeView tree, string className = null)
 		{
 			Form window = new Form();
 			window.Text = title;
@@ -35,7 +35,7 @@ namespace QTPHost
 			tree = new TreeView();
 			tree.SetBounds(8, 8, 284, 270);
 			tree.HideSelection = false;
-			foreach (TestObject o in m_Objects.Objects)
+			foreach (TestObject o in m_Objects.Objects.FindAll(o => className == null || o.Class == className))
 			{
 				TreeNode[] parents = tree.Nodes.Find(o.ParentPath, true);
 				(parents.Length == 0 ? tree.Nodes : parents[0].Nodes).Add(o.FullPath, o.Name);
@@ -47,8 +47,48 @@ namespace QTPHost
 
 		public object PointAtObject(int hwndParent)
 		{
+			return Choose("Point at an object", null);
+		}
+
+		public object ChooseWebService(int hwndParent)
+		{
+			return Choose("Web Services", "WebService");
+		}
+
+		/// <summary>The spy: the object tree, and beside it the class and properties of the object pointed at.</summary>
+		public void ShowSpy(int hwndParent)
+		{
 			TreeView tree;
-			using (Form window = NewWindow("Point at an object", out tree))
+			using (Form window = NewWindow("Object Spy", out tree))
+			{
+				ListBox details = new ListBox();
+				details.SetBounds(300, 8, 240, 270);
+				window.ClientSize = new System.Drawing.Size(550, 320);
+				tree.AfterSelect += delegate
+				{
+					TestObject o = m_Objects.Find(tree.SelectedNode.Name);
+					details.Items.Clear();
+					details.Items.Add("Class: " + o.Class);
+					foreach (System.Collections.Generic.KeyValuePair<string, string> property in o.Properties)
+					{
+						details.Items.Add(property.Key + " = " + property.Value);
+					}
+				};
+				Button close = new Button();
+				close.Text = "Close";
+				close.DialogResult = DialogResult.Cancel;
+				close.SetBounds(465, 288, 75, 23);
+				window.Controls.Add(details);
+				window.Controls.Add(close);
+				window.CancelButton = close;
+				window.ShowDialog();
+			}
+		}
+
+		private object Choose(string title, string className)
+		{
+			TreeView tree;
+			using (Form window = NewWindow(title, out tree, className))
 			{
 				Button ok = new Button();
 				ok.Text = "OK";

@@ -36,6 +36,10 @@ namespace ObjectSelectionLib
 		bool Highlight(string fullPath);
 		/// <summary>The object at a full path, null when the application has none.</summary>
 		object Find(string fullPath);
+		/// <summary>Lets the user choose one of its web services (objects of class WebService); null when cancelled.</summary>
+		object ChooseWebService(int hwndParent);
+		/// <summary>The object spy: pointing at an object lists its class and property values.</summary>
+		void ShowSpy(int hwndParent);
 	}
 
 	public class StepObjectSelectionClass : StepObjectSelection

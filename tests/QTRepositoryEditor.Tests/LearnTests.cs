@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 using Dorvevia.QTP.ORObjectView;
 using Dorvevia.QTP.QTRepositoryEditor;
@@ -9,11 +10,11 @@ namespace QTRepositoryEditor.Tests
 	public class LearnTests
 	{
 		/// <summary>Points at the application object of a full path (null cancels) in the next pointing window.</summary>
-		private static void PointAt(string fullPath, System.Action whilePointing = null)
+		private static void PointAt(string fullPath, System.Action whilePointing = null, string title = "Point at an object")
 		{
 			Ui.WhenDialog(window =>
 			{
-				if (window.Text != "Point at an object")
+				if (window.Text != title)
 				{
 					return false;
 				}
@@ -103,6 +104,52 @@ namespace QTRepositoryEditor.Tests
 				Ui.ClickTool(form, "ToolHighlightObjectInAUT");
 				Assert.Equal(new[] { Ui.Str("OBJECT_NOT_FOUND"), Ui.Str("OBJECT_NOT_FOUND") }, messages);
 				host.ApplicationUnderTest.Window.Close();
+			});
+		}
+
+		[Fact]
+		public void ObjectSpyListsThePointedObject()
+		{
+			OpeningTests.WithEditor((form, host) =>
+			{
+				string[] shown = null;
+				Ui.WhenDialog(window =>
+				{
+					if (window.Text != "Object Spy")
+					{
+						return false;
+					}
+					TreeView tree = (TreeView)window.Controls[0];
+					tree.SelectedNode = tree.Nodes.Find("Window(\"Main\").WinButton(\"Exit\")", true)[0];
+					shown = ((ListBox)window.Controls[1]).Items.Cast<string>().ToArray();
+					return Ui.ClickButton(window, "Close");
+				});
+				Ui.ClickTool(form, "ToolOpenObjectSpy");
+				Assert.Equal(new[] { "Class: WinButton", "nativeclass = Button", "text = Exit" }, shown);
+			});
+		}
+
+		[Fact]
+		public void WebServicesToolFollowsTheAddInAndAddsTheChosenService()
+		{
+			OpeningTests.WithEditor((form, host) =>
+			{
+				Assert.True(Ui.Get<Infragistics.Win.UltraWinToolbars.UltraToolbarsManager>(form, "ultraToolbarsMngr").Tools["WebServicesAddObjectsTool"].SharedProps.Visible);
+				PointAt("WebService(\"OrdersService\")", null, "Web Services");
+				Ui.ClickTool(form, "WebServicesAddObjectsTool");
+				Assert.Equal("http://localhost/orders?wsdl", host.Test.Find("Action2").LocalObjects.Find("WebService(\"OrdersService\")").GetProperty("wsdl"));
+			});
+			Ui.Run(() =>
+			{
+				Ui.NewSettingsFolder();
+				string folder = Ui.CopySampleTest();
+				string testFile = System.IO.Path.Combine(folder, "Test.xml");
+				System.IO.File.WriteAllText(testFile, System.IO.File.ReadAllText(testFile).Replace("AddIns=\"WebServices\"", "AddIns=\"\""));
+				QTRepositoryForm form = QTPHost.Program.OpenEditor(QTPHost.Host.Load(folder), null);
+				form.Show();
+				Ui.Pump(300);
+				Assert.False(Ui.Get<Infragistics.Win.UltraWinToolbars.UltraToolbarsManager>(form, "ultraToolbarsMngr").Tools["WebServicesAddObjectsTool"].SharedProps.Visible);
+				form.Close();
 			});
 		}
 	}
