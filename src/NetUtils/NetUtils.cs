@@ -107,15 +107,12 @@ namespace Dorvevia.QTP.NetUtils
 	{
 		public enum LogLevel
 		{
-			ERROR,
-			WARNING,
-			INFO
+			ERROR
 		}
 
 		public enum LogCategory
 		{
-			EXCEPTIONS,
-			GENERAL
+			EXCEPTIONS
 		}
 
 		/// <summary>Writes the message to the error output; an ERROR also fails a debug assertion.</summary>

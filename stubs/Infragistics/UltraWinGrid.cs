@@ -12,10 +12,10 @@ using Infragistics.Win.UltraWinEditors;
 
 namespace Infragistics.Win.UltraWinGrid
 {
-	public enum AllowAddNew { Default, No, Yes }
+	public enum AllowAddNew { Default, No }
 	public enum AutoFitStyle { None, ResizeAllColumns }
-	public enum ButtonDisplayStyle { Default, Always, OnCellActivate }
-	public enum CellDisplayStyle { Default, FullEditorDisplay, PlainText }
+	public enum ButtonDisplayStyle { Default, OnCellActivate }
+	public enum CellDisplayStyle { Default, FullEditorDisplay }
 	public enum ViewStyle { MultiBand, SingleBand }
 	public enum UltraGridAction { ExitEditMode, UndoCell }
 	[Flags]

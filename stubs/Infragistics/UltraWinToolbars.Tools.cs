@@ -10,8 +10,8 @@ using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinToolbars
 {
-	public enum ToolbarStyle { Default, Office2000, OfficeXP, Office2003 }
-	public enum ToolDisplayStyle { Default, ImageAndText, ImageOnlyOnToolbars, TextOnlyAlways }
+	public enum ToolbarStyle { Default, OfficeXP }
+	public enum ToolDisplayStyle { Default, ImageAndText, TextOnlyAlways }
 	public enum DockedPosition { Left, Right, Top, Bottom }
 
 	public delegate void ToolClickEventHandler(object sender, ToolClickEventArgs e);

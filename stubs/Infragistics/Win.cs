@@ -10,9 +10,9 @@ namespace Infragistics.Win
 	public enum DefaultableBoolean { Default, True, False }
 
 	[Flags]
-	public enum SpecialKeys { Shift = 1, Ctrl = 2, Alt = 4, All = 7 }
+	public enum SpecialKeys { Shift = 1, Ctrl = 2, Alt = 4 }
 
-	public enum ValueListDisplayStyle { Default, DisplayText, Picture, DisplayTextAndPicture }
+	public enum ValueListDisplayStyle { Default, DisplayTextAndPicture }
 
 	// Colors and image of a UI element; Changed tells the controls that show it.
 	public class Appearance

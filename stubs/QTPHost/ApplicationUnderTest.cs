@@ -45,6 +45,16 @@ namespace QTPHost
 			return window;
 		}
 
+		private static Button AddButton(Form window, string text, DialogResult result, int x)
+		{
+			Button button = new Button();
+			button.Text = text;
+			button.DialogResult = result;
+			button.SetBounds(x, 288, 75, 23);
+			window.Controls.Add(button);
+			return button;
+		}
+
 		public object PointAtObject(int hwndParent)
 		{
 			return Choose("Point at an object", null);
@@ -74,13 +84,8 @@ namespace QTPHost
 						details.Items.Add(property.Key + " = " + property.Value);
 					}
 				};
-				Button close = new Button();
-				close.Text = "Close";
-				close.DialogResult = DialogResult.Cancel;
-				close.SetBounds(465, 288, 75, 23);
 				window.Controls.Add(details);
-				window.Controls.Add(close);
-				window.CancelButton = close;
+				window.CancelButton = AddButton(window, "Close", DialogResult.Cancel, 465);
 				window.ShowDialog();
 			}
 		}
@@ -90,18 +95,8 @@ namespace QTPHost
 			TreeView tree;
 			using (Form window = NewWindow(title, out tree, className))
 			{
-				Button ok = new Button();
-				ok.Text = "OK";
-				ok.DialogResult = DialogResult.OK;
-				ok.SetBounds(136, 288, 75, 23);
-				Button cancel = new Button();
-				cancel.Text = "Cancel";
-				cancel.DialogResult = DialogResult.Cancel;
-				cancel.SetBounds(217, 288, 75, 23);
-				window.Controls.Add(ok);
-				window.Controls.Add(cancel);
-				window.AcceptButton = ok;
-				window.CancelButton = cancel;
+				window.AcceptButton = AddButton(window, "OK", DialogResult.OK, 136);
+				window.CancelButton = AddButton(window, "Cancel", DialogResult.Cancel, 217);
 				// Kept as it is chosen: closing the window may clear the tree's selection.
 				string chosen = null;
 				tree.AfterSelect += delegate { chosen = tree.SelectedNode == null ? null : tree.SelectedNode.Name; };

@@ -22,11 +22,6 @@ namespace QTPHost
 			m_Container = container;
 		}
 
-		public Type Interface
-		{
-			get { return m_Interface; }
-		}
-
 		public int SinkCount
 		{
 			get { return m_Sinks.Count; }

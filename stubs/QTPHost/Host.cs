@@ -153,11 +153,6 @@ namespace QTPHost
 			m_Fallback = fallback;
 		}
 
-		public ObjectRack Fallback
-		{
-			get { return m_Fallback; }
-		}
-
 		public void Add(string name, object value)
 		{
 			m_Objects[name] = value;
@@ -349,18 +344,6 @@ namespace QTPHost
 		public RepositoriesLoader(FileDatabase fileDatabase)
 		{
 			m_FileDatabase = fileDatabase;
-		}
-
-		/// <summary>The vpaths whose files were not found when loaded, not yet cleared.</summary>
-		public IList<string> MissingRepositories
-		{
-			get { return m_Missing.AsReadOnly(); }
-		}
-
-		/// <summary>The loaded parts by vpath.</summary>
-		public IDictionary<string, ObjectManager> LoadedRepositories
-		{
-			get { return m_Parts; }
 		}
 
 		/// <summary>The part of a repository file, loaded on first use; a missing file gives an empty part (not kept).</summary>

@@ -42,12 +42,6 @@ namespace QTPHost
 			}
 		}
 
-		/// <summary>Component 0 (the test) followed by the actions.</summary>
-		public IList<ActionComponent> Components
-		{
-			get { return m_Components.AsReadOnly(); }
-		}
-
 		public string ActiveActionName { get; set; }
 
 		public ConnectionPoints Events
