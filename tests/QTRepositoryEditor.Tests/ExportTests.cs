@@ -77,6 +77,38 @@ namespace QTRepositoryEditor.Tests
 		}
 
 		[Fact]
+		public void ExternalResourceIsLockedAfterTheExportAndCheckedIn_LockErrorsAreShown()
+		{
+			OpeningTests.WithEditor((form, host) =>
+			{
+				List<string> checkIns = Dorvevia.QTP.OTAWrapper.QCExternalResources.ResourcesHelper.CheckIns;
+				checkIns.Clear();
+				Ui.AnswerFileDialog(QTRepositoryForm.m_cERPrefix + ";Subject;Shared", true);
+				Ui.ClickTool(form, "ToolExport");
+				string file = Path.Combine(host.FileDatabase.QCStore, "Subject", "Shared.tsr");
+				Assert.True(File.Exists(file));
+				Assert.True(host.FileDatabase.IsKnown(file));
+				Assert.False(host.FileDatabase.IsLocked(file));
+				Assert.Equal(new[] { "Subject|Shared.tsr|" + Ui.Str("DEFAULT_CHECKIN_DESCRIPTION") }, checkIns);
+
+				List<string> messages = new List<string>();
+				string missing = Path.Combine(host.TestFolder, "Missing", "Shared.tsr");
+				Ui.AnswerFileDialog(missing, true);
+				Ui.AnswerMessage("OK", messages, Ui.Str("IDS_TITLE"));
+				Ui.ClickTool(form, "ToolExport");
+				Ui.AnswerFileDialog(QTRepositoryForm.m_cERPrefix + ";Subject", true);
+				Ui.AnswerMessage("OK", messages, Ui.Str("IDS_TITLE"));
+				Ui.ClickTool(form, "ToolExport");
+				string reason = Ui.Str("IDS_FAIL_EXPORT") + "\n" + Ui.Str("IDS_FAIL_EXPORT_REASON");
+				Assert.Equal(2, messages.Count);
+				Assert.StartsWith(reason + "The folder " + Path.GetDirectoryName(missing), messages[0]);
+				Assert.StartsWith(reason + "'" + QTRepositoryForm.m_cERPrefix + ";Subject.tsr'", messages[1]);
+				Assert.False(Directory.Exists(Path.GetDirectoryName(missing)));
+				Assert.Single(checkIns);
+			});
+		}
+
+		[Fact]
 		public void ExportAndReplaceMovesTheLocalObjectsIntoTheNewRepository()
 		{
 			OpeningTests.WithEditor((form, host) =>
