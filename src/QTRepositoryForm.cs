@@ -222,8 +222,11 @@ namespace Dorvevia.QTP.QTRepositoryEditor
             {
                 string curTreeItem = (string)ActionCombo.SelectedItem;
                 // The selection is read first, since removing the selected entry can change
-                // SelectedItem.
+                // SelectedItem. Removing an entry above it moves the selection while the entry
+                // still stands in the list, so the combo's handler is off meanwhile.
+                ActionCombo.SelectedIndexChanged -= new System.EventHandler(this.ActionCombo_SelectedIndexChanged);
                 ActionCombo.Items.Remove(bstrRemovedActionName);
+                ActionCombo.SelectedIndexChanged += new System.EventHandler(this.ActionCombo_SelectedIndexChanged);
                 if (curTreeItem == bstrRemovedActionName)
                 {
                     //
@@ -247,13 +250,16 @@ namespace Dorvevia.QTP.QTRepositoryEditor
             {
                 // The combo is sorted, so Add returns the new name's sorted index. The new name is
                 // added and selected before the old one is removed, so the selection moves to the
-                // renamed action.
+                // renamed action. The removal only shifts that selection, so the combo's handler is
+                // off meanwhile.
                 int nIndex = ActionCombo.Items.Add(bstrCurActionNewName);
                 if (ActionCombo.Text == bstrCurActionName)
                 {
                     ActionCombo.SelectedIndex = nIndex;
                 }
+                ActionCombo.SelectedIndexChanged -= new System.EventHandler(this.ActionCombo_SelectedIndexChanged);
                 ActionCombo.Items.Remove(bstrCurActionName);
+                ActionCombo.SelectedIndexChanged += new System.EventHandler(this.ActionCombo_SelectedIndexChanged);
             }
             catch (System.Exception)
             {
@@ -536,6 +542,8 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                         // The filter list is rebuilt from the new repositories and reset to All
                         // Objects, index 0.
                         FillFilterCombo(0);
+                        this.Text = m_StringRC.GetString("TITLE_ALL_REPOSITORIES");
+                        UpdateFormTitle();
                     }
                 }	 
             }
@@ -991,16 +999,20 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                 }
 
                 // Selecting under m_bIgnoreEvents keeps ToolValueChanged from rebuilding the tree,
-                // so callers build the tree themselves. Index 1 is kept only while it still means
-                // Local Objects, and AA mode removes that item.
+                // so callers build the tree themselves, and the filter state of the selected item
+                // is set here. Index 1 is kept only while it still means Local Objects, and AA mode
+                // removes that item.
                 m_bIgnoreEvents = true;
+                this.m_bIsInSpecficSORFilter = false;
                 if ((iOldFilterIndex == 1) && (m_bInAAMode == false))
                 {
                     m_SorFilterCombo.SelectedIndex = 1;
+                    m_SorFilterCombo.SharedProps.ToolTipText = this.m_StringRC.GetString("LOCAL_REPOSITORY");
                 }
                 else
                 {
                     m_SorFilterCombo.SelectedIndex = 0;
+                    m_SorFilterCombo.SharedProps.ToolTipText = this.m_StringRC.GetString("ALL_REPOSITORIES");
                 }
                 m_bIgnoreEvents = false;
             }

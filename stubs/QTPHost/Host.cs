@@ -16,7 +16,7 @@ namespace QTPHost
 		private static Host s_Current;
 		private ConnectionPoints m_ApplicationEvents;
 
-		private Host(string testFolder)
+		private Host(string testFolder, FileDatabase fileDatabase)
 		{
 			TestFolder = Path.GetFullPath(testFolder).TrimEnd(Path.DirectorySeparatorChar);
 			TestName = Path.GetFileName(TestFolder);
@@ -29,7 +29,8 @@ namespace QTPHost
 
 			Application = new QTApplicationImpl();
 			m_ApplicationEvents = new ConnectionPoints(Application, typeof(_IQTApplicationEvents), typeof(_IQTFrameEvents));
-			FileDatabase = new FileDatabase(TestFolder);
+			FileDatabase = fileDatabase ?? new FileDatabase();
+			FileDatabase.Open(TestFolder);
 			FileLocator = new FileLocator(FileDatabase);
 			RepositoriesLoader = new RepositoriesLoader(FileDatabase);
 			AddInManager = new AddInManager(root.GetAttribute("AddIns"));
@@ -55,10 +56,10 @@ namespace QTPHost
 			get { return s_Current; }
 		}
 
-		/// <summary>Reads a test folder (its Test.xml) and makes the result the current host.</summary>
-		public static Host Load(string testFolder)
+		/// <summary>Reads a test folder (its Test.xml) and makes the result the current host; the application's file database, if given, serves it.</summary>
+		public static Host Load(string testFolder, FileDatabase fileDatabase = null)
 		{
-			Host host = new Host(testFolder);
+			Host host = new Host(testFolder, fileDatabase);
 			s_Current = host;
 			return host;
 		}
@@ -96,7 +97,7 @@ namespace QTPHost
 		public Host OpenTest(string testFolder)
 		{
 			FireApplicationEvent<_IQTApplicationEvents>(sink => sink.OnPreOpenTest(testFolder));
-			Host next = Load(testFolder);
+			Host next = Load(testFolder, FileDatabase);
 			next.Application = Application;
 			next.m_ApplicationEvents = m_ApplicationEvents;
 			next.FireApplicationEvent<_IQTApplicationEvents>(sink => sink.OnPostOpenTest(testFolder));
@@ -173,16 +174,19 @@ namespace QTPHost
 		}
 	}
 
-	/// <summary>vpath &lt;-&gt; UI path conversion; "[Resources]/" is the test folder.</summary>
+	/// <summary>vpath &lt;-&gt; UI path conversion for the open test; "[Resources]/" is its folder.</summary>
 	public class FileDatabase : IQTFileDB4, IFileLock
 	{
 		public const string ResourcesPrefix = "[Resources]/";
-		private readonly string m_Folder;
+		private string m_Folder;
 
-		public FileDatabase(string testFolder)
+		/// <summary>Serves the test of a folder: its resource files become the managed ones, with no locks.</summary>
+		public void Open(string testFolder)
 		{
 			m_Folder = testFolder;
 			QCStore = Path.Combine(testFolder, "QCResources");
+			m_Known.Clear();
+			m_Locks.Clear();
 			foreach (string file in Directory.GetFiles(testFolder, "*.tsr"))
 			{
 				m_Known.Add(file);

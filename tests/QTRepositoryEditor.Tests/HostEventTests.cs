@@ -22,6 +22,11 @@ namespace QTRepositoryEditor.Tests
 			return Ui.Get<ComboBox>(form, "ActionCombo").SelectedItem;
 		}
 
+		private static string Tree(QTRepositoryForm form)
+		{
+			return OpeningTests.Shape(Ui.Get<Dorvevia.QTP.ORObjectView.ORTreeControl>(form, "orTreeControl").ultraTree.Nodes);
+		}
+
 		[Fact]
 		public void ActionEventsFollowTheTestsActions()
 		{
@@ -30,12 +35,21 @@ namespace QTRepositoryEditor.Tests
 				host.Test.AddAction("Action4");
 				host.Test.SplitAction("Action1", "Action5");
 				Assert.Equal(new[] { "Action1", "Action2", "Action3", "Action4", "Action5" }, Actions(form));
+				string shape = Tree(form);
 				host.Test.RenameAction("Action2", "Orders");
 				Assert.Equal("Orders", Shown(form));
+				Assert.Equal("Orders", form.GetCurrentSelectedAction());
+				Assert.Equal(shape, Tree(form));
 				Assert.DoesNotContain("Action2", Actions(form));
+				// Removing another action leaves the shown one, its filter and title.
+				Ui.Get<ComboBoxTool>(form, "m_SorFilterCombo").SelectedIndex = 3;
+				string title = form.Text;
+				shape = Tree(form);
+				host.Test.RemoveAction("Action1");
+				Assert.Equal(new object[] { "Orders", 3, title, shape }, new object[] { Shown(form), Ui.Get<ComboBoxTool>(form, "m_SorFilterCombo").SelectedIndex, form.Text, Tree(form) });
 				host.Test.RemoveAction("Orders");
-				Assert.Equal("Action1", Shown(form));
-				Assert.Equal("Test Objects{Login{User;Password;OK;};Main{Menu;Exit;};};", OpeningTests.Shape(Ui.Get<Dorvevia.QTP.ORObjectView.ORTreeControl>(form, "orTreeControl").ultraTree.Nodes));
+				Assert.Equal("Action3", Shown(form));
+				Assert.Equal("Test Objects{Reports{Close;};};", Tree(form));
 			});
 		}
 
@@ -50,7 +64,11 @@ namespace QTRepositoryEditor.Tests
 				Assert.Equal("Action3", Shown(form));
 				Assert.Equal(0, host.Test.Events[typeof(FlowIfsLib._DActionsEvents)].SinkCount);
 				Assert.Equal(1, next.Test.Events[typeof(FlowIfsLib._DActionsEvents)].SinkCount);
-				Assert.Equal("Test Objects{Reports{Close;};};", OpeningTests.Shape(Ui.Get<Dorvevia.QTP.ORObjectView.ORTreeControl>(form, "orTreeControl").ultraTree.Nodes));
+				Assert.Equal("Test Objects{Reports{Close;};};", Tree(form));
+				// The file database answers for the test open now.
+				Ui.Get<ComboBox>(form, "ActionCombo").SelectedItem = "Action1";
+				OpeningTests.Select(form, "Window(\"Main\").WinMenu(\"Menu\")");
+				Assert.Equal(Path.Combine(next.TestFolder, "Common.tsr"), Ui.Get<TextBox>(form, "RepositorySourcetextBox").Text);
 			});
 		}
 
@@ -83,12 +101,30 @@ namespace QTRepositoryEditor.Tests
 		{
 			OpeningTests.WithEditor((form, host) =>
 			{
-				Ui.Get<ComboBoxTool>(form, "m_SorFilterCombo").SelectedIndex = 1;
+				ComboBoxTool filter = Ui.Get<ComboBoxTool>(form, "m_SorFilterCombo");
+				filter.SelectedIndex = 1;
 				host.Test.Find("Action1").put_RepositoriesList(new[] { "[Resources]/Orders.tsr" }, 0);
-				Assert.Equal(1, Ui.Get<ComboBoxTool>(form, "m_SorFilterCombo").SelectedIndex);
+				Assert.Equal(1, filter.SelectedIndex);
 				host.Test.Find("Action2").put_RepositoriesList(new[] { "[Resources]/Orders.tsr" }, 0);
 				Assert.Equal(new[] { "All Objects", "Local Objects", "Orders.tsr" }, OpeningTests.FilterItems(form));
-				Assert.Equal(0, Ui.Get<ComboBoxTool>(form, "m_SorFilterCombo").SelectedIndex);
+				Assert.Equal(0, filter.SelectedIndex);
+				Assert.Equal(Ui.Str("TITLE_ALL_REPOSITORIES"), form.Text);
+				Assert.Equal(Ui.Str("ALL_REPOSITORIES"), filter.SharedProps.ToolTipText);
+			});
+		}
+
+		[Fact]
+		public void SwitchingActionLeavesARepositorysFilter()
+		{
+			OpeningTests.WithEditor((form, host) =>
+			{
+				Ui.Get<ComboBoxTool>(form, "m_SorFilterCombo").SelectedIndex = 2;
+				Ui.Get<ComboBox>(form, "ActionCombo").SelectedItem = "Action1";
+				OpeningTests.Select(form, "Window(\"Login\").WinEdit(\"User\")");
+				Assert.Equal(Ui.Str("LOCAL"), Ui.Get<TextBox>(form, "RepositorySourcetextBox").Text);
+				Assert.Equal(Ui.Str("ALL_REPOSITORIES"), Ui.Get<ComboBoxTool>(form, "m_SorFilterCombo").SharedProps.ToolTipText);
+				OpeningTests.Select(form, "Window(\"Main\").WinMenu(\"Menu\")");
+				Assert.True(Ui.Get<UltraToolbarsManager>(form, "ultraToolbarsMngr").Tools["CopyToLocal"].SharedProps.Enabled);
 			});
 		}
 
