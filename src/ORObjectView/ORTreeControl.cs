@@ -481,11 +481,7 @@ namespace Dorvevia.QTP.ORObjectView
 
 		private void Paste(CopiedObject copy, string parentPath, TreeNode parent)
 		{
-			string name = copy.Name;
-			for (int n = 1; parent != null && HasChild(parent, name); n++)
-			{
-				name = copy.Name + "_" + n;
-			}
+			string name = parent == null ? copy.Name : UniqueName(parentPath, copy.Name);
 			ITestObject added = m_OM.Add(parentPath, copy.Class, name, copy.PropertyNames, copy.Values);
 			foreach (CopiedObject child in copy.Children)
 			{
@@ -493,16 +489,29 @@ namespace Dorvevia.QTP.ORObjectView
 			}
 		}
 
-		private static bool HasChild(TreeNode parent, string name)
+		/// <summary>name, or else name_1, name_2 ...: the first name that no object under parentPath has.</summary>
+		internal string UniqueName(string parentPath, string name)
 		{
-			foreach (TreeNode child in parent.Nodes)
+			ArrayList taken = new ArrayList();
+			IEnumTestObjectInfoEx items = null;
+			((IObjectManagerEx)m_OM).EnumItemsInfoEx((int)tagEnumItemsFlags.ENUM_ALL_LEVELS, ref items);
+			TestObjectSkeletonEx item = new TestObjectSkeletonEx();
+			uint fetched = 0;
+			items.Next(1, ref item, ref fetched);
+			while (fetched == 1)
 			{
-				if (child.Text == name)
+				if (item.Parent == parentPath)
 				{
-					return true;
+					taken.Add(item.Name);
 				}
+				items.Next(1, ref item, ref fetched);
 			}
-			return false;
+			string unique = name;
+			for (int n = 1; taken.Contains(unique); n++)
+			{
+				unique = name + "_" + n;
+			}
+			return unique;
 		}
 
 		private void ultraTree_BeforeLabelEdit(object sender, NodeLabelEditEventArgs e)
@@ -660,11 +669,11 @@ namespace Dorvevia.QTP.ORObjectView
 				for (int i = targets.Count - 1; i >= 0; i--)
 				{
 					ITestObject testObject = m_OM.Item((string)targets[i]);
-					if (IsEmpty(find.m_sFindPropName) && IsEmpty(find.m_sFindPropValue))
+					if (IsEmpty(find.m_sFindPropName) && IsEmpty(find.m_sFindPropValue) && !IsEmpty(find.m_sFindLogicalName))
 					{
 						m_OM.Rename(testObject.FullPath, Pattern(find.m_sFindLogicalName).Replace(testObject.Name, replaceWith));
 					}
-					else
+					else if (!IsEmpty(find.m_sFindPropName) || !IsEmpty(find.m_sFindPropValue))
 					{
 						foreach (string name in testObject.PropertyNames)
 						{

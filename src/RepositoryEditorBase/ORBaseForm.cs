@@ -338,9 +338,10 @@ namespace Dorvevia.QTP.RepositoryEditorBase
 				}
 				orTreeControl.InTransaction("Add Objects", missing.Count > 1, delegate
 				{
+					string parentPath = null;
 					foreach (ITestObject o in missing)
 					{
-						AddCopy(ParentPath(o), o);
+						parentPath = AddCopy(parentPath ?? ParentPath(o), o);
 					}
 				});
 				return missing.Count > 0;
@@ -357,7 +358,8 @@ namespace Dorvevia.QTP.RepositoryEditorBase
 			return o.FullPath.Length > step.Length ? o.FullPath.Substring(0, o.FullPath.Length - step.Length - 1) : "";
 		}
 
-		private void AddCopy(string parentPath, ITestObject o)
+		/// <summary>Adds a copy of o under parentPath with a name that no sibling has; returns the copy's full path.</summary>
+		private string AddCopy(string parentPath, ITestObject o)
 		{
 			string[] names = o.PropertyNames;
 			object[] values = new object[names.Length];
@@ -365,7 +367,7 @@ namespace Dorvevia.QTP.RepositoryEditorBase
 			{
 				values[i] = o.GetProperty(names[i]);
 			}
-			m_ObjMgr.Add(parentPath, o.Class, o.Name, names, values);
+			return m_ObjMgr.Add(parentPath, o.Class, orTreeControl.UniqueName(parentPath, o.Name), names, values).FullPath;
 		}
 
 		/// <summary>The selected object takes the property values of its application counterpart, in one undo step.</summary>

@@ -84,6 +84,27 @@ namespace QTRepositoryEditor.Tests
 		}
 
 		[Fact]
+		public void RenameToolRenamesAndRefusesASiblingName()
+		{
+			OpeningTests.WithEditor((form, host) =>
+			{
+			List<string> messages = new List<string>();
+			OpeningTests.Select(form, Orders + ".WinList(\"Items\")");
+			Ui.AnswerMessage("OK", messages);
+			Ui.ClickTool(form, "ToolRenameObject");
+			Ui.Key(form, "ctrl+a N e w space O r d e r Return");
+			Ui.Pump(100);
+			Assert.Equal(new[] { "Another object under the same parent is already named 'New Order'." }, messages);
+			Assert.Equal(All, Tree(form));
+			Ui.ClickTool(form, "ToolRenameObject");
+			Ui.Key(form, "ctrl+a L i n e s Return");
+			Ui.Pump(100);
+			Assert.NotNull(host.Test.Find("Action2").LocalObjects.Find(Orders + ".WinList(\"Lines\")"));
+			Assert.Equal(All.Replace("{Items;", "{Lines;"), Tree(form));
+			});
+		}
+
+		[Fact]
 		public void CutCopyPasteAndCopyOfTheRepositoryBox()
 		{
 			OpeningTests.WithEditor((form, host) =>

@@ -132,5 +132,18 @@ namespace QTRepositoryEditor.Tests
 				Assert.Equal(new[] { Ui.Str("FIND_NO_MATCH") }, messages);
 			});
 		}
+
+		[Fact]
+		public void ReplaceAllWithoutANameToFindRenamesNothing()
+		{
+			OpeningTests.WithEditor((form, host) =>
+			{
+				form.LaunchFindDlg();
+				FindReplace dialog = Ui.Get<FindReplace>(form, "m_findDlg");
+				Fill(dialog, "", "", "", "", "X");
+				Ui.ClickButton(dialog, "Replace All");
+				Assert.NotNull(host.Test.Find("Action2").LocalObjects.Find("Window(\"Orders\").WinList(\"Items\")"));
+			});
+		}
 	}
 }

@@ -78,6 +78,25 @@ namespace QTRepositoryEditor.Tests
 		}
 
 		[Fact]
+		public void AddedObjectsTakeANameNoSiblingHas()
+		{
+			OpeningTests.WithEditor((form, host) =>
+			{
+				foreach (string name in new[] { "Login", "OrdersService" })
+				{
+					host.Test.Find("Action2").Composite.Add("", "Dialog", name, new string[0], new object[0]);
+				}
+				PointAt("Window(\"Login\").WinButton(\"Cancel\")");
+				Ui.ClickTool(form, "ToolAddObjects");
+				QTPHost.ObjectManager local = host.Test.Find("Action2").LocalObjects;
+				Assert.Equal("Cancel", local.Find("Window(\"Login_1\").WinButton(\"Cancel\")").GetProperty("text"));
+				PointAt("WebService(\"OrdersService\")", null, "Web Services");
+				Ui.ClickTool(form, "WebServicesAddObjectsTool");
+				Assert.NotNull(local.Find("WebService(\"OrdersService_1\")"));
+			});
+		}
+
+		[Fact]
 		public void UpdateFromApplicationAndHighlight()
 		{
 			OpeningTests.WithEditor((form, host) =>
