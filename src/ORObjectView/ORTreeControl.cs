@@ -362,6 +362,17 @@ namespace Dorvevia.QTP.ORObjectView
 			m_CutPaths.Clear();
 		}
 
+		/// <summary>True when the selected node is a cut object or lies under one: the cut objects cannot be pasted there.</summary>
+		public bool IsSelectedNodeCut()
+		{
+			TreeNode node = ultraTree.SelectedNode;
+			while (node != null && !m_CutPaths.Contains(node.Name))
+			{
+				node = node.Parent;
+			}
+			return node != null;
+		}
+
 		/// <summary>The selected nodes, without those under another selected node.</summary>
 		private ArrayList SelectedTopNodes()
 		{
@@ -462,11 +473,14 @@ namespace Dorvevia.QTP.ORObjectView
 			}
 			ArrayList copies = new ArrayList(m_CopiedObjects);
 			ArrayList cutPaths = new ArrayList(m_CutPaths);
-			InTransaction("Paste", copies.Count + cutPaths.Count > 1, delegate
+			InTransaction("Paste", true, delegate
 			{
 				foreach (string path in cutPaths)
 				{
-					m_OM.Remove(path, null);
+					if (m_OM.Item(path) != null)
+					{
+						m_OM.Remove(path, null);
+					}
 				}
 				foreach (CopiedObject copy in copies)
 				{
@@ -576,14 +590,17 @@ namespace Dorvevia.QTP.ORObjectView
 		public void CopyToLocal()
 		{
 			ArrayList nodes = SelectedTopNodes();
+			// The nodes are not refreshed inside the transaction: each parent is copied once.
+			Hashtable copiedParents = new Hashtable();
 			InTransaction("Copy to Local", true, delegate
 			{
 				foreach (TreeNode node in nodes)
 				{
 					ArrayList parents = new ArrayList();
-					for (TreeNode parent = node.Parent; parent.Parent != null; parent = parent.Parent)
+					for (TreeNode parent = node.Parent; parent.Parent != null && !copiedParents.Contains(parent); parent = parent.Parent)
 					{
 						parents.Insert(0, parent);
+						copiedParents[parent] = true;
 					}
 					foreach (TreeNode parent in parents)
 					{

@@ -138,13 +138,13 @@ namespace Dorvevia.QTP.RepositoryEditorBase
 		protected bool canUndo()
 		{
 			IOleUndoManager undoManager = m_ObjMgr as IOleUndoManager;
-			return undoManager != null && undoManager.UndoCount > 0;
+			return !m_bReadOnly && undoManager != null && undoManager.UndoCount > 0;
 		}
 
 		protected bool canRedo()
 		{
 			IOleUndoManager undoManager = m_ObjMgr as IOleUndoManager;
-			return undoManager != null && undoManager.RedoCount > 0;
+			return !m_bReadOnly && undoManager != null && undoManager.RedoCount > 0;
 		}
 
 		#endregion
@@ -187,7 +187,7 @@ namespace Dorvevia.QTP.RepositoryEditorBase
 
 		protected bool CanPaste()
 		{
-			return !m_bReadOnly && orTreeControl.HasCopiedObjects() && orTreeControl.IsObjectSelected();
+			return !m_bReadOnly && orTreeControl.HasCopiedObjects() && orTreeControl.IsObjectSelected() && !orTreeControl.IsSelectedNodeCut();
 		}
 
 		protected bool CanUpdateFromApp()
@@ -206,7 +206,13 @@ namespace Dorvevia.QTP.RepositoryEditorBase
 		/// </summary>
 		protected bool CanIgnoreShortcut(Shortcut shortcut)
 		{
-			TextBoxBase textBox = ActiveControl as TextBoxBase;
+			// The active control of a control that holds others (the properties grid) is inside it.
+			Control active = ActiveControl;
+			while (active is ContainerControl)
+			{
+				active = ((ContainerControl)active).ActiveControl;
+			}
+			TextBoxBase textBox = active as TextBoxBase;
 			if (textBox == null || !textBox.Focused)
 			{
 				return false;

@@ -148,6 +148,88 @@ namespace QTRepositoryEditor.Tests
 		}
 
 		[Fact]
+		public void CopyToLocalOfSharedSiblingsIsOneUndoStep()
+		{
+			OpeningTests.WithEditor((form, host) =>
+			{
+			UltraTree tree = Ui.Get<ORTreeControl>(form, "orTreeControl").ultraTree;
+			OpeningTests.Select(form, "Window(\"Order Details\").WinEdit(\"Customer\")");
+			tree.SelectedNodes.Add((UltraTreeNode)tree.Nodes.Find("Window(\"Order Details\").WinEdit(\"Quantity\")", true)[0]);
+			Ui.ClickTool(form, "CopyToLocal");
+			ObjectManager local = host.Test.Find("Action2").LocalObjects;
+			Assert.Equal(new[] { "Order Details", "Customer", "Quantity" }, local.Objects.Skip(4).Select(o => o.Name));
+			Ui.ClickTool(form, "ToolUndo");
+			Assert.Equal(4, local.Objects.Count);
+			});
+		}
+
+		[Fact]
+		public void PasteIsOneUndoStepNotUnderItsCutSelfAndAfterTheCutObjectIsGone()
+		{
+			OpeningTests.WithEditor((form, host) =>
+			{
+			UltraTree tree = Ui.Get<ORTreeControl>(form, "orTreeControl").ultraTree;
+			OpeningTests.Select(form, Orders);
+			Ui.ClickTool(form, "ToolCopy");
+			tree.SelectedNode = tree.Nodes[0];
+			Ui.ClickTool(form, "ToolPaste");
+			Ui.ClickTool(form, "ToolUndo");
+			Assert.Equal(All, Tree(form));
+
+			Ui.ClickTool(form, "ToolReDo");
+			OpeningTests.Select(form, "Window(\"Orders_1\")");
+			Ui.ClickTool(form, "ToolCut");
+			OpeningTests.Select(form, "Window(\"Orders_1\").WinList(\"Items\")");
+			Assert.False(Enabled(form, "ToolPaste"));
+
+			OpeningTests.Select(form, Print);
+			Ui.ClickTool(form, "ToolCut");
+			Ui.ClickTool(form, "ToolDelete");
+			tree.SelectedNode = tree.Nodes[0];
+			Ui.ClickTool(form, "ToolPaste");
+			Assert.NotNull(host.Test.Find("Action2").LocalObjects.Find("WinButton(\"Print\")"));
+			});
+		}
+
+		[Fact]
+		public void UndoKeysLeaveAnEditedCellAndAReadOnlyEditorAlone()
+		{
+			OpeningTests.WithEditor((form, host) =>
+			{
+			TestObject print = host.Test.Find("Action2").LocalObjects.Find(Print);
+			OpeningTests.Select(form, Print);
+			DataGridView grid = (DataGridView)Ui.Get<Control>(form, "axTOPropsGridCtrl").Controls[0];
+			grid.CurrentCell = grid.Rows[2].Cells[1];
+			grid.BeginEdit(true);
+			grid.EditingControl.Text = "3005";
+			grid.EndEdit();
+			Ui.Pump(100);
+			grid.CurrentCell = grid.Rows[1].Cells[1];
+			grid.BeginEdit(true);
+			Ui.Key(form, "X ctrl+z");
+			Assert.Equal("3005", print.GetProperty("window id"));
+			Assert.True(grid.IsCurrentCellInEditMode);
+			grid.CancelEdit();
+			grid.EndEdit();
+
+			OpeningTests.Select(form, Orders + ".WinList(\"Items\")");
+			Ui.ClickTool(form, "ToolDelete");
+			Ui.ClickTool(form, "ToolUndo");
+			form.DoReadOnly(true);
+			Assert.False(Enabled(form, "ToolUndo") || Enabled(form, "ToolReDo"));
+			Ui.Get<ORTreeControl>(form, "orTreeControl").ultraTree.Focus();
+			Ui.Key(form, "ctrl+y");
+			Assert.Equal(All, Tree(form));
+			form.DoReadOnly(false);
+			Assert.True(Enabled(form, "ToolUndo") && Enabled(form, "ToolReDo"));
+			form.SetUpFromExternalFind(true);
+			Ui.Key(form, "ctrl+z");
+			Assert.Equal("3005", print.GetProperty("window id"));
+			Assert.False(Enabled(form, "ToolUndo"));
+			});
+		}
+
+		[Fact]
 		public void DefineNewTestObjectUnderTheSelectedObject()
 		{
 			OpeningTests.WithEditor((form, host) =>
