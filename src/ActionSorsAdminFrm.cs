@@ -1702,8 +1702,8 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 								// And remove it from the list since it was already written
 								ActionListArr.Remove(strSor);
 							}
-							//	Or that SOR was renamed.
-							else if (m_OriginalSorNameTORenamedSorHash.Contains(strSor))
+							//	Or that SOR was renamed, and the action still uses the new name.
+							else if (m_OriginalSorNameTORenamedSorHash.Contains(strSor) && ActionListArr.Contains(m_OriginalSorNameTORenamedSorHash[strSor]))
 							{
 								hasChanged = true;
 								string NewSorName = (string)m_OriginalSorNameTORenamedSorHash[strSor];

@@ -23,7 +23,7 @@ namespace Dorvevia.QTP.NetUtils
 	{
 		/// <summary>
 		/// Shows an open (bOpenFile) or save file dialog. Returns false when the user cancels;
-		/// otherwise filePath holds the chosen file.
+		/// otherwise filePath holds the chosen file, or the external resource typed.
 		/// </summary>
 		public static bool BrowseForFile(string initialDir, string filter, ref string filePath, bool bOpenFile, bool bOverwritePrompt,
 			bool bCheckPathExists, string title, string description, string defaultExt, bool bMultiSelect, bool bReadOnlyChecked, ref bool bCanceled)
@@ -56,7 +56,10 @@ namespace Dorvevia.QTP.NetUtils
 				{
 					return false;
 				}
-				filePath = dlg.FileName;
+				// A name typed as "[QC-RESOURCE];root;relative part" names a resource of the external
+				// store: it is handed back as typed, without the folder the dialog put before it.
+				int iERPrefix = dlg.FileName.IndexOf("[QC-RESOURCE];", StringComparison.Ordinal);
+				filePath = iERPrefix < 0 ? dlg.FileName : dlg.FileName.Substring(iERPrefix);
 				return true;
 			}
 		}

@@ -383,7 +383,7 @@ namespace QTPHost
 			m_Missing.Clear();
 		}
 
-		/// <summary>Writes the objects of a part to a repository file; an external resource becomes managed by the file database.</summary>
+		/// <summary>Writes the objects of a part to a repository file; parts loaded from that file, under any path, are read anew; an external resource becomes managed by the file database.</summary>
 		public void Export(object objectManager, string path, int overwrite)
 		{
 			string file = m_FileDatabase.GetUIStringFromVPath(path);
@@ -393,7 +393,13 @@ namespace QTPHost
 			}
 			Directory.CreateDirectory(Path.GetDirectoryName(file));
 			((ObjectManager)objectManager).Write(file);
-			m_Parts.Remove(path);
+			foreach (string vPath in new List<string>(m_Parts.Keys))
+			{
+				if (Path.GetFullPath(m_FileDatabase.GetUIStringFromVPath(vPath)) == Path.GetFullPath(file))
+				{
+					m_Parts.Remove(vPath);
+				}
+			}
 			if (path.StartsWith("[QC-RESOURCE];", StringComparison.Ordinal))
 			{
 				string local = null;

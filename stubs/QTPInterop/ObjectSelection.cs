@@ -98,7 +98,7 @@ namespace Dorvevia.QTP.OTAWrapper.Utils
 
 		public VPath(string path)
 		{
-			m_Fields = path.Split(';');
+			m_Fields = path.StartsWith("[QC-RESOURCE];", StringComparison.Ordinal) ? path.Split(';') : new string[0];
 		}
 
 		public string RootPath

@@ -204,6 +204,33 @@ namespace QTRepositoryEditor.Tests
 		}
 
 		[Fact]
+		public void RenamedRepositoryTakenFromAnActionOrDeletedIsWrittenForEveryAction()
+		{
+			Ui.Run(() =>
+			{
+				Host host = Host.Load(Ui.CopySampleTest());
+				string common = Path.Combine(host.TestFolder, "Common.tsr");
+				string shared = Path.Combine(host.TestFolder, "Shared.tsr");
+				File.WriteAllText(shared, "<Repository/>");
+				ActionSorsAdminFrm dialog = Open(host, common);
+				Grid(dialog).ActiveRow.Cells[0].Value = shared;
+				SelectItem(dialog, "m_SelectedActionsList", "Action2");
+				Ui.ClickButton(dialog, "<");
+				Ui.ClickButton(dialog, "OK");
+				Assert.Equal(new[] { "[Resources]/Shared.tsr" }, Repositories(host, "Action1"));
+				Assert.Equal(new[] { "[Resources]/Orders.tsr" }, Repositories(host, "Action2"));
+
+				dialog = Open(host, shared);
+				Grid(dialog).ActiveRow.Cells[0].Value = common;
+				Ui.AnswerMessage("Yes", null);
+				Ui.ClickButton(dialog, "Remove");
+				Ui.ClickButton(dialog, "OK");
+				Assert.Empty(Repositories(host, "Action1"));
+				Assert.Equal(new[] { "[Resources]/Orders.tsr" }, Repositories(host, "Action2"));
+			});
+		}
+
+		[Fact]
 		public void OkFromTheEditorWritesChangedActionsAndTheEditorFollows()
 		{
 			Ui.Run(() =>

@@ -83,7 +83,7 @@ namespace QTRepositoryEditor.Tests
 			{
 				List<string> checkIns = Dorvevia.QTP.OTAWrapper.QCExternalResources.ResourcesHelper.CheckIns;
 				checkIns.Clear();
-				Ui.AnswerFileDialog(QTRepositoryForm.m_cERPrefix + ";Subject;Shared", true);
+				Ui.AnswerFileDialog(QTRepositoryForm.m_cERPrefix + ";Subject;Shared");
 				Ui.ClickTool(form, "ToolExport");
 				string file = Path.Combine(host.FileDatabase.QCStore, "Subject", "Shared.tsr");
 				Assert.True(File.Exists(file));
@@ -93,10 +93,10 @@ namespace QTRepositoryEditor.Tests
 
 				List<string> messages = new List<string>();
 				string missing = Path.Combine(host.TestFolder, "Missing", "Shared.tsr");
-				Ui.AnswerFileDialog(missing, true);
+				Ui.AnswerFileDialog(missing);
 				Ui.AnswerMessage("OK", messages, Ui.Str("IDS_TITLE"));
 				Ui.ClickTool(form, "ToolExport");
-				Ui.AnswerFileDialog(QTRepositoryForm.m_cERPrefix + ";Subject", true);
+				Ui.AnswerFileDialog(QTRepositoryForm.m_cERPrefix + ";Subject");
 				Ui.AnswerMessage("OK", messages, Ui.Str("IDS_TITLE"));
 				Ui.ClickTool(form, "ToolExport");
 				string reason = Ui.Str("IDS_FAIL_EXPORT") + "\n" + Ui.Str("IDS_FAIL_EXPORT_REASON");
@@ -104,7 +104,24 @@ namespace QTRepositoryEditor.Tests
 				Assert.StartsWith(reason + "The folder " + Path.GetDirectoryName(missing), messages[0]);
 				Assert.StartsWith(reason + "'" + QTRepositoryForm.m_cERPrefix + ";Subject.tsr'", messages[1]);
 				Assert.False(Directory.Exists(Path.GetDirectoryName(missing)));
+				Ui.AnswerFileDialog(Path.Combine(host.TestFolder, "Plain;Subject;Shared"));
+				Ui.ClickTool(form, "ToolExport");
+				Assert.True(File.Exists(Path.Combine(host.TestFolder, "Plain;Subject;Shared.tsr")));
 				Assert.Single(checkIns);
+			});
+		}
+
+		[Fact]
+		public void ExportOverARepositoryInUseIsWhatItsActionsLoadAfterwards()
+		{
+			OpeningTests.WithEditor((form, host) =>
+			{
+				Ui.AnswerFileDialog(Path.Combine(host.TestFolder, "Common.tsr"));
+				Ui.AnswerMessage("OK", null, "Save");
+				Ui.ClickTool(form, "ToolExport");
+				ActionComponent action1 = host.Test.Find("Action1");
+				action1.put_RepositoriesList(new[] { "[Resources]/Common.tsr" }, 0);
+				Assert.Equal("3003", action1.Composite.Item("Window(\"Main\").WinButton(\"Print\")").GetProperty("window id"));
 			});
 		}
 
