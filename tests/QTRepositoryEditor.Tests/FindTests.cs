@@ -122,6 +122,10 @@ namespace QTRepositoryEditor.Tests
 				Assert.True(Ui.Get<UltraToolbarsManager>(form, "ultraToolbarsMngr").Tools["ToolReplace"].SharedProps.Enabled);
 				Ui.ClickTool(form, "ToolUndo");
 				Assert.Equal("Button", local.Find("Window(\"Main\").WinButton(\"Print\")").GetProperty("nativeclass"));
+				// With no name to find, no name changes.
+				Fill(dialog, "", "", "", "", "X");
+				Ui.ClickButton(dialog, "Replace All");
+				Assert.NotNull(local.Find("Window(\"Orders\").WinList(\"Items\")"));
 
 				Fill(dialog, "Items", "", "", "", "Lines");
 				form.Find("Items", "", "", "", false, false, false);
@@ -130,19 +134,6 @@ namespace QTRepositoryEditor.Tests
 				Ui.ClickButton(dialog, "Replace");
 				Assert.NotNull(local.Find("Window(\"Orders\").WinList(\"Lines\")"));
 				Assert.Equal(new[] { Ui.Str("FIND_NO_MATCH") }, messages);
-			});
-		}
-
-		[Fact]
-		public void ReplaceAllWithoutANameToFindRenamesNothing()
-		{
-			OpeningTests.WithEditor((form, host) =>
-			{
-				form.LaunchFindDlg();
-				FindReplace dialog = Ui.Get<FindReplace>(form, "m_findDlg");
-				Fill(dialog, "", "", "", "", "X");
-				Ui.ClickButton(dialog, "Replace All");
-				Assert.NotNull(host.Test.Find("Action2").LocalObjects.Find("Window(\"Orders\").WinList(\"Items\")"));
 			});
 		}
 	}
