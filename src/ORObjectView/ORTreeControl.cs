@@ -686,11 +686,15 @@ namespace Dorvevia.QTP.ORObjectView
 				for (int i = targets.Count - 1; i >= 0; i--)
 				{
 					ITestObject testObject = m_OM.Item((string)targets[i]);
-					if (IsEmpty(find.m_sFindPropName) && IsEmpty(find.m_sFindPropValue) && !IsEmpty(find.m_sFindLogicalName))
+					if (IsEmpty(find.m_sFindPropName) && IsEmpty(find.m_sFindPropValue))
 					{
-						m_OM.Rename(testObject.FullPath, Pattern(find.m_sFindLogicalName).Replace(testObject.Name, replaceWith));
+						// With no logical name to find, no part of the name is matched.
+						if (!IsEmpty(find.m_sFindLogicalName))
+						{
+							m_OM.Rename(testObject.FullPath, Pattern(find.m_sFindLogicalName).Replace(testObject.Name, replaceWith));
+						}
 					}
-					else if (!IsEmpty(find.m_sFindPropName) || !IsEmpty(find.m_sFindPropValue))
+					else
 					{
 						foreach (string name in testObject.PropertyNames)
 						{
