@@ -1626,6 +1626,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 				{
 					//File in read only - None of the flows were loaded - so we can't have
 					//any actions to update in any case. Just close the dialog.
+					this.Close();
 					return;
 				}
 
@@ -1780,6 +1781,10 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 						{
 							if (System.Runtime.InteropServices.Marshal.IsComObject(component)) System.Runtime.InteropServices.Marshal.ReleaseComObject(component);
 						}
+					}
+					else if (System.Runtime.InteropServices.Marshal.IsComObject(component))
+					{
+						System.Runtime.InteropServices.Marshal.ReleaseComObject(component);
 					}
 				}
 								
@@ -1993,8 +1998,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 
 			FileInfo SORFileInfo = new FileInfo(FilePath);
 			string ExtensionStr;
-			// An extension-less path gets the TSR extension before conversion. A conversion
-			// failure here is not caught.
+			// An extension-less path gets the TSR extension before conversion.
 			if (SORFileInfo.Extension == "")
 			{
 				ExtensionStr = m_StringResourceMngr.GetString("TSR_FILE_EXTENSION");
@@ -2005,9 +2009,15 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 			string _SORPath = FilePath;
 			if (m_pQTFileDB != null)
 			{
-				
-				_SORPath = m_pQTFileDB.GetUIStringFromVPath(FilePath);
-				
+				//if we can't its because it's an outer file
+				try
+				{
+					_SORPath = m_pQTFileDB.GetUIStringFromVPath(FilePath);
+				}
+				catch(Exception)
+				{
+					//Ignore
+				}
 			}
 
 			m_bIgnoreCellUpdate = true;

@@ -654,12 +654,14 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                 nKey = (int)msg.WParam;
 
                 // F1 and Escape are taken on WM_KEYDOWN, and every other key-down passes through
-                // untouched. Escape closes open drop-downs but is not marked processed.
+                // untouched. F1 is marked processed, so help opens once; Escape closes open
+                // drop-downs but is not marked processed.
                 if (msg.Msg == WM_KEYDOWN)
                 {
                     if (VK_F1 == nKey)
                     {
                         this.ShowHelp();
+                        e.isDialogMessageProcessed = true;
                         return;
                     }
                     else if (VK_ESCAPE == nKey)

@@ -197,9 +197,14 @@ namespace QTRepositoryEditor.Tests
 
 				row.Cells[0].Value = shared;
 				Assert.Equal(shared, row.Cells[0].Value);
+				// A file the database cannot convert is kept as chosen, as Add... keeps it.
+				SelectRow(dialog, orders);
+				Ui.AnswerFileDialog("[QC-RESOURCE];Orders");
+				Ui.AnswerMessage("OK", messages);
+				Ui.Call(Grid(dialog).Controls[0].Controls.OfType<Button>().Single(b => b.Text == "..."), "OnClick", System.EventArgs.Empty);
 				Ui.ClickButton(dialog, "OK");
 				Assert.Equal(new[] { "[Resources]/Shared.tsr" }, Repositories(host, "Action1"));
-				Assert.Equal(new[] { "[Resources]/Shared.tsr", "[Resources]/Orders.tsr" }, Repositories(host, "Action2"));
+				Assert.Equal(new[] { "[Resources]/Shared.tsr", "[QC-RESOURCE];Orders.tsr" }, Repositories(host, "Action2"));
 			});
 		}
 
