@@ -594,7 +594,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
         private void ClosePopupMenu()
         {
             int checkDistance = MENU_CLOSE_MARGIN;
-            Control popupControl = DropDownManager.GetCurrentDropDownControl(this as Control);
+            Control popupControl = DropDownManager.GetCurrentDropDownControl(this);
             Point mousePos = Control.MousePosition;
             if (popupControl != null )
             {
@@ -731,7 +731,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                 // and the export tools follow the mode flags alone.
                 if(null != spOMManager)
                 {
-                    IObjectManager4 spObjMgr = spOMManager.ObtainContainedOM((int) 0) as IObjectManager4;
+                    IObjectManager4 spObjMgr = spOMManager.ObtainContainedOM(0) as IObjectManager4;
                     if(null != spObjMgr)
                     {
                         bEmpty = spObjMgr.IsEmpty();
@@ -1214,8 +1214,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                     string bsAddInName = "WebServices";
                     int plAddInInfo = pAddinMgrObly.get_AddInInfo(bsAddInName);
                     if (Marshal.IsComObject(pAddinMgrObly)) Marshal.ReleaseComObject(pAddinMgrObly);
-                    AddinManagerLib.tagAddInStatus addinStatus = (AddinManagerLib.tagAddInStatus) 
-                        Enum.ToObject (typeof (AddinManagerLib.tagAddInStatus), plAddInInfo);
+                    AddinManagerLib.tagAddInStatus addinStatus = (AddinManagerLib.tagAddInStatus) plAddInInfo;
                     // ADDIN_USED is tested as a bit flag within the add-in info.
                     if ((addinStatus & AddinManagerLib.tagAddInStatus.ADDIN_USED) > 0)
                     {
@@ -1359,7 +1358,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                     return;
                 }
 
-                ActionInterfacesWrapperLib.ITestComponent spTestComponent = default(ActionInterfacesWrapperLib.ITestComponent);
+                ActionInterfacesWrapperLib.ITestComponent spTestComponent = null;
                 try
                 {
                     this.m_testComponentContainer.GetComponent(strSelectedActionName, ref spTestComponent);
@@ -1451,7 +1450,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
             int bIsExternal = this.m_currentSelectedAction.IsExternal;
             // Read-only when the action is external, when its object manager reports read-only, or
             // when the editor was raised from an external find.
-            this.m_bIsCurrentActionOMReadOnly = ((bIsExternal == 1) || (bIsOMReadOnly == 1) || this.m_bIsUpFromExternalFind) ? true : false;
+            this.m_bIsCurrentActionOMReadOnly = ((bIsExternal == 1) || (bIsOMReadOnly == 1) || this.m_bIsUpFromExternalFind);
 
             UpdateFormTitle();
 
@@ -1592,7 +1591,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                         }
                         if (setting != null)
                         {
-                            object var = (System.Object) 0;
+                            object var = 0;
                             setting.SetValueByName("", "IsORQTUILaunched", ref var, 0, 1, 0,
                                 MicSetObjLib.tagPersistTypes.persistIfNotDefaultValue, 0);
                         }
@@ -1660,7 +1659,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                     this.m_currentSelectedAction = null;
                 }
                 m_Rack = IntPtr.Zero;
-                orTreeControl.SetRack((IntPtr) 0);
+                orTreeControl.SetRack(IntPtr.Zero);
             }
             catch (System.Exception)
             {
@@ -2086,7 +2085,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                 }
 
                 IOMManagerServices spOMManager = (IOMManagerServices)m_ObjMgr;
-                omObj = spOMManager.ObtainContainedOM((int) 0);
+                omObj = spOMManager.ObtainContainedOM(0);
                 // Returning here still runs the finally block, which unlocks the file locked
                 // above.
                 if(null == omObj) return;
@@ -2263,7 +2262,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                 return false;
             try
             {
-                iOMEx.EnumItemsInfoEx(0, ref pEnum);
+                iOMEx.EnumItemsInfoEx((int)tagEnumItemsFlags.ENUM_TOP_LEVEL, ref pEnum);
                 pEnum.Next(1, ref tos, ref fetchNumber);
                 while (fetchNumber == 1)
                 {
