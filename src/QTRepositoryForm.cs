@@ -416,7 +416,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
             // lifts forced read-only and reloads the action list.
             IQTApplication pQtApp= null;
             QTApplicationObjLib.IObjectRack rack = null;
-            IntPtr m_Rack = IntPtr.Zero;
+            IntPtr pRack = IntPtr.Zero;
 
             try
             {
@@ -431,9 +431,9 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                 // GetIUnknownForObject adds a reference, and the finally block releases it with
                 // Marshal.Release. The raw pointer is still what m_Rack and the base class
                 // receive.
-                m_Rack = Marshal.GetIUnknownForObject(rack);
-                this.m_Rack = m_Rack;
-                base.SetRack (m_Rack);
+                pRack = Marshal.GetIUnknownForObject(rack);
+                this.m_Rack = pRack;
+                base.SetRack (pRack);
                 DoReadOnly(false);
                 LoadComboWithTestActions();
             }
@@ -442,9 +442,9 @@ namespace Dorvevia.QTP.QTRepositoryEditor
             }
             finally
             {
-                if (m_Rack != System.IntPtr.Zero)
+                if (pRack != System.IntPtr.Zero)
                 {
-                    Marshal.Release(m_Rack);
+                    Marshal.Release(pRack);
                 }
                 if (null != rack)
                 {
@@ -593,14 +593,13 @@ namespace Dorvevia.QTP.QTRepositoryEditor
         /// </summary>
         private void ClosePopupMenu()
         {
-            int checkDistance = MENU_CLOSE_MARGIN;
             Control popupControl = DropDownManager.GetCurrentDropDownControl(this);
             Point mousePos = Control.MousePosition;
             if (popupControl != null )
             {
                 Rectangle popupMenuScreen = popupControl.RectangleToScreen(popupControl.Bounds);
-                popupMenuScreen.Y = popupMenuScreen.Y - checkDistance;
-                popupMenuScreen.Height = popupMenuScreen.Height + checkDistance;
+                popupMenuScreen.Y = popupMenuScreen.Y - MENU_CLOSE_MARGIN;
+                popupMenuScreen.Height = popupMenuScreen.Height + MENU_CLOSE_MARGIN;
 
                 ToolBase activeTool = ultraToolbarsMngr.ActiveTool;
                 UltraToolbar ownerToolbar = null;
@@ -650,8 +649,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                     return;
                 }
 
-                int nKey;
-                nKey = (int)msg.WParam;
+                int nKey = (int)msg.WParam;
 
                 // F1 and Escape are taken on WM_KEYDOWN, and every other key-down passes through
                 // untouched. F1 is marked processed, so help opens once; Escape closes open
@@ -975,7 +973,6 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                     return;
                 }
 
-                System.Resources.ResourceManager rm = new System.Resources.ResourceManager(typeof(QTRepositoryForm));
                 for (int i = 1;i < strRepList.Length; i++) // List[0] is ""
                 {
                     string sVPath = strRepList[i];
@@ -1066,15 +1063,13 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 
             object selObject = null;
 
-            int hr;
             try
             {
                 ((ObjectSelectionLib.IObjectSelection2) selObj).SetHelp(CS_HelpID.CS_HelpID.CS_SELECT_OBJECT);
                 ((ObjectSelectionLib.IObjectSelection2) selObj).SimpleGetPointedObject(this.Handle.ToInt32(), ref selObject);
             }
-            catch (Exception e)
+            catch (System.Exception)
             {
-                hr = Marshal.GetHRForException(e);
             }
             
             client.SetRack((ObjectSelectionLib.IObjectRack)null);
@@ -1209,11 +1204,10 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                 try
                 {
                     Guid addinManagerObjGuid = Marshal.GenerateGuidForType(typeof(AddinManagerLib.IAddInMgrObj));
-                    AddinManagerLib.IAddInMgrObj pAddinMgrObly = null;
-                    pAddinMgrObly = (AddinManagerLib.IAddInMgrObj) rack.GetObject("AddIn Manager", ref addinManagerObjGuid);
+                    AddinManagerLib.IAddInMgrObj pAddinMgrObj = (AddinManagerLib.IAddInMgrObj) rack.GetObject("AddIn Manager", ref addinManagerObjGuid);
                     string bsAddInName = "WebServices";
-                    int plAddInInfo = pAddinMgrObly.get_AddInInfo(bsAddInName);
-                    if (Marshal.IsComObject(pAddinMgrObly)) Marshal.ReleaseComObject(pAddinMgrObly);
+                    int plAddInInfo = pAddinMgrObj.get_AddInInfo(bsAddInName);
+                    if (Marshal.IsComObject(pAddinMgrObj)) Marshal.ReleaseComObject(pAddinMgrObj);
                     AddinManagerLib.tagAddInStatus addinStatus = (AddinManagerLib.tagAddInStatus) plAddInInfo;
                     // ADDIN_USED is tested as a bit flag within the add-in info.
                     if ((addinStatus & AddinManagerLib.tagAddInStatus.ADDIN_USED) > 0)
@@ -1708,8 +1702,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 
 	    public void DoMove(int x, int y)
 	    {
-		    Point pt = new Point(x,y);
-		    this.Location = pt;
+		    this.Location = new Point(x,y);
 	    }
 
 	    /// <summary>
@@ -2184,8 +2177,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                     {               
                         // An action with no repository list gets a list holding only the exported
                         // file.
-                        string[] RepositoriesAdded = {localRep};
-                        RepositoriesList = RepositoriesAdded;
+                        RepositoriesList = new string[] {localRep};
                     }
                     else
                     {
@@ -2438,8 +2430,8 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                     {
                         // The web services button is hidden before the layout is saved.
                         // HandleWebServicesLearnMenu shows it again when the add-in is in use.
-                        Infragistics.Win.UltraWinToolbars.ButtonTool observerViewTool = (Infragistics.Win.UltraWinToolbars.ButtonTool)(this.ultraToolbarsMngr.Tools["WebServicesAddObjectsTool"]);
-                        observerViewTool.SharedProps.Visible = false;
+                        Infragistics.Win.UltraWinToolbars.ButtonTool serviceTool = (Infragistics.Win.UltraWinToolbars.ButtonTool)(this.ultraToolbarsMngr.Tools["WebServicesAddObjectsTool"]);
+                        serviceTool.SharedProps.Visible = false;
                     }
                     catch {}
 
@@ -2541,8 +2533,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
                         default:
                             this.m_bIsInSpecficSORFilter = true;
                             strWindowTitle = m_StringRC.GetString("TITLE_SPECIFIC_REPOSITORY");
-                            string strTemp = curItem.DisplayText;
-                            strWindowTitle += strTemp;
+                            strWindowTitle += curItem.DisplayText;
 
                             this.Text = strWindowTitle;
                             m_SorFilterCombo.SharedProps.ToolTipText = itemInfo.m_sUIPath;
