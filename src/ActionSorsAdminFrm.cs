@@ -701,7 +701,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 		private void InitGridSettings()
 		{
 			m_SorsDataTable = new DataTable("SORs");
-			DataColumn col1 = m_SorsDataTable.Columns.Add("Sors");
+			m_SorsDataTable.Columns.Add("Sors");
 			m_SorsGrid.DisplayLayout.Bands[0].ColHeadersVisible = false;
 			m_SorsGrid.DataSource = m_SorsDataTable;
 			m_SorsGrid.DisplayLayout.MaxRowScrollRegions = 1;
@@ -926,15 +926,12 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 				while (SorHashEnumerator.MoveNext())
 				{
 					string SorPath = (string)SorHashEnumerator.Key;
-					string[] Temp = new string[1];
-					Temp[0] = SorPath;
-					this.m_SorsDataTable.Rows.Add(Temp);
+					this.m_SorsDataTable.Rows.Add(new Object[]{SorPath});
 					// The grid is bound to m_SorsDataTable and rows are only appended, so the grid
 					// row at Count - 1 is the one just added.
 					UltraGridRow theRow = m_SorsGrid.Rows[m_SorsDataTable.Rows.Count - 1];
 					if (m_sorToSelect == SorPath)
 					{
-						theRow = m_SorsGrid.Rows[m_SorsDataTable.Rows.Count - 1];
 						m_SorsGrid.ActiveRow = theRow;
 						theRow.Selected = true;
 					}
@@ -1217,10 +1214,9 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 			
 			// Keyed by the cell's original bound value, so if a row is renamed twice, both renames
 			// point back to the name the action has stored.
-			string Cell = ((System.Object)m_SorsGrid.Rows[Item].Cells["Sors"].OriginalValue).ToString();
-			string escapedValue = Cell;
+			string originalSorPath = m_SorsGrid.Rows[Item].Cells["Sors"].OriginalValue.ToString();
 			
-			this.m_OriginalSorNameTORenamedSorHash[escapedValue] = newSorPath;
+			this.m_OriginalSorNameTORenamedSorHash[originalSorPath] = newSorPath;
 	
 			return true;
 		}
@@ -1752,10 +1748,10 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 							string SOR = (string)ActionListArr[SorsCnt];
 							try
 							{
-								string ReposUIPath = SOR;
+								string ReposVPath = SOR;
 								try
 								{
-									ReposUIPath  = m_pQTFileDB.GetVPathFromUIStringEx(SOR, QTApplicationObjLib.DB_FILE_TYPE.QT_TEST_ACTION_RESOURCE);
+									ReposVPath  = m_pQTFileDB.GetVPathFromUIStringEx(SOR, QTApplicationObjLib.DB_FILE_TYPE.QT_TEST_ACTION_RESOURCE);
 								}
 								catch (Exception vpathExc)
 								{
@@ -1764,7 +1760,7 @@ namespace Dorvevia.QTP.QTRepositoryEditor
 								}
 								// The new repositories go after the WriteActionCount entries that
 								// were kept or renamed.
-								ActionArr[WriteActionCount + SorsCnt] = ReposUIPath;
+								ActionArr[WriteActionCount + SorsCnt] = ReposVPath;
 							}
 							catch (Exception)
 							{
