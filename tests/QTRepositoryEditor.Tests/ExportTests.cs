@@ -32,9 +32,9 @@ namespace QTRepositoryEditor.Tests
 				Assert.True(host.FileDatabase.IsKnown(target + ".tsr"));
 				Assert.False(host.FileDatabase.IsLocked(target + ".tsr"));
 				host.Test.Find("Action1").put_RepositoriesList(new[] { "[Resources]/Exported.tsr" }, 0);
-				ObjectManagerLib.IObjectManager action1 = host.Test.Find("Action1").Composite;
-				Assert.Equal("&New Order", action1.Item("Window(\"Orders\").WinButton(\"New Order\")").GetProperty("text"));
-				Assert.Equal("3003", action1.Item("Window(\"Main\").WinButton(\"Print\")").GetProperty("window id"));
+				ObjectManagerLib.IObjectManager composite = host.Test.Find("Action1").Composite;
+				Assert.Equal("&New Order", composite.Item("Window(\"Orders\").WinButton(\"New Order\")").GetProperty("text"));
+				Assert.Equal("3003", composite.Item("Window(\"Main\").WinButton(\"Print\")").GetProperty("window id"));
 			});
 		}
 

@@ -110,7 +110,7 @@ namespace QTRepositoryEditor.Tests
 			{
 			Assert.Equal("Action3", Ui.Get<ComboBox>(form, "ActionCombo").SelectedItem);
 			Assert.Equal(new[] { "All Objects", "Local Objects" }, FilterItems(form));
-			Assert.EndsWith(new System.Resources.ResourceManager("QTRepositoryEditor.Res.Strings", typeof(QTRepositoryForm).Assembly).GetString("READ_ONLY"), form.Text);
+			Assert.EndsWith(Ui.Str("READ_ONLY"), form.Text);
 			Select(form, "Window(\"Reports\").WinButton(\"Close\")");
 			RootToolsCollection tools = Ui.Get<UltraToolbarsManager>(form, "ultraToolbarsMngr").Tools;
 			Assert.False(tools["ToolDelete"].SharedProps.Enabled);
