@@ -169,33 +169,33 @@ namespace Infragistics.Win.UltraWinToolbars
 		// The list or the selection changed.
 		internal event EventHandler StateChanged;
 
-		private ComboBoxTool R => (ComboBoxTool)Root;
+		private ComboBoxTool RootCombo => (ComboBoxTool)Root;
 
 		public ValueList ValueList
 		{
-			get { return R.valueList; }
+			get { return RootCombo.valueList; }
 			set
 			{
-				ComboBoxTool r = R;
-				if (r.valueList != null) r.valueList.Changed -= r.OnListChanged;
-				r.valueList = value ?? new ValueList(0);
-				r.valueList.Changed += r.OnListChanged;
-				r.OnListChanged(r, EventArgs.Empty);
+				ComboBoxTool root = RootCombo;
+				if (root.valueList != null) root.valueList.Changed -= root.OnListChanged;
+				root.valueList = value ?? new ValueList(0);
+				root.valueList.Changed += root.OnListChanged;
+				root.OnListChanged(root, EventArgs.Empty);
 			}
 		}
 
 		// A new index, set by code or in the UI, raises the root tool's ToolValueChanged.
 		public int SelectedIndex
 		{
-			get { return R.selectedIndex; }
+			get { return RootCombo.selectedIndex; }
 			set
 			{
-				ComboBoxTool r = R;
-				if (value < -1 || value >= r.valueList.ValueListItems.Count) throw new ArgumentOutOfRangeException("value");
-				if (value == r.selectedIndex) return;
-				r.selectedIndex = value;
-				r.StateChanged?.Invoke(r, EventArgs.Empty);
-				r.ToolValueChanged?.Invoke(r, new ToolEventArgs(r));
+				ComboBoxTool root = RootCombo;
+				if (value < -1 || value >= root.valueList.ValueListItems.Count) throw new ArgumentOutOfRangeException("value");
+				if (value == root.selectedIndex) return;
+				root.selectedIndex = value;
+				root.StateChanged?.Invoke(root, EventArgs.Empty);
+				root.ToolValueChanged?.Invoke(root, new ToolEventArgs(root));
 			}
 		}
 

@@ -1,7 +1,6 @@
 // Stand-in for the host's type libraries: the interfaces and enums that the host's COM objects
 // expose, declared as plain C# (there is no COM here). The host stand-in (stubs/QTPHost) implements
 // them. Each interface that is looked up by IID carries a Guid made for this stand-in.
-using System;
 using System.Runtime.InteropServices;
 
 namespace ActionInterfacesWrapperLib

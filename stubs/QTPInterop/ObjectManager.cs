@@ -1,7 +1,6 @@
 // Stand-in for the host's object manager type libraries (see ActionInterfaces.cs). An object
 // manager holds test objects; each is addressed by its full path, Class("Name") steps joined by
 // dots, e.g. Window("Login").WinEdit("User").
-using System;
 using System.Runtime.InteropServices;
 
 namespace ObjectManagerLib
