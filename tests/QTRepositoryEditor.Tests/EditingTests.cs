@@ -25,6 +25,18 @@ namespace QTRepositoryEditor.Tests
 			return Ui.Get<UltraToolbarsManager>(form, "ultraToolbarsMngr").Tools[tool].SharedProps.Enabled;
 		}
 
+		/// <summary>Types value into the value cell of a row of the properties grid; returns the grid.</summary>
+		private static DataGridView EditProperty(QTRepositoryForm form, int row, string value)
+		{
+			DataGridView grid = (DataGridView)Ui.Get<Control>(form, "axTOPropsGridCtrl").Controls[0];
+			grid.CurrentCell = grid.Rows[row].Cells[1];
+			grid.BeginEdit(true);
+			grid.EditingControl.Text = value;
+			grid.EndEdit();
+			Ui.Pump(100);
+			return grid;
+		}
+
 		private const string All = "Test Objects{Orders{Items;New Order;};Main{Print;Menu;Exit;};Order Details{Customer;Quantity;};};";
 
 		[Fact]
@@ -138,12 +150,7 @@ namespace QTRepositoryEditor.Tests
 			OpeningTests.WithEditor((form, host) =>
 			{
 			OpeningTests.Select(form, Print);
-			DataGridView grid = (DataGridView)Ui.Get<Control>(form, "axTOPropsGridCtrl").Controls[0];
-			grid.CurrentCell = grid.Rows[1].Cells[1];
-			grid.BeginEdit(true);
-			grid.EditingControl.Text = "Print All";
-			grid.EndEdit();
-			Ui.Pump(100);
+			EditProperty(form, 1, "Print All");
 			Assert.Equal("Print All", host.Test.Find("Action2").LocalObjects.Find(Print).GetProperty("text"));
 			Ui.ClickTool(form, "ToolUndo");
 			Assert.Equal("Print", host.Test.Find("Action2").LocalObjects.Find(Print).GetProperty("text"));
@@ -219,12 +226,7 @@ namespace QTRepositoryEditor.Tests
 			{
 			TestObject print = host.Test.Find("Action2").LocalObjects.Find(Print);
 			OpeningTests.Select(form, Print);
-			DataGridView grid = (DataGridView)Ui.Get<Control>(form, "axTOPropsGridCtrl").Controls[0];
-			grid.CurrentCell = grid.Rows[2].Cells[1];
-			grid.BeginEdit(true);
-			grid.EditingControl.Text = "3005";
-			grid.EndEdit();
-			Ui.Pump(100);
+			DataGridView grid = EditProperty(form, 2, "3005");
 			grid.CurrentCell = grid.Rows[1].Cells[1];
 			grid.BeginEdit(true);
 			Ui.Key(form, "X ctrl+z");
